@@ -1,0 +1,95 @@
+namespace Race
+{
+	/**高PR，远距离落后AI*/
+
+	public class HPRBehindFarBehavior : PRBehavior
+	{
+		
+		/// <summary>
+		/// Starts when the AI trails by at least _AIGapDistance and the player is still far from
+		/// the finish.
+		/// </summary>
+		private float _AIGapDistance;
+		private float _playerRemainDistance;
+
+		public HPRBehindFarBehavior (RaceAI raceAI, AIData data):base(raceAI, data)
+		{
+			_AIGapDistance = ((HPRAIData )_prAIData)._AIGapDistance;
+			_playerRemainDistance = ((HPRAIData )_prAIData)._playerRemainDistance;
+		}
+
+		public override bool checkCondition ()
+		{
+			if (!base.checkCondition ()) {
+				return false;
+			}
+			//检查高PR
+			if (checkPR () && !isAILead ()) {
+				//玩家剩余路程
+				float remainDistance = _player.getTotalRemainDistance ();
+				//与终点距离比较
+				if (remainDistance >= _playerRemainDistance) {
+					//AI剩余路程
+					float AIDistance = getAIBehindDistance ();
+					//与指定距离比较
+					if (AIDistance >= _AIGapDistance) {
+						//满足所有条件
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+		
+		/**开始AI行为*/
+		
+		public override void runAction ()
+		{
+			base.runAction ();
+			//改变属性
+			_npc.getCarInfo().changeAccPref (_changeAccPerfPrec);
+			_npc.getCarInfo().changeSpeedPref (_changeSpeedPerfPrec);
+			_npc.getCarInfo().changeNosPref (_changeNosPrefPrec);
+			// updateParam must follow the changes so movement uses the new values.
+			_npc.getMoveComp ().updateParam ();
+			if (_isShowLog) {
+				log ("npc:" + _npc.getCarInfo()._carUID + ", 【高PR，远距离落后AI】->(开始)");
+			}
+		}
+		
+		/**停止AI行为*/
+		
+		public override void stopAction ()
+		{
+			base.stopAction ();
+			//恢复属性
+			_npc.getCarInfo().resumeAccPref (_changeAccPerfPrec);
+			_npc.getCarInfo().resumeSpeedPref (_changeSpeedPerfPrec);
+			_npc.getCarInfo().resumeNosPref (_changeNosPrefPrec);
+			_npc.getMoveComp ().updateParam ();
+			_duringTime = _prAIData._dt;
+			if (_isShowLog) {
+				log ("npc:" + _npc.getCarInfo()._carUID + ", 【高PR，远距离落后AI】->(结束)");
+			}
+		}
+		
+		/**
+		 * 主循环
+		 * dt：每帧的时间
+		 */
+		
+		public override void loop (float dt)
+		{
+			base.loop (dt);
+			//检测执行中的逻辑
+			if (_isExecuting) {
+				// Ends on its timer even if the AI still trails.
+				_duringTime -= dt;
+				if (_duringTime <= 0) {
+					//执行时间超时，强制结束
+					stopAction ();
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,21 @@
+/*
+ * Box boost, usable the moment it is picked, skipping the one-second wait.
+ */
+namespace Race
+{
+	public class ItemNosForBox : ItemNos
+	{
+		public ItemNosForBox(RaceControllerBase ctrl) : base(ctrl)
+		{
+			this._id = 52;
+		}
+
+		public override ItemBase pick(CarBase c, RaceControllerBase ctrl)
+		{
+			base.pick(c, ctrl);
+			this._unable_time = 0f;
+			this._state = 3;
+			return this;
+		}
+	}
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+
+namespace Race {
+    /// <summary>
+    /// Instant item that gives BuffAccLv4 when used in state 2; in any other state, use only calls
+    /// the base.
+    /// </summary>
+    public class ItemTopSpeed:ItemBase {
+        public CarBase    _userCar;
+
+        public ItemTopSpeed()   
+        {
+            // It is built in state 3, so reaching state 2 depends on the base pick or use.
+            _state = 3;
+            _id = 1001;
+        }
+
+        public override ItemBase pick(CarBase c,RaceControllerBase ctrl) {
+            _userCar = c;
+            return base.pick(c,ctrl);
+        }
+
+        public override bool use() {        
+            if(_state == 2) {
+                _userCar.addBuff((Race.BuffBase)new Race.BuffAccLv4());
+                _state = 5;
+            }
+            return base.use();
+        }
+
+        public override void death() {
+            base.death();
+        }
+    }
+}

@@ -1,0 +1,11 @@
+/*
+ * Quit-app request message carrying only the inherited type tag.
+ */
+namespace Race
+{
+    public class QuitAppDto : BaseDto
+    {
+        public QuitAppDto()
+        { }
+    }
+}
