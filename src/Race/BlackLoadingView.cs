@@ -16,8 +16,8 @@ namespace Race
         public override void init()
         {
             base.init();
-            // This loading screen reuses the LICENSE view id.
-            _viewID = ViewConstant.ViewId.LICENSE;
+            // Opened as BLACK_LOADING (RaceScene), so its events use that id.
+            _viewID = ViewConstant.ViewId.BLACK_LOADING;
  
             bindTarget("UI/Prefab/RaceScene/Loading/RaceLoadingView", Singleton<ViewManager>.Instance._UIRoot2D);
 

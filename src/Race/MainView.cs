@@ -13,6 +13,8 @@ namespace Race {
         /// </summary>
         private const string _inAm = "MoveInMain";
         private const string _outAm = "MoveOutMain";
+        public const int EVT_PARENTSHOW = 10108, EVT_PARENTHIDE = 10105;
+        public enum EventEnum { AWARD_ENTER = 10110 }
         private ScrollPage _scrollPage;
         private ScrollPageMark _scrollPageMark;
         private LicenseView _licenseView;

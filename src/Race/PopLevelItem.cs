@@ -26,7 +26,7 @@ namespace Race
             text.text = currentInfor._smallMap[0]._des;
 
             // Even rows hide the row background, so the rows alternate shading.
-            if (GetByID %2==0)
+            if (listId %2==0)
             {
                 _bg.gameObject.SetActive(false);
             }
@@ -45,7 +45,7 @@ namespace Race
                     Transform singleBg = obj.transform.Find("Num" + (i + 1) + "/BG");
                     // Cell shading is offset by the row index, so adjacent rows and cells
                     // alternate like a checkerboard.
-                    if ((GetByID + i) % 2 == 0)
+                    if ((listId + i) % 2 == 0)
                     {
                         singleBg.gameObject.SetActive(true);
                     }
@@ -75,7 +75,7 @@ namespace Race
                         star.SetActive(false);
                     }
                     Transform singleBg = obj.transform.Find("Num" + (i + 1) + "/BG");
-                    if ((GetByID + i) % 2 == 0)
+                    if ((listId + i) % 2 == 0)
                     {
                         singleBg.gameObject.SetActive(true);
                     }

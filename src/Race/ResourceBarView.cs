@@ -15,6 +15,8 @@ namespace Race
         private const string _inAm = "MoveIn";
 
         private const string _outAm = "MoveOut";
+        public const int EVT_PARENTSHOW = 31714;
+        public enum EventEnum { FIRST_ENTER = 31703, VALUE_CHANGE = 10102 }
 
         //views
         private SetDropDown _setDropDown;

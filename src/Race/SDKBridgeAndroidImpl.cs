@@ -13,7 +13,7 @@ namespace Race
         public void login()
         {
             LoginDto dto = new LoginDto();
-            dto._dtType = DtTypeDefine.LOGIN_REQ;
+            dto._dtType = (int)DtType.LOGIN;
             string param = getMsg(dto);
             callStatic("receiveMsg", dto._dtType, param);
         }
@@ -21,7 +21,7 @@ namespace Race
         public void quitApp()
         {
             QuitAppDto dto = new QuitAppDto();
-            dto._dtType = DtTypeDefine.QUIT_APP_REQ;
+            dto._dtType = (int)DtType.QUIT_APP;
             string param = getMsg(dto);
             callStatic("receiveMsg", dto._dtType, param);
         }
@@ -39,7 +39,7 @@ namespace Race
             {
                 PayCallbackDto callback = new PayCallbackDto();
                 callback._orderId = dto._orderId;
-                callback._dtType = DtTypeDefine.PAY_CALLBACK;
+                callback._dtType = (int)DtType.PAY_CALLBACK;
                 callback._payResult = 1;
                 callback._productId = dto._id;
                 payCallback(callback);
@@ -58,7 +58,7 @@ namespace Race
         public void moreGame()
         {
             MoreGameDto dto = new MoreGameDto();
-            dto._dtType = DtTypeDefine.TURN_TO_MOREGAME;
+            dto._dtType = (int)DtType.MORE_GAME;
             string param = getMsg(dto);
             callStatic("receiveMsg", dto._dtType, param);
         }

@@ -1,0 +1,57 @@
+/*
+ * Loads prefabs and other assets through Resources once per path and keeps them. getObject hands
+ * out a new active instance of a prefab; getPrefab returns the loaded asset itself. Clear forgets
+ * the cache.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Race
+{
+    public class PrefabPool : MonoSingleton<PrefabPool>
+    {
+        private Dictionary<string, Object> _assets = new Dictionary<string, Object>();
+
+        /// <summary>
+        /// A new, active instance of the prefab at resPath, or null when there is none.
+        /// </summary>
+        public GameObject getObject(string resPath)
+        {
+            GameObject prefab = getPrefab(resPath);
+            if (prefab == null)
+            {
+                Debug.LogError("PrefabPool: no prefab at " + resPath);
+                return null;
+            }
+            GameObject obj = (GameObject)Object.Instantiate(prefab);
+            obj.name = prefab.name;
+            obj.SetActive(true);
+            return obj;
+        }
+
+        public GameObject getPrefab(string resPath)
+        {
+            return getPrefab<GameObject>(resPath);
+        }
+
+        public T getPrefab<T>(string resPath) where T : Object
+        {
+            Object asset;
+            if (_assets.TryGetValue(typeof(T).Name + ":" + resPath, out asset) && asset != null)
+            {
+                return (T)asset;
+            }
+            T loaded = Resources.Load<T>(resPath);
+            if (loaded != null)
+            {
+                _assets[typeof(T).Name + ":" + resPath] = loaded;
+            }
+            return loaded;
+        }
+
+        public void Clear()
+        {
+            _assets.Clear();
+        }
+    }
+}

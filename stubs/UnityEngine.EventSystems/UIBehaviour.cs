@@ -1,0 +1,10 @@
+// Stand-in for Unity's UIBehaviour: the base of the UI components.
+namespace UnityEngine.EventSystems
+{
+    public abstract class UIBehaviour : MonoBehaviour
+    {
+        public virtual bool IsActive() { return isActiveAndEnabled; }
+
+        protected virtual void OnRectTransformDimensionsChange() { }
+    }
+}

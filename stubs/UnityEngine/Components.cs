@@ -1,0 +1,138 @@
+// Stand-ins for Unity's animation, audio, particle and physics components. Nothing is simulated:
+// Animator records the state it plays and runs its normalized time; AudioSource and
+// ParticleSystem keep their play state; CharacterController.Move moves its transform by the
+// vector; Physics.Raycast hits nothing.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
+    public class RuntimeAnimatorController : Object { }
+
+    public struct AnimatorStateInfo
+    {
+        internal string _name;
+        public float normalizedTime { get; internal set; }
+        public bool IsName(string name) { return _name == name || (_name != null && _name.EndsWith("." + name)); }
+    }
+
+    public sealed class Animator : Behaviour
+    {
+        AnimatorStateInfo _state;
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        public AnimatorUpdateMode updateMode { get; set; }
+        public float speed { get; set; } = 1f;
+
+        public void Play(string stateName) { Play(stateName, -1, 0f); }
+        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
+        public void Play(string stateName, int layer, float normalizedTime) { _state = new AnimatorStateInfo { _name = stateName, normalizedTime = normalizedTime }; }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return _state; }
+
+        // Each state lasts one second.
+        void Update()
+        {
+            if (_state._name != null) _state.normalizedTime += updateMode == AnimatorUpdateMode.UnscaledTime && Time.timeScale > 0f ? Time.deltaTime / Time.timeScale : Time.deltaTime * speed;
+        }
+    }
+
+    public sealed class Animation : Behaviour
+    {
+        public bool isPlaying { get; private set; }
+        public bool Play() { isPlaying = true; return true; }
+        public bool Play(string animation) { isPlaying = true; return true; }
+        public void Stop() { isPlaying = false; }
+    }
+
+    public sealed class AudioClip : Object { }
+
+    public sealed class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+        public bool isPlaying { get; private set; }
+        public bool loop { get; set; }
+        public bool playOnAwake { get; set; } = true;
+        public float volume { get; set; } = 1f;
+        public float minDistance { get; set; } = 1f;
+        public float spatialBlend { get; set; }
+
+        public void Play() { isPlaying = clip != null; }
+        public void Pause() { isPlaying = false; }
+        public void UnPause() { isPlaying = clip != null; }
+        public void Stop() { isPlaying = false; }
+        public void PlayOneShot(AudioClip c) { }
+        public void PlayOneShot(AudioClip c, float volumeScale) { }
+    }
+
+    public sealed class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Play(bool withChildren) { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+        public void Simulate(float t) { }
+        public void Simulate(float t, bool withChildren, bool restart) { }
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
+        public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
+    }
+    public sealed class BoxCollider : Collider
+    {
+        public Vector3 size { get; set; } = Vector3.one;
+        public Vector3 center { get; set; }
+    }
+    public sealed class SphereCollider : Collider { public float radius { get; set; } = 0.5f; }
+
+    [Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+
+    public sealed class CharacterController : Collider
+    {
+        public float height { get; set; } = 2f;
+        public float radius { get; set; } = 0.5f;
+        public float skinWidth { get; set; } = 0.08f;
+        public Vector3 center { get; set; }
+        public bool isGrounded { get { return false; } }
+        public CollisionFlags Move(Vector3 motion) { transform.position += motion; return CollisionFlags.None; }
+    }
+
+    public sealed class Rigidbody : Component
+    {
+        public bool isKinematic { get; set; }
+        public Vector3 velocity { get; set; }
+    }
+
+    public struct ContactPoint
+    {
+        public Vector3 point { get; set; }
+        public Vector3 normal { get; set; }
+    }
+
+    public class Collision
+    {
+        public Collider collider { get; set; }
+        public ContactPoint[] contacts { get; set; } = new ContactPoint[0];
+        public GameObject gameObject { get { return collider?.gameObject; } }
+        public Transform transform { get { return collider?.transform; } }
+    }
+
+    public static class Physics
+    {
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default(RaycastHit); return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default(RaycastHit); return false; }
+    }
+
+    // Android's Java bridge: on a desktop player there is no Java side, so calls return defaults.
+    public class AndroidJavaClass : IDisposable
+    {
+        public AndroidJavaClass(string className) { }
+        public void CallStatic(string methodName, params object[] args) { }
+        public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+        public void Dispose() { }
+    }
+}

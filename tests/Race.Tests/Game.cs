@@ -1,0 +1,35 @@
+// Runs the game in the host program, as a player would: a fresh process with its own save folder
+// (RACE_DATA_DIR), fed with host commands, and gives back what it printed.
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace Race.Tests
+{
+    public sealed class Game : IDisposable
+    {
+        public readonly string SaveDir = Path.Combine(Path.GetTempPath(), "race-test-" + Guid.NewGuid().ToString("N"));
+
+        public string Run(params string[] commands)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Race.Host.dll"))
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                WorkingDirectory = AppContext.BaseDirectory,
+            };
+            psi.Environment["RACE_DATA_DIR"] = SaveDir;
+            using Process p = Process.Start(psi);
+            var stderr = p.StandardError.ReadToEndAsync();
+            foreach (string c in commands) p.StandardInput.WriteLine(c);
+            p.StandardInput.WriteLine("quit");
+            p.StandardInput.Close();
+            string output = p.StandardOutput.ReadToEnd();
+            if (!p.WaitForExit(120000)) { p.Kill(); throw new TimeoutException(output); }
+            return output + stderr.Result;
+        }
+
+        public void Dispose() { if (Directory.Exists(SaveDir)) Directory.Delete(SaveDir, true); }
+    }
+}
