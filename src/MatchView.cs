@@ -11,6 +11,6 @@
         {
             base.init();
             _viewID = Race.ViewConstant.ViewId.MATCH;
-            bindTarget("UI/Prefab/MainScene/Views/MatchView", Singleton<Race.ViewManager>.Instance._UIRoot2D);
+            bindTarget("UI/Prefab/MainScene/Views/MatchView", Race.Singleton<Race.ViewManager>.Instance._UIRoot2D);
         }
     }

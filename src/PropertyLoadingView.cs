@@ -9,6 +9,6 @@ public class PropertyLoadingView : Race.FirstBaseView
         // Shares the MATCH view id, which is the view RaceView requests as the property loading
         // screen.
         _viewID = Race.ViewConstant.ViewId.MATCH;
-        bindTarget("UIPrefab/RaceScene/PropertyLoading", Singleton<Race.ViewManager>.Instance._UIRoot2D);
+        bindTarget("UIPrefab/RaceScene/PropertyLoading", Race.Singleton<Race.ViewManager>.Instance._UIRoot2D);
     }
 }

@@ -497,7 +497,7 @@ namespace Race
                 // The indexer throws KeyNotFoundException if a state entry's id has no definition
                 // in d.
                 AchievementFinishData fd = isFinish(d[entity._Id]);
-                if (entity._state == AchievementConstant.State.NO_FINISH && fd._isFinish)
+                if (entity._state == AchievementConstant.State.UNFINISH && fd._isFinish)
                 {
                     entity._state = AchievementConstant.State.DRAW;
                     update = true;

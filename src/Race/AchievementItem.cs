@@ -114,7 +114,7 @@ namespace Race
                 _btnText.text = "已领取";
                 _btn.gameObject.transform.GetComponent<Image>().material = null;
             }
-            else if (_info._state == AchievementConstant.State.UNFINISHED)
+            else if (_info._state == AchievementConstant.State.UNFINISH)
             {
                 _btnText.text = "未完成";
                 _btn.gameObject.transform.GetComponent<Image>().sprite = Singleton<TextureAtlasManager>.Instance.loadAtlasSprite("UI/Texture/MainScene/Main/AchievementAtlas", "duoRen_chengSeAnNiu.png");

@@ -201,7 +201,7 @@ namespace Race
         {
             // Acceleration statistics are closed only when no DirAcceleratePool buff is still on
             // the car, so a continuing boost keeps the count open.
-            if (!_car.hasBuff(GetMask(DirAcceleratePool.BUFF_ID)) && _car.isPlayer())
+            if (!_car.hasBuff(GetMask(BUFF_DIR_ACC)) && _car.isPlayer())
             {
                 (_car as CarPlayer).getStatistics().endAcc();
             }
@@ -271,7 +271,7 @@ namespace Race
 
         public override void remFromCar()
         {
-            if (!_car.hasBuff(GetMask(DirAcceleratePool.BUFF_ID)) && _car.isPlayer())
+            if (!_car.hasBuff(GetMask(BUFF_DIR_ACC)) && _car.isPlayer())
             {
                 (_car as CarPlayer).getStatistics().endAcc();
             }

@@ -98,7 +98,7 @@ namespace Race
 
         public override void remFromCar()
         {
-            if (!_car.hasBuff(GetMask(DirAcceleratePool.BUFF_ID)) && _car.isPlayer())
+            if (!_car.hasBuff(GetMask(BUFF_DIR_ACC)) && _car.isPlayer())
             {
                 (_car as CarPlayer).getStatistics().endAcc();
             }

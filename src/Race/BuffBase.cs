@@ -44,6 +44,8 @@ namespace Race
 
         public const int BUFF_GHOST = 29;    //幽灵道具
 
+        public const int BUFF_SHOCK_WAVE = 30;
+
 
         protected int _id;
 

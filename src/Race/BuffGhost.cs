@@ -40,7 +40,7 @@ namespace Race
         /// </summary>
         protected override void enable()
         {
-            DebugHelper.Log("幽灵道具生效");
+            D.i("幽灵道具生效");
             ViewEvent evt = new ViewEvent(ViewConstant.ViewId.RACE, EventID.RACE_NOT_ACTIVE_SKILL);
             SpecialBuffData data = new SpecialBuffData();
             data.itemId = 101;
@@ -55,7 +55,7 @@ namespace Race
 
         public override void disable()
         {
-            DebugHelper.Log("幽灵道具失效");
+            D.i("幽灵道具失效");
             ViewEvent evt = new ViewEvent(ViewConstant.ViewId.RACE, EventID.RACE_NOT_ACTIVE_SKILL);
             SpecialBuffData data = new SpecialBuffData();
             data.itemId = 101;

@@ -51,7 +51,7 @@ namespace Race
         /// </summary>
         protected override void enable()
         {
-            _car.playState((int)CarBase.State.IMPRISON_STATE, true);
+            _car.playState((int)EffectType.Imprison, true);
             _move = _car.getMoveComp();
             _move.addSpeedImmediate(-_move.getSpeed());
         }
@@ -63,7 +63,7 @@ namespace Race
 
         public override void disable()
         {
-            _car.playState((int)CarBase.State.IMPRISON_STATE, false);
+            _car.playState((int)EffectType.Imprison, false);
             remFromCar();
         }
     }

@@ -39,7 +39,7 @@ namespace Race
 
         protected override void enable()
         {
-            _car.onStart(CarBase.ING_NOS);
+            _car.onStart(Event.EVENT_NOS);
             addAlphaSpeed();
 
             _car.playEffect(CarArt.SINGLE_NOS_EFFECT);
@@ -101,14 +101,14 @@ namespace Race
             _car.stopEffect(CarArt.SKY_EFFECT);
             _car.stopEffect(CarArt.SINGLE_NOS_EFFECT);
             _car.stopEffect(CarArt.NOS_EFFECT);
-            _car.onExit(CarBase.ING_NOS);
+            _car.onExit(Event.EVENT_NOS);
             _car.stopSound(CarArt.NOS_SOUND);
             remFromCar();
         }
 
         public override void remFromCar()
         {
-            if (!_car.hasBuff(GetMask(DirAcceleratePool.BUFF_ID)) && _car.isPlayer())
+            if (!_car.hasBuff(GetMask(BUFF_DIR_ACC)) && _car.isPlayer())
             {
                 (_car as CarPlayer).getStatistics().endAcc();
             }
@@ -125,7 +125,7 @@ namespace Race
             _car.stopEffect(CarArt.SKY_EFFECT, ArtPlayMode.Immediately);
             _car.stopEffect(CarArt.SINGLE_NOS_EFFECT, ArtPlayMode.Immediately);
             _car.stopEffect(CarArt.NOS_EFFECT, ArtPlayMode.Immediately);
-            _car.onExit(CarBase.ING_NOS);
+            _car.onExit(Event.EVENT_NOS);
             _car.stopSound(CarArt.NOS_SOUND);
             remFromCar();
         }

@@ -96,7 +96,7 @@ namespace Race
                     _move.addExtSpeed(pauseSpeed);
 
             // The id is passed so onExit can match this level's stop with its start.
-            _car.onStart(CarBase.BEPAUSE, _id);
+            _car.onStart(Event.EVENT_ATTACK, _id);
         }
 
         /// <summary>
@@ -113,7 +113,7 @@ namespace Race
 
                 _move = null;
             }
-            _car.onExit(CarBase.BEPAUSE, _id);
+            _car.onExit(Event.EVENT_ATTACK, _id);
             remFromCar();
         }
     }

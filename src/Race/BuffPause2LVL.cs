@@ -94,7 +94,7 @@ namespace Race
             _move.addExtSpeed(pauseSpeed);
 
             // onStart and onExit both carry _id so the two pause levels are tracked apart.
-            _car.onStart(CarBase.BEPAUSE, _id);
+            _car.onStart(Event.EVENT_ATTACK, _id);
         }
 
         public override void disable()
@@ -107,7 +107,7 @@ namespace Race
 
                 _move = null;
             }
-            _car.onExit(CarBase.BEPAUSE, _id);
+            _car.onExit(Event.EVENT_ATTACK, _id);
             remFromCar();
         }
     }

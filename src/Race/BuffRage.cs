@@ -35,7 +35,7 @@ namespace Race
 
         protected override void enable()
         {
-            DebugHelper.Log("狂暴道具生效");
+            D.i("狂暴道具生效");
             if (_car.isPlayer())
             {
                 ViewEvent evt = new ViewEvent(ViewConstant.ViewId.RACE, EventID.RACE_NOT_ACTIVE_SKILL);
@@ -56,7 +56,7 @@ namespace Race
         /// </summary>
         public override void disable()
         {
-            DebugHelper.Log("狂暴道具失效");
+            D.i("狂暴道具失效");
             if (_car.isPlayer())
             {
                 ViewEvent evt = new ViewEvent(ViewConstant.ViewId.RACE, EventID.RACE_NOT_ACTIVE_SKILL);

@@ -14,7 +14,7 @@ namespace Race
 		float _blinkCD = 0.15f;//闪烁cd
 		public BuffReset()
 		{
-			_id = BuffId.RESET;
+			_id = BUFF_RESET;
 			_during = (float)_CD;
 		}
 

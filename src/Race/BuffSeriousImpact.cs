@@ -13,7 +13,7 @@ namespace Race
 		Vector3 _centerPos;
 		public BuffSeriousImpact()
 		{
-			_id = BuffId.SERIOUS_IMPACT;
+			_id = BUFF_SERIOUSIMPACT;
 			_during = 2f;
 		}
 
@@ -51,7 +51,7 @@ namespace Race
 			_target_speed = _move.getSpeed () * 0.8f;
 			_move.addExtSpeed ((_car.getTarget ().position - _centerPos).normalized 
 				* Mathf.Min((_car.getTarget ().position - _centerPos).magnitude * 10f, 20));
-			_car.onStart (StartableType.BUFF, _id);
+			_car.onStart (Event.EVENT_ATTACK, _id);
 			_car.playAnim ("roll_back");
 		}
 
@@ -61,7 +61,7 @@ namespace Race
 				_move.resume ();
 				_move = null;
 			}
-			_car.onExit (StartableType.BUFF, _id);
+			_car.onExit (Event.EVENT_ATTACK, _id);
 			remFromCar ();
 		}
 	}

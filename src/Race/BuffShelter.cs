@@ -10,7 +10,7 @@ namespace Race
 	{
 		public BuffShelter()
 		{
-			_id = BuffId.SHELTER;
+			_id = BUFF_SHELTER;
 			_during = 4f;
 		}
 

@@ -7,7 +7,7 @@ namespace Race
 	{
 		public BuffShield()
 		{
-			_id = BuffId.SHIELD;
+			_id = BUFF_SHIELD;
 			_during = 5f;
 		}
 
@@ -30,7 +30,7 @@ namespace Race
 		/// </summary>
 		public override void disable ()
 		{
-			if (_during > 0 && _car.hasBuff (BuffBase.GetMask(BuffId.SHOCK_WAVE))) {//如果能量罩还有时间，并且有冲击波，发加速buff
+			if (_during > 0 && _car.hasBuff (BuffBase.GetMask(BUFF_SHOCK_WAVE))) {//如果能量罩还有时间，并且有冲击波，发加速buff
 				_car.addBuff (new BuffDirAcc ());
 			}
 			remFromCar ();

@@ -13,7 +13,7 @@ namespace Race
 		Vector3 _centerPos;
 		public BuffSlightImpact()
 		{
-			_id = BuffId.SLIGHT_IMAPCT;
+			_id = BUFF_SLIGHTIMPACT;
 			_during = 2f;
 		}
 
@@ -45,7 +45,7 @@ namespace Race
 			// The cap starts at 70% of current speed and drops 5 per second after that.
 			_target_speed = _move.getSpeed () * 0.7f;
 			_move.addExtSpeed (_car.getTarget ().right.normalized * 20);
-			_car.onStart (StartableType.BUFF, _id);
+			_car.onStart (Event.EVENT_ATTACK, _id);
 		}
 
 		public override void disable ()
@@ -54,7 +54,7 @@ namespace Race
 				_move.resume ();
 				_move = null;
 			}
-			_car.onExit (StartableType.BUFF, _id);
+			_car.onExit (Event.EVENT_ATTACK, _id);
 			remFromCar ();
 		}
 	}

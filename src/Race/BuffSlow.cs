@@ -14,7 +14,7 @@ namespace Race
 		CarMoveBase _move;
 		public BuffSlow()
 		{
-			_id = BuffId.SLOW;
+			_id = BUFF_SLOW;
 			_during = 4f;
 		}
 

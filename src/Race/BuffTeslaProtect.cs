@@ -7,7 +7,7 @@ namespace Race
 	{
 		public BuffTeslaProtect()
 		{
-			_id = BuffId.TESLA_PROTECT;
+			_id = BUFF_TESLAPROTECT;
 			_during = 1f;
 		}
 

@@ -12,7 +12,6 @@ using DG.Tweening;
 using UnityEngine;
 using System.Collections.Generic;
 using Common.ResKit;
-using StageConstant;
 
 namespace Race
 {
@@ -97,7 +96,7 @@ namespace Race
 
             // Only item-mode races add these ids; in other modes they have no entry, so play and
             // stop on them return false.
-            if (BusinessManager.Instance._raceBiz._competitionType == CompetitionType.ITEM)
+            if (BusinessManager.Instance._raceBiz._competitionType == StageConstant.CompetitionType.ITEM)
             {
                 _artDic.Add(1048576, createArt(1048576));
                 _artDic.Add(8388608, createArt(8388608));
@@ -414,15 +413,15 @@ namespace Race
             {
                 // param is a physics layer; the road type is stored before the plays, so
                 // getRoadType already holds the new value when they start.
-                case EventType.ROAD_TYPE_CHANGED:
+                case Event.EVENT_CHECK_ROAD:
                     changeRoadType(param);
                     play(2);
                     play(4);
                     break;
-                case EventType.START_DRIFT:
+                case Event.EVENT_DRIFT:
                     // Drift start first runs the road-change case with the same layer, then starts
                     // 8192 in Immediately mode and sets the drift flag.
-                    onStart(EventType.ROAD_TYPE_CHANGED, param);
+                    onStart(Event.EVENT_CHECK_ROAD, param);
                     play(8192, ArtPlayMode.Immediately);
                     _isDrift = true;
                     break;
@@ -447,7 +446,7 @@ namespace Race
             // the side of the car that was hit, then plays 32768.
             switch (eventId)
             {
-                case EventType.ON_COLLISION_ENTER:
+                case Event.EVENT_COLLISION_DETECT:
                     collision = param;
                     play(8);
 
@@ -520,7 +519,7 @@ namespace Race
             // new type and stops 2 and 4. Always returns false.
             switch (eventId)
             {
-                case EventType.START_DRIFT:
+                case Event.EVENT_DRIFT:
                     stop(2);
                     stop(4);
                     stop(8192);
@@ -528,7 +527,7 @@ namespace Race
                     _isDrift = false;
                     break;
 
-                case EventType.ROAD_TYPE_CHANGED:
+                case Event.EVENT_CHECK_ROAD:
                     changeRoadType(param);
                     stop(2);
                     stop(4);
@@ -550,7 +549,7 @@ namespace Race
             {
                 // Collision end stops both collision effects; stop(32768) returns false on cars
                 // without that entry.
-                case EventType.ON_COLLISION_ENTER:
+                case Event.EVENT_COLLISION_DETECT:
                     stop(8);
                     stop(32768);
                     break;

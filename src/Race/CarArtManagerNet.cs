@@ -36,10 +36,10 @@ namespace Race
             // forwards to the road-change case of this same method.
             switch (eventId)
             {
-                case EventType.START_DRIFT:
-                    onStart(EventType.ROAD_TYPE_CHANGED, param);
+                case Event.EVENT_DRIFT:
+                    onStart(Event.EVENT_CHECK_ROAD, param);
                     break;
-                case EventType.ROAD_TYPE_CHANGED:
+                case Event.EVENT_CHECK_ROAD:
                     int layer = (int)param;
                     // Stopping 2 and 4 before changeRoadType and starting them after restarts them
                     // under the new road type; a missing entry is skipped and _state is not
@@ -74,7 +74,7 @@ namespace Race
             // always returns false.
             switch (eventId)
             {
-                case EventType.ROAD_TYPE_CHANGED:
+                case Event.EVENT_CHECK_ROAD:
                     int layer = (int)param;
                     if (_artDic.ContainsKey(2))
                     {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Race;
-using StageConstant;
 using UnityEngine;
 
 namespace Race

@@ -13,6 +13,12 @@ namespace Race {
 			_isAutoDrive = false;
 		}
 
+		protected const float DirContinuousTime = 0.5f;
+		protected const int CONSOLE_TYLE = AudioManager.SOUND_DRIFT;
+		protected const float REVERSE_RETURN_TIME = REVERSE_CD;
+		protected const float MAX_CAR_SPEED = 40f;
+		protected const float OFFSET_WALL = 8f;
+
 		float _collision_timestamp;
 		float _preTime;
 		/// <summary>  是否处于弯道  </summary>
@@ -41,13 +47,13 @@ namespace Race {
 				int itemCode = 0;
 				switch (Singleton<EntityManager>.Instance._ladderEntity._curId) {
 					case 2:
-						itemCode = IdGenerator.AOE_ROCKET_ID;
+						itemCode = ItemBase.ITEM_BOSSY;
 						break;
 					case 1:
-						itemCode = IdGenerator.BLINK_ANGLE_ITEM_ID;
+						itemCode = ItemBase.ITEM_GHOST;
 						break;
 					case 0:
-						itemCode = IdGenerator.EXPLOSIVE_PILE_ID;
+						itemCode = ItemBase.ITEM_RAGE;
 						break;
 				}
 				_specialItem = ItemPool.Instance.pickEmptyItem(itemCode);

@@ -125,7 +125,7 @@ namespace Race
             _nosMObj = _viewObj.Find("bg/nos").gameObject;
 
             _debugDes = _viewObj.Find("bg/des").gameObject;
-            _debugDes.gameObject.transform.Find("Text").GetComponent<Text>().text = Singleton<DaoManager>.Instance._commonDao._commonDic[(short)CommonDao.COMMEN_ID.DEBUG_DES];
+            _debugDes.gameObject.transform.Find("Text").GetComponent<Text>().text = Singleton<DaoManager>.Instance._commonDao._commonDic[CommonDao.GARAGE_DEBUG_DES];
 
             _accText = _viewObj.Find("bg/acc/value").GetComponent<Text>();
             _speedText = _viewObj.Find("bg/maxSpeed/value").GetComponent<Text>();
@@ -444,7 +444,7 @@ namespace Race
             if (Singleton<EntityManager>.Instance._userEntity._propMap[UserConstant.PropType.GOLD] < 175)
             {
                 Singleton<ViewManager>.Instance.getView(ViewConstant.ViewId.STORE);
-                Singleton<CommonViewManager>.Instance.showTip(Singleton<DaoManager>.Instance._commonDao._commonDic[(short)CommonDao.COMMEN_ID.NO_MONEY]);
+                Singleton<CommonViewManager>.Instance.showTip(Singleton<DaoManager>.Instance._commonDao._commonDic[CommonDao.ROLE_GOLD_TIP]);
                 return;
             }
 

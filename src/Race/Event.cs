@@ -34,6 +34,15 @@ namespace Race
 		public const int SHOW_CAR = 22;
 		public const int CHANGE_CAMERA = 23;
 		public const int AUTO_DRIVE = 24;
+		public const int DEMAGE = 25;
+		public const int SPEED_UP = 26;
+		public const int DEAD = 27;
+		public const int DRIFT = EVENT_DRIFT;
+		public const int TURN = EVENT_TURN;
+		public const int CAR_COLLISION_DETECT = EVENT_COLLISION_DETECT;
+		public const int NOS = EVENT_NOS;
+		public const int NOSBAR = EVENT_BARNOS;
+		public const int SHAKE = EVENT_SHAKE;
 		public const int POST_GHOST_PATH = 50;
         public const int RETURN_SETTLE_MAIN_GARAGE = 60;
         public const int GAIN_CAR_RETURANGARAGE = 61;

@@ -23,6 +23,11 @@ namespace Race
         {
         }
 
+        public override float stopDrift()
+        {
+            return 0f;
+        }
+
         public void setGhostRecord(ref GhostRecord record)
         {
             _record = record;

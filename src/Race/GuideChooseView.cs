@@ -51,16 +51,16 @@ namespace Race {
         public void bindEvent() {
             // Both buttons of each card select the same guide type.
             UIHelper.addListener(this._low, delegate {
-                this.changeState(GuideConstant.LOW);
+                this.changeState(GuideEnity.LOWGUIDE);
             });
             UIHelper.addListener(this._low1, delegate {
-                this.changeState(GuideConstant.LOW);
+                this.changeState(GuideEnity.LOWGUIDE);
             });
             UIHelper.addListener(this._hight, delegate {
-                this.changeState(GuideConstant.HIGHT);
+                this.changeState(GuideEnity.HIGHGUIDE);
             });
             UIHelper.addListener(this._hight1, delegate {
-                this.changeState(GuideConstant.HIGHT);
+                this.changeState(GuideEnity.HIGHGUIDE);
             });
 
             UIHelper.addListener(this._affirm, this.confirm);
@@ -71,7 +71,7 @@ namespace Race {
             // Clearing the material shows the confirm button in its normal look once a choice is
             // made.
             this._affirmImage.material = null;
-            if (i == GuideConstant.LOW) {
+            if (i == GuideEnity.LOWGUIDE) {
                 this._highChooseMark.SetActive(false);
                 this._lowChooseMark.SetActive(true);
                 this._text.text = GuideChooseView._lowText;
@@ -82,7 +82,7 @@ namespace Race {
                 this._hightLight.SetActive(false);
                 this._lowLight.SetActive(true);
             }
-            else if (i == GuideConstant.HIGHT) {
+            else if (i == GuideEnity.HIGHGUIDE) {
                 this._highChooseMark.SetActive(true);
                 this._lowChooseMark.SetActive(false);
                 this._hight1.transform.gameObject.SetActive(true);
@@ -98,7 +98,7 @@ namespace Race {
         /// closing.
         /// </summary>
         public void confirm() {
-            if (this._type != GuideConstant.NO_TYPE) {
+            if (this._type != 0) {
                 Singleton<BusinessManager>.Instance._guideBiz.initGuideType(this._type);
                 this.close();
             }

@@ -249,7 +249,7 @@ namespace Race
                 {
                     // Group 1 is the opening tag, group 2 the inner text and group 3 the closing
                     // tag.
-                    Match m = Regex.Match(list2[i], @"(<[^<>]+>)([\w\W]+)(<[^<>]+>)");
+                    System.Text.RegularExpressions.Match m = Regex.Match(list2[i], @"(<[^<>]+>)([\w\W]+)(<[^<>]+>)");
                     for (int n = 0; n < m.Groups[2].Length;n++)
                     {
                         _curList.Add((m.Groups[1].ToString()) + m.Groups[2].ToString()[n] + m.Groups[3].ToString());

@@ -11,24 +11,26 @@ namespace Race
         {
             // The scene callbacks must be registered before any scene loads.
             Singleton<LogicSceneManager>.Instance.init();
-            // The stores exist from the start: the loading screen shows a random tip when it
-            // opens, before step 1, and step 2 reads the device table.
-            Singleton<DaoManager>.Instance.init();
-            Singleton<DaoManager>.Instance._commonDao.loadRandomTipData();
-            // Replies can arrive from the first frames (the heartbeat asks for the marquee at once),
-            // and their handlers hand them to the business modules.
-            Singleton<BusinessManager>.Instance.init();
             // The protocol controllers subscribe to the Http that NetworkManager creates.
             Singleton<NetworkManager>.Instance.init();
             Singleton<ProtocolControllerManager>.Instance.init();
+            // The loading screen shows a random tip as soon as it opens, before step 1, and step 2
+            // reads the device table into the store made here.
+            Singleton<DaoManager>.Instance.init();
+            Singleton<DaoManager>.Instance._commonDao.loadRandomTipData();
+            // Replies can arrive from the first frames (the heartbeat asks for the marquee at once)
+            // and go to the business modules; building those reads the user entity (RaceBiz), so
+            // the entities come first. From step 5 on the save is read into these entities.
+            Singleton<EntityManager>.Instance.init();
+            Singleton<BusinessManager>.Instance.init();
         }
 
         /// <summary>
-        /// Fresh entities: from step 5 on the save (or a new player's defaults) is read into them.
+        /// Stores, entities and business modules are up since launcheGame; nothing is left for
+        /// this step.
         /// </summary>
         public void initStep1()
         {
-            Singleton<EntityManager>.Instance.init();
         }
 
         /// <summary>

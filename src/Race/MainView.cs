@@ -118,11 +118,11 @@ namespace Race {
             // Ladder needs an unlocked function and a network; otherwise a tip is shown and no
             // request is sent. The rank view opens later through EVT_SHOW_RANK_VIEW.
             if (!Singleton<BusinessManager>.Instance._guideBiz.isUnlockFunction(Function.LADDER)) {
-                Singleton<CommonViewManager>.Instance.showTip(Singleton<DaoManager>.Instance._commonDao._commonDic[CommonConstant.CHALLENGE_OPEN_TIP]);
+                Singleton<CommonViewManager>.Instance.showTip(Singleton<DaoManager>.Instance._commonDao._commonDic[CommonDao.LADDER_UNLOCK_TIP]);
                 return;
             }
             if (Application.internetReachability == NetworkReachability.NotReachable) {
-                Singleton<CommonViewManager>.Instance.showTip(Singleton<DaoManager>.Instance._commonDao._commonDic[CommonConstant.PET_NOT_NETWORK]);
+                Singleton<CommonViewManager>.Instance.showTip(Singleton<DaoManager>.Instance._commonDao._commonDic[CommonDao.NOT_NETWORK]);
                 return;
             }
             Singleton<ProtocolControllerManager>.Instance._ladderProtocolController.awardSeason();
@@ -136,7 +136,7 @@ namespace Race {
                 Singleton<ViewManager>.Instance.getView(ViewConstant.ViewId.LICENSE, bundle);
             }
             else {
-                Singleton<CommonViewManager>.Instance.showTip(Singleton<DaoManager>.Instance._commonDao._commonDic[CommonConstant.LICENSE_LOCK_TIP]);
+                Singleton<CommonViewManager>.Instance.showTip(Singleton<DaoManager>.Instance._commonDao._commonDic[CommonDao.LICENSE_UNLOCK_TIP]);
             }
         }
 
@@ -151,7 +151,7 @@ namespace Race {
                 Singleton<ViewManager>.Instance.getView(ViewConstant.ViewId.PERSON, bundle);
             }
             else {
-                Singleton<CommonViewManager>.Instance.showTip(Singleton<DaoManager>.Instance._commonDao._commonDic[CommonConstant.ROLE_LOCK_TIP]);
+                Singleton<CommonViewManager>.Instance.showTip(Singleton<DaoManager>.Instance._commonDao._commonDic[CommonDao.ROLE_UNLOCK_TIP]);
             }
         }
 

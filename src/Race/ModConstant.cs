@@ -12,5 +12,6 @@ namespace Race {
             SHELL = 4,
             AIRMODEL = 5, 
         }
+        public static class CARID { public const short BJD = GameConstant.CarType.BJD; }
     }
 }

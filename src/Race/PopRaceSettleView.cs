@@ -160,7 +160,7 @@ namespace Race
 				PayConstant.ProductId productId = Singleton<BusinessManager>.Instance._payBiz.getCurShowCarProductId();
 				// ZERO means no car is currently on offer; the show counter is only advanced and
 				// saved when one is.
-				if (productId != PayConstant.ProductId.ZERO)
+				if (productId != PayConstant.ProductId.UNKNWON)
 				{
 					Singleton<EntityManager>.Instance._payEntity._showCarIdx++;
 					Singleton<DaoManager>.Instance._payDao.saveData();

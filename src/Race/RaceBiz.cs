@@ -422,17 +422,4 @@ namespace Race
 
     }
 
-    public class TestData
-    {
-        public float _maxSpeed;
-        public float _maxAcc;
-        public float _nosPerformance;
-        public float _operationPerformance;
-        public float _suspParam;
-        public float _accRatio;
-        public float _turnRatio;
-        public float _driftRatio;
-        public float _collisionRatio;
-    }
-
 }

@@ -2,7 +2,6 @@ using SLua;
 using UnityEngine;
 
 using Race.EventConstant;
-using Race.StageConstant;
 
 namespace Race {
     /// <summary>

@@ -486,7 +486,7 @@ namespace Race
 				_inputDir = _view._carDir;
 				// The stuck buff reverses steering, and the camera follows the reversed direction
 				// too.
-				if(_player.hasBuff(BuffBase.GetMask((int)Buff.TYPE_STUCK)))
+				if(_player.hasBuff(BuffBase.GetMask(BuffBase.BUFF_DISTURB)))
 				{
 					_inputDir *= -1;
 				}

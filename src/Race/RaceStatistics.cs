@@ -23,6 +23,7 @@ namespace Race
 		private bool _isNos;
 		private bool _isDir;
 		private float _duringTime;
+		private IEnumerator _nosRoutine, _flyRoutine, _accRoutine; // the running timers, so that stopCoroutine stops them
 		
 		public short[] _nosCount = new short[3];
 		private RaceControllerBase _ctrl;
@@ -268,7 +269,7 @@ namespace Race
 			_nosBeginTime = _eclipse_time;
 			// The coroutine adds 0.1 s after each tick while _isNos holds, so the runtime total
 			// moves in 0.1 s steps.
-			CoroutineTool.startCoroutine(runtimeNosTime());
+			CoroutineTool.startCoroutine(_nosRoutine = runtimeNosTime());
 		}
 		
 		//结束记录氮气时间
@@ -277,7 +278,7 @@ namespace Race
 			_nosEndTime = _eclipse_time;
 			_isNos = false;
 			addValue(StageConstant.ConditionType.NOS_TIME, _nosEndTime - _nosBeginTime);
-			CoroutineTool.stopCoroutine(runtimeNosTime());
+			CoroutineTool.stopCoroutine(_nosRoutine);
 		}
 		
 		//开始矫正
@@ -305,7 +306,7 @@ namespace Race
 		{
 			_isFly = true;
 			_beginFlyTime = _eclipse_time;
-			CoroutineTool.startCoroutine(runtimeFlyTime());
+			CoroutineTool.startCoroutine(_flyRoutine = runtimeFlyTime());
 		}
 		
 		//结束起飞
@@ -314,7 +315,7 @@ namespace Race
 			_isFly = false;
 			_endFlyTime = _eclipse_time;
 			addValue(StageConstant.ConditionType.FLY_TIME, _endFlyTime - _beginFlyTime);
-			CoroutineTool.stopCoroutine(runtimeFlyTime());
+			CoroutineTool.stopCoroutine(_flyRoutine);
 		}
 		
 		//开始加速
@@ -322,7 +323,7 @@ namespace Race
 		{
 			_isAcc = true;
 			_beginAccTime = _eclipse_time;
-			CoroutineTool.startCoroutine(runtimeAccTime());
+			CoroutineTool.startCoroutine(_accRoutine = runtimeAccTime());
 		}
 		
 		//结束加速
@@ -331,7 +332,7 @@ namespace Race
 			_isAcc = false;
 			_endAccTime = _eclipse_time;
 			addValue(StageConstant.ConditionType.ACC_TIME, _endAccTime - _beginAccTime);
-			CoroutineTool.stopCoroutine(runtimeAccTime());
+			CoroutineTool.stopCoroutine(_accRoutine);
 		}
 		
 		//踩到加速板次数

@@ -188,7 +188,7 @@ namespace Race
 		public void refreshView(byte roleId)
 		{
 			_roleId = roleId;
-			BuyRoleModel state = Singleton<BusinessManager>.Instance._roleBiz.roleStates(roleId);
+			BuyRoleModel state = (BuyRoleModel)Singleton<BusinessManager>.Instance._roleBiz.roleStates(roleId);
 			_roleView.refreshBottomTip();
 			// Any state other than these three leaves every panel as it was last set.
 			switch(state)

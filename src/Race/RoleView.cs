@@ -134,15 +134,15 @@ namespace Race{
 			}
 			else if (Singleton<BusinessManager>.Instance._roleBiz.isLimitcombination11())
 			{
-				_roleTip.text = Singleton<DaoManager>.Instance._commonDao._commonDic[(short)CommonData.KEY11];
+				_roleTip.text = Singleton<DaoManager>.Instance._commonDao._commonDic[CommonDao.ROLE_ALL_UNLOCK_LV16_TIP];
 			}
 			else if(Singleton<BusinessManager>.Instance._roleBiz.isLimitcombination())
 			{
-				_roleTip.text = Singleton<DaoManager>.Instance._commonDao._commonDic[(short)CommonData.KEY10];
+				_roleTip.text = Singleton<DaoManager>.Instance._commonDao._commonDic[CommonDao.ROLE_ALL_UNLOCK_LV11_TIP];
 			}
 			else
 			{
-                _roleTip.text = Singleton<DaoManager>.Instance._commonDao._commonDic[(short)CommonData.KEY9];
+                _roleTip.text = Singleton<DaoManager>.Instance._commonDao._commonDic[CommonDao.ROLE_ALL_UNLOCK_TIP];
             }
 		}
 

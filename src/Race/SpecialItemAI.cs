@@ -22,8 +22,8 @@ namespace Race
 				return;
 			}
 			if (_car._specialItem != null) {
-				if (_car._specialItem.getID () == (int)PlayerItemIdType.NIAN_SHOU) {
-					if (itemId == (int)ItemIdType.IT_ICE_ROAD || itemId == (int)ItemIdType.IT_SHELTER) {
+				if (_car._specialItem.getID () == ItemBase.ITEM_RAGE) {
+					if (itemId == ItemBase.ITEM_ICE_ROAD || itemId == ItemBase.ITEM_SHELTER) {
 						_car.useSpecialItem ();
 					}
 				}
@@ -37,7 +37,7 @@ namespace Race
 				return;
 			}
 			if (_car._specialItem != null) {
-				if (_car._specialItem.getID () == (int)PlayerItemIdType.HAN_BING) {
+				if (_car._specialItem.getID () == ItemBase.ITEM_GHOST) {
 					if (buffId == 21 || buffId == 18 || buffId == 17) {
 						addNum++;
 						// Range(0, 100) gives 0 to 99; with a probability of 0.5 the test passes

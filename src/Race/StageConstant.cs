@@ -17,8 +17,10 @@ namespace Race {
             ITEM = 5,
             LICENSE =6,
             GHOST = 7,
-            TEXTBOOK =8
+            TEXTBOOK =8,
+            TRY_DRIVE = 9
         }
+        public enum SpecialItemType { GHOST = 101, GAIN = 102, FURY = 103 }
         //1 RANK ,rank at last (条件码3)   
         //2 DRIFT_METER ,drift distance at all (3)  
         //3 NOS_TIME ,acc time at all (3)

@@ -19,7 +19,7 @@ namespace Race {
   /// value.
   /// </summary>
   public class ScrollerFollowItem {
-    private UI_Control_ScrollFlow parent = null;
+    private CarItemList parent = null;
     [HideInInspector]
     public RectTransform rect = null;
     public Image img = null;
@@ -41,7 +41,7 @@ namespace Race {
     /// dragging any card moves the whole list. It keeps the bg image's starting colour so only
     /// alpha changes later. The parent must already have its curves set.
     /// </summary>
-    public void Init(UI_Control_ScrollFlow _parent) {
+    public void Init(CarItemList _parent) {
       _itemPrefab = MonoSingleton<PrefabPool>.Instance.getObject("UI/Prefab/MainScene/Garage/CarItem").transform;
       this.rect = _itemPrefab.GetComponent<RectTransform>();
       this.img = _itemPrefab.Find("bg").GetComponent<Image>();
@@ -74,7 +74,7 @@ namespace Race {
 
   }
 
-  public class UI_Control_ScrollFlow {
+  public partial class CarItemList {
 
     /// <summary>
     /// Pixels per unit of v: a 100-pixel drag moves every card by 0.1, and PositionCurve output is
@@ -98,10 +98,10 @@ namespace Race {
 
     public RectTransform Rect;
 
-    public List<ScrollerFollowItem> Items;
-    private List<ScrollerFollowItem> GotoFirstItems = new List<ScrollerFollowItem>();
-    private List<ScrollerFollowItem> GotoLaserItems = new List<ScrollerFollowItem>();
-    private List<ScrollerFollowItem> SortValues = new List<ScrollerFollowItem>();
+    public List<GarageCarItem> Items;
+    private List<GarageCarItem> GotoFirstItems = new List<GarageCarItem>();
+    private List<GarageCarItem> GotoLaserItems = new List<GarageCarItem>();
+    private List<GarageCarItem> SortValues = new List<GarageCarItem>();
     public AnimationCurve PositionCurve;
 
     public AnimationCurve ScaleCurve;
@@ -115,17 +115,17 @@ namespace Race {
     public bool _anim = false;
     float v = 0;
     private List<MountData> _mountList;
-    public GarageView _parent;
+    public GarageView _garageView;
     public Transform _scrollView;
     /// <summary>
     /// Finds the CarList container, copies the player's mount records into a list, and reads the
     /// curves from the ICurve in a pooled Drag prefab.
     /// </summary>
-    public UI_Control_ScrollFlow(GarageView view) {
+    public CarItemList(GarageView view) {
       _scrollView = view._viewObj.Find("CarList");
       this.Rect = _scrollView.GetComponent<RectTransform>();
-      Items = new List<ScrollerFollowItem>();
-      _parent = view;
+      Items = new List<GarageCarItem>();
+      _garageView = view;
       _mountList = new List<MountData>(Singleton<DaoManager>.Instance._mountDao._playerls.Values);
       var dragObj = MonoSingleton<PrefabPool>.Instance.getObject("UI/Prefab/MainScene/Garage/Drag");
       var curve = dragObj.GetComponentInChildren<ICurve>();
@@ -133,6 +133,7 @@ namespace Race {
       this.PositionCurve = curve.returnPositionCurve();
       this.ScaleCurve = curve.returnScaleCurve();
       this.ApaCurve = curve.returnScaleCurve();
+      init();
 
     }
 
@@ -142,10 +143,10 @@ namespace Race {
     /// </summary>
     public void Refresh() {
       for (int i = 0; i < _mountList.Count; i++) {
-        ScrollerFollowItem Item = new ScrollerFollowItem();
+        GarageCarItem Item = new GarageCarItem(this, _mountList[i]);
         Items.Add(Item);
-        Item.Init(this);
-        Item.Drag(StartValue + i * AddValue);
+        Item._index = i;
+        Item.drag(StartValue + i * AddValue);
         // Each card with v below 0.55 overwrites Current, so with cards at 0.1, 0.4 and 0.7 the
         // card at 0.4 is kept.
         if (Item.v - 0.5f < 0.05f) {
@@ -163,14 +164,14 @@ namespace Race {
         oh(Current);
       }
     }
-    public ScrollerFollowItem Current = null;
+    public GarageCarItem Current = null;
     #region EventService
     /// <summary>
     /// Backing delegate for MoveEnd, guarded by lock on add and remove, and called with Current
     /// after Refresh and after each snap animation.
     /// </summary>
-    private CallBack<ScrollerFollowItem> oh;
-    public event CallBack<ScrollerFollowItem> MoveEnd {
+    private StageScrollView.CallBack<GarageCarItem> oh;
+    public event StageScrollView.CallBack<GarageCarItem> MoveEnd {
       add {
         lock (this) {
           oh += value;
@@ -201,7 +202,7 @@ namespace Race {
       v = eventData.delta.x * 1f / Width;
       int j = 0;
       for (j = 0; j < Items.Count; j++) {
-        Items[j].Drag(v);
+        Items[j].drag(v);
       }
       Check(v);
     }
@@ -321,7 +322,7 @@ namespace Race {
     /// <summary>
     /// Moves one card to the back of the carousel the same way Check does on a leftward move.
     /// </summary>
-    public void ToLaster(ScrollerFollowItem item) {
+    public void ToLaster(GarageCarItem item) {
       item.v = Items[Items.Count - 1].v + AddValue;
       Items.Remove(item);
       Items.Add(item);
@@ -369,7 +370,7 @@ namespace Race {
           CurrentV = AddV - Vtotal;
         }
         for (int i = 0; i < Items.Count; i++) {
-          Items[i].Drag(CurrentV);
+          Items[i].drag(CurrentV);
           if (Items[i].v - 0.5f < 0.05f) {
             Current = Items[i];
           }

@@ -63,7 +63,7 @@ namespace RaceBase
             int layer = info.collider.gameObject.layer;
             if (layer != LayerManager.LAYER_WALL && layer != LayerManager.LAYER_CAR || this.m_recv == null)
                 return;
-            this.m_recv.onStart(4, (object) info);
+            this.m_recv.onStart(4, info);
         }
 
         public void OnCollisionStay(Collision info) {
@@ -75,7 +75,7 @@ namespace RaceBase
             {
                 if (this.m_recv == null)
                     return;
-                this.m_recv.onEvent(4, (object) info);
+                this.m_recv.onEvent(4, info);
             }
         }
 
@@ -86,7 +86,7 @@ namespace RaceBase
             int layer = info.collider.gameObject.layer;
             if (layer != LayerManager.LAYER_WALL && layer != LayerManager.LAYER_CAR || this.m_recv == null)
                 return;
-            this.m_recv.onExit(4, (object) info);
+            this.m_recv.onExit(4, info);
         }
     }
 }

@@ -88,6 +88,7 @@ namespace UnityEngine
             IEnumerator e = (IEnumerator)Messages.Find(GetType(), methodName)?.Invoke(this, null);
             return e == null ? null : Engine.StartCoroutine(this, e, methodName);
         }
+        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.Root == routine); }
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.MethodName == methodName); }
         public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 

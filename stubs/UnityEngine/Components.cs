@@ -36,11 +36,20 @@ namespace UnityEngine
         }
     }
 
+    public sealed class AnimationState
+    {
+        internal float _start = float.NegativeInfinity;
+        // Each clip lasts one second from its Play.
+        public float normalizedTime { get { return Time.time - _start; } }
+    }
+
     public sealed class Animation : Behaviour
     {
+        readonly Dictionary<string, AnimationState> _states = new Dictionary<string, AnimationState>();
         public bool isPlaying { get; private set; }
+        public AnimationState this[string name] { get { return _states.TryGetValue(name, out AnimationState s) ? s : _states[name] = new AnimationState(); } }
         public bool Play() { isPlaying = true; return true; }
-        public bool Play(string animation) { isPlaying = true; return true; }
+        public bool Play(string animation) { isPlaying = true; this[animation]._start = Time.time; return true; }
         public void Stop() { isPlaying = false; }
     }
 

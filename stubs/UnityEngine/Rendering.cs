@@ -122,6 +122,7 @@ namespace UnityEngine
 
         public void ReadPixels(Rect source, int destX, int destY) { }
         public void Apply() { }
+        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
         public void Compress(bool highQuality) { }
 
         /// <summary>A blank (transparent) PNG image of the texture's size.</summary>
