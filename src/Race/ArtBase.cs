@@ -54,31 +54,18 @@ namespace Race
         /// </summary>
         public virtual bool playParticleNormal(bool isPlay)
         {
-            showObjects(isPlay);
-            for (int i = 0; i < _particle.Count; i++)
-            {
-                ParticleSystem p = _particle[i];
-                if (p == null)
-                {
-                    continue;
-                }
-                if (isPlay)
-                {
-                    p.gameObject.SetActive(true);
-                    p.Play();
-                }
-                else
-                {
-                    p.Stop();
-                }
-            }
-            return true;
+            return playParticles(isPlay, false);
         }
 
         /// <summary>
         /// Like playParticleNormal, but stopping also hides the particles at once.
         /// </summary>
         public virtual bool playParticleImmediately(bool isPlay)
+        {
+            return playParticles(isPlay, true);
+        }
+
+        private bool playParticles(bool isPlay, bool hideOnStop)
         {
             showObjects(isPlay);
             for (int i = 0; i < _particle.Count; i++)
@@ -96,7 +83,10 @@ namespace Race
                 else
                 {
                     p.Stop();
-                    p.gameObject.SetActive(false);
+                    if (hideOnStop)
+                    {
+                        p.gameObject.SetActive(false);
+                    }
                 }
             }
             return true;

@@ -1,5 +1,5 @@
 // Runs the game in the host program, as a player would: a fresh process with its own save folder
-// (RACE_DATA_DIR), fed with host commands, and gives back what it printed.
+// (RACE_DATA_DIR) and no game server unless one is named, fed with host commands, and gives back what it printed.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -8,6 +8,8 @@ namespace Race.Tests
 {
     public sealed class Game : IDisposable
     {
+        /// <summary>The game server's base URL; by default a loopback port where nothing listens.</summary>
+        public string ServerUrl = "http://127.0.0.1:9";
         public readonly string SaveDir = Path.Combine(Path.GetTempPath(), "race-test-" + Guid.NewGuid().ToString("N"));
 
         public string Run(params string[] commands)
@@ -20,6 +22,7 @@ namespace Race.Tests
                 WorkingDirectory = AppContext.BaseDirectory,
             };
             psi.Environment["RACE_DATA_DIR"] = SaveDir;
+            psi.Environment["RACE_SERVER_URL"] = ServerUrl;
             using Process p = Process.Start(psi);
             var stderr = p.StandardError.ReadToEndAsync();
             foreach (string c in commands) p.StandardInput.WriteLine(c);
