@@ -46,19 +46,15 @@ namespace Race
                 return;
             }
             // The engine loads the scene at the end of the frame, destroying every object that is
-            // not kept across loads, this marker too. The new scene is entered once the marker is
-            // gone, so what it builds is not destroyed by the load.
-            GameObject marker = new GameObject("SceneLoadMarker");
-            global::UnityEngine.SceneManagement.SceneManager.LoadScene(name);
-            StartCoroutine(enterWhenLoaded(type, _loadId, marker));
+            // not kept across loads. The new scene is entered once the load is done, so what it
+            // builds is not destroyed by the load.
+            AsyncOperation load = global::UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(name);
+            StartCoroutine(enterWhenLoaded(type, _loadId, load));
         }
 
-        private IEnumerator enterWhenLoaded(SceneType type, int loadId, GameObject marker)
+        private IEnumerator enterWhenLoaded(SceneType type, int loadId, AsyncOperation load)
         {
-            while (marker != null)
-            {
-                yield return null;
-            }
+            yield return load;
             // A later LoadScene made during the wait enters its own scene instead.
             if (loadId == _loadId)
             {

@@ -144,7 +144,15 @@ namespace UnityEngine.SceneManagement
     {
         /// <summary>Loads the scene at the end of the frame: destroys the objects not kept with
         /// DontDestroyOnLoad and builds the objects of the layout file Scenes/&lt;name&gt;.</summary>
-        public static void LoadScene(string sceneName) { Engine.AtEndOfStep(() => Load(sceneName)); }
+        public static void LoadScene(string sceneName) { LoadSceneAsync(sceneName); }
+
+        /// <summary>The same load; the operation is done once the scene is built.</summary>
+        public static AsyncOperation LoadSceneAsync(string sceneName)
+        {
+            AsyncOperation op = new AsyncOperation { isDone = false };
+            Engine.AtEndOfStep(() => { Load(sceneName); op.isDone = true; });
+            return op;
+        }
 
         static void Load(string sceneName)
         {
