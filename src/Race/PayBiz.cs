@@ -417,6 +417,7 @@ namespace Race
 					Singleton<EntityManager>.Instance._payEntity._monthCardEntity._isBuy = true;
 					Singleton<DaoManager>.Instance._payDao.saveData();
 					Singleton<BusinessManager>.Instance._userBiz.addProp(getMonthCardOnceProp());
+					Singleton<BusinessManager>.Instance._userBiz.saveProp();
 					Singleton<EventCenter>.Instance.send(new ViewEvent(ViewConstant.ViewId.STORE, ViewConstant.StoreViewEvent.PAY_MONTHCARD_SUCCESS));
 					Singleton<EventCenter>.Instance.send(new ViewEvent(ViewConstant.ViewId.RESOURCE_BAR, ViewConstant.ResourceBarEvent.REFRESH));
 					Singleton<EventCenter>.Instance.send(new ViewEvent(ViewConstant.ViewId.PERSON, ViewConstant.PersonViewEvent.REFRESH_RESOURCE));

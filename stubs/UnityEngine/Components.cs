@@ -22,7 +22,6 @@ namespace UnityEngine
         AnimatorStateInfo _state;
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public AnimatorUpdateMode updateMode { get; set; }
-        public float speed { get; set; } = 1f;
 
         public void Play(string stateName) { Play(stateName, -1, 0f); }
         public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
@@ -32,7 +31,7 @@ namespace UnityEngine
         // Each state lasts one second.
         void Update()
         {
-            if (_state._name != null) _state.normalizedTime += updateMode == AnimatorUpdateMode.UnscaledTime && Time.timeScale > 0f ? Time.deltaTime / Time.timeScale : Time.deltaTime * speed;
+            if (_state._name != null) _state.normalizedTime += updateMode == AnimatorUpdateMode.UnscaledTime && Time.timeScale > 0f ? Time.deltaTime / Time.timeScale : Time.deltaTime;
         }
     }
 
@@ -86,13 +85,11 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
     }
     public sealed class BoxCollider : Collider
     {
         public Vector3 size { get; set; } = Vector3.one;
-        public Vector3 center { get; set; }
     }
     public sealed class SphereCollider : Collider { public float radius { get; set; } = 0.5f; }
 
@@ -103,16 +100,10 @@ namespace UnityEngine
         public float height { get; set; } = 2f;
         public float radius { get; set; } = 0.5f;
         public float skinWidth { get; set; } = 0.08f;
-        public Vector3 center { get; set; }
-        public bool isGrounded { get { return false; } }
         public CollisionFlags Move(Vector3 motion) { transform.position += motion; return CollisionFlags.None; }
     }
 
-    public sealed class Rigidbody : Component
-    {
-        public bool isKinematic { get; set; }
-        public Vector3 velocity { get; set; }
-    }
+    public sealed class Rigidbody : Component { }
 
     public struct ContactPoint
     {

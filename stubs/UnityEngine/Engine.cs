@@ -72,9 +72,6 @@ namespace UnityEngine
         static readonly List<(MonoBehaviour mb, string method, float time)> s_invokes = new List<(MonoBehaviour, string, float)>();
         static readonly List<Action> s_endOfStep = new List<Action>();
 
-        /// <summary>Frames run so far.</summary>
-        public static int Frame { get; private set; }
-
         /// <summary>Set by Application.Quit; the host ends when it is set.</summary>
         public static bool QuitRequested { get; internal set; }
 
@@ -100,7 +97,6 @@ namespace UnityEngine
         public static void Step(float dt)
         {
             Time.Advance(dt);
-            Frame++;
             Behaviour[] all = s_behaviours.ToArray();
             foreach (Behaviour b in all)
                 if (b.isActiveAndEnabled && !b._started) { b._started = true; Messages.Send(b, "Start"); }

@@ -147,6 +147,7 @@ namespace UnityEngine
             mapped = v;
             if (v == null) return !typeof(Delegate).IsAssignableFrom(type) && (type.IsValueType || type == typeof(string) || typeof(Object).IsAssignableFrom(type));
             if (v is Object o) { if (map.TryGetValue(o, out Object m)) mapped = m; return true; }
+            if (v is AnimationCurve curve) { mapped = new AnimationCurve(curve.keys); return true; }
             if (v is string || type.IsPrimitive || type.IsEnum || (type.IsValueType && !(v is IEnumerable))) return true;
             if (v is Array arr && typeof(Object).IsAssignableFrom(type.GetElementType()))
             {

@@ -71,7 +71,7 @@ namespace UnityEngine
     public class MeshRenderer : Renderer { }
     public sealed class SpriteRenderer : Renderer { public Sprite sprite { get; set; } }
     public sealed class Projector : Behaviour { public Material material { get; set; } }
-    public sealed class Light : Behaviour { public Color color { get; set; } = Color.white; public float intensity { get; set; } = 1f; }
+    public sealed class Light : Behaviour { }
     public sealed class Skybox : Behaviour { public Material material { get; set; } }
     public sealed class ReflectionProbe : Behaviour { }
 

@@ -4,6 +4,7 @@
 // after its path. A scene is built from the layout file "Scenes/<name>".
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -87,6 +88,16 @@ namespace UnityEngine
                 string line = raw.Trim();
                 if (line.Length == 0 || line.StartsWith("#")) continue;
                 string[] parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                int quote = line.IndexOf('"');
+                if (quote >= 0 && quote <= 1)
+                {
+                    // A path with spaces is written in quotes: "a/Image (1)" Image
+                    int end = line.IndexOf('"', quote + 1);
+                    string[] rest = line.Substring(end + 1).Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                    parts = new string[rest.Length + 1];
+                    parts[0] = line.Substring(0, quote) + line.Substring(quote + 1, end - quote - 1);
+                    rest.CopyTo(parts, 1);
+                }
                 bool inactive = parts[0].StartsWith("-");
                 string path = parts[0].TrimStart('-');
                 bool rect = Array.IndexOf(parts, "RectTransform") > 0;
@@ -98,8 +109,10 @@ namespace UnityEngine
                 for (int i = 1; i < parts.Length; i++)
                     if (parts[i] != "RectTransform" && parts[i] != "Transform")
                     {
-                        Type t = FindType(parts[i]);
+                        int brace = parts[i].IndexOf('{');
+                        Type t = FindType(brace < 0 ? parts[i] : parts[i].Substring(0, brace));
                         Component c = (Component)Activator.CreateInstance(t, true);
+                        if (brace >= 0) SetFields(c, parts[i].Substring(brace + 1).TrimEnd('}'));
                         go.AttachComponent(c);
                         if (c is Camera && roots.Contains(go) && go.name == "MainCamera") go.tag = "MainCamera";
                     }
@@ -117,6 +130,29 @@ namespace UnityEngine
             if (parentPath == null) roots.Add(go);
             else go.transform.SetParent(Node(parentPath, rootName, rect, asset, byPath, roots).transform, false);
             return byPath[path] = go;
+        }
+
+        // A component's serialized fields, as a prefab holds them: "Type{Field=value|Field=value}"
+        // (no spaces); an AnimationCurve value is its keys "time,value;time,value" (linear).
+        static void SetFields(Component c, string fields)
+        {
+            foreach (string pair in fields.Split('|'))
+            {
+                string[] kv = pair.Split('=', 2);
+                FieldInfo f = c.GetType().GetField(kv[0], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+                if (f == null) throw new UnityException("Layout names an unknown field: " + c.GetType().Name + "." + kv[0]);
+                if (f.FieldType == typeof(AnimationCurve))
+                {
+                    List<Keyframe> keys = new List<Keyframe>();
+                    foreach (string k in kv[1].Split(';'))
+                    {
+                        string[] tv = k.Split(',');
+                        keys.Add(new Keyframe(float.Parse(tv[0], CultureInfo.InvariantCulture), float.Parse(tv[1], CultureInfo.InvariantCulture), 0f, 0f));
+                    }
+                    f.SetValue(c, new AnimationCurve(keys.ToArray()));
+                }
+                else f.SetValue(c, Convert.ChangeType(kv[1], f.FieldType, CultureInfo.InvariantCulture));
+            }
         }
 
         static Type FindType(string name)

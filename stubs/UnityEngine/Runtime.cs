@@ -57,7 +57,6 @@ namespace UnityEngine
             s_pendingDown.Clear(); s_pendingUp.Clear();
         }
 
-        public static bool GetKey(KeyCode key) { return s_held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return s_up.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return false; }

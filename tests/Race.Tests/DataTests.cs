@@ -113,7 +113,7 @@ namespace Race.Tests
             // A card's propInfo is "once|daily" (PayBiz), each a "type,count;..." map (UserBiz.getPropMap).
             string[] week = XDParseUtil.parseStringArray(payDao._payInfoList.Single(p => p._id == PayConstant.ProductId.WEEK_CARD)._propInfo, '|');
             Assert.Equal(2, week.Length);
-            Assert.Equal(new Dictionary<UserConstant.PropType, int> { { UserConstant.PropType.GOLD, 50 } }, new UserBiz().getPropMap(week[1]));
+            Assert.Equal(new Dictionary<UserConstant.PropType, int> { { UserConstant.PropType.GOLD, 50 }, { UserConstant.PropType.MOD, 20 } }, new UserBiz().getPropMap(week[1]));
             Assert.Equal(new[] { 13, 2 }, XDParseUtil.parseArray<int>("13:2", ':'));
             Assert.Equal(new[] { "2", "4" }, XDParseUtil.parseStringArray("2_4", '_'));
             Assert.Equal(new[] { UserConstant.PropType.GOLD, UserConstant.PropType.MOD }, XDParseUtil.parseArray<UserConstant.PropType>("GOLD,11"));

@@ -1,15 +1,18 @@
 // Stand-in for Unity's Vector3: a 3D float vector with Unity's (left-handed) math, operators and ToString.
 using System.Globalization;
+using System.Runtime.Serialization;
 
 namespace UnityEngine
 {
+    // Saved as JSON by its x, y and z only (its computed properties such as normalized would loop).
+    [DataContract]
     public struct Vector3
     {
         public const float kEpsilon = 1e-5f;
 
-        public float x;
-        public float y;
-        public float z;
+        [DataMember] public float x;
+        [DataMember] public float y;
+        [DataMember] public float z;
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 

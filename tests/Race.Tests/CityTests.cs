@@ -1,0 +1,184 @@
+using System.IO;
+using Xunit;
+
+namespace Race.Tests
+{
+    // Jobs J6-J14: the main city hub (main view buttons, product strip, resource bar, settings,
+    // avatar) and its rewards (sign-in, achievements, the reward pop-up and its garage prompt).
+    public class CityTests
+    {
+        const string Bar = "ResourceBar/ResourceBarView";
+
+        static string[] InCity(params string[] then)
+        {
+            string[] start = { "frames 1200", "click AuditView/Bg/SureBtn", "frames 100" };
+            string[] all = new string[start.Length + then.Length];
+            start.CopyTo(all, 0);
+            then.CopyTo(all, start.Length);
+            return all;
+        }
+
+        static string Prefs(Game game) { return File.ReadAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json")); }
+
+        static void EditPrefs(Game game, string from, string to)
+        {
+            string prefs = Prefs(game);
+            Assert.Contains(from, prefs);
+            File.WriteAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json"), prefs.Replace(from, to));
+        }
+
+        [Fact]
+        public void MainViewButtonsOpenTheirViewsOrShowTheLockTip()
+        {
+            using Game game = new Game();
+            string output = game.Run(InCity("click SignInView/Bg/CloseBtn", "frames 5",
+                "click MainView/BottonBtn/LicenseBtn", "show TipView",
+                "click MainView/BottonBtn/PersonBtn", "show TipView",
+                "click MainView/BottonBtn/RankingBtn", "show TipView",
+                "click MainView/BottonBtn/CompeteBtn", "frames 30", "show UIRoot/UIRoot2D"));
+            Assert.DoesNotContain("Exception", output);
+            int licence = output.IndexOf("TipView/Bg/Text \"Licence locked\"");
+            int drivers = output.IndexOf("TipView/Bg/Text \"Drivers locked\"");
+            int ladder = output.IndexOf("TipView/Bg/Text \"Ladder locked\"");
+            Assert.True(licence > 0 && drivers > licence && ladder > drivers);
+            Assert.Contains("UIRoot/UIRoot2D/LevelView", output.Substring(ladder));
+        }
+
+        [Fact]
+        public void AHeldCarScrollIsRolledIntoACarAndTheStripOpensTheStore()
+        {
+            using Game game = new Game();
+            game.Run(InCity());
+            EditPrefs(game, "\\u0022CAR_SCROLL\\u0022:0", "\\u0022CAR_SCROLL\\u0022:1");
+            string output = game.Run(InCity("show GainPropView", "click GainPropView/Bg/SureBtn/Button", "frames 10",
+                "show GainPropView/Bg/Awards", "click SignInView/Bg/CloseBtn",
+                "click MainView/Product/Mask/ScrollView/ProductItem/ItemIcon", "frames 10", "show UIRoot/UIRoot2D/StoreView"));
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("GainPropView/Bg/SureBtn/Button/Text \"领取\"", output);
+            Assert.Contains("GainPropView/Bg/Awards/Award_Car(Clone)/CarMount", output);
+            Assert.Contains("UIRoot/UIRoot2D/StoreView", output);
+            string prefs = Prefs(game);
+            Assert.Contains("\\u0022CAR_SCROLL\\u0022:0", prefs);
+            Assert.Matches("OwnCars\":\"\\{[^\"]*\\\\u0022[1-9]\\\\u0022:", prefs);
+        }
+
+        [Fact]
+        public void TheResourceBarShowsTheSaveAndItsAssetButtonOpensTheStore()
+        {
+            using Game game = new Game();
+            game.Run(InCity());
+            EditPrefs(game, "\\u0022MOD\\u0022:0", "\\u0022MOD\\u0022:250");
+            string output = game.Run(InCity("click SignInView/Bg/CloseBtn", "show " + Bar,
+                "click " + Bar + "/AssetBg/AssetBtn", "frames 10", "show UIRoot/UIRoot2D/StoreView"));
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("ResourceBarView/AssetBg/num \"250\"", output);
+            Assert.Contains("ResourceBarView/PlayerName \"你\"", output);
+            Assert.Contains("ResourceBarView/Bg/BgMain/InfoBG/LvBg/PlayerLv \"LV. 1\"", output);
+            Assert.Contains("UIRoot/UIRoot2D/StoreView", output);
+        }
+
+        [Fact]
+        public void SoundCanBeTurnedOffAndStaysOff()
+        {
+            using Game game = new Game();
+            string output = game.Run(InCity("click SignInView/Bg/CloseBtn", "click " + Bar + "/SetBg/SetBtn", "frames 20",
+                "show SetDropDown/Sound", "click " + Bar + "/SetDropDown/Sound/SoundBtn", "frames 5", "show SetDropDown/Sound"));
+            Assert.DoesNotContain("Exception", output);
+            int off = output.IndexOf("SetDropDown/Sound/Off");
+            Assert.True(output.IndexOf("SetDropDown/Sound/On") < off && off > 0);
+            Assert.Contains("\"IsPlaySound\":0", Prefs(game));
+            output = game.Run(InCity("click SignInView/Bg/CloseBtn", "click " + Bar + "/SetBg/SetBtn", "frames 20", "show SetDropDown/Sound"));
+            Assert.Contains("SetDropDown/Sound/Off", output);
+            Assert.DoesNotContain("SetDropDown/Sound/On", output);
+        }
+
+        [Fact]
+        public void AboutAndServiceShowTheirTexts()
+        {
+            using Game game = new Game();
+            string output = game.Run(InCity("click SignInView/Bg/CloseBtn", "click " + Bar + "/SetBg/SetBtn", "frames 20",
+                "click " + Bar + "/SetDropDown/About/AboutBtn", "frames 5", "show AboutAndServiceView",
+                "click AboutAndServiceView/Content/CloseBtnBg/CloseBtn", "frames 5",
+                "click " + Bar + "/SetDropDown/Service/ServiceBtn", "frames 5", "show ServiceView"));
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("AboutAndServiceView/Content/TitleBg/Title \"关于\"", output);
+            Assert.Contains("AboutAndServiceView/Content/AboutContent/ScrollView/Content/Text \"About this game\"", output);
+            Assert.Contains("ServiceView/Content/TitleBg/Title \"客服\"", output);
+            Assert.Contains("ServiceView/Content/AboutContent/ScrollView/Content/Text1 \"Service\"", output);
+            Assert.Contains("ServiceView/Content/AboutContent/ScrollView/Content/Text2 \"Service hours\"", output);
+        }
+
+        [Fact]
+        public void AChosenAvatarIsSavedOnConfirm()
+        {
+            using Game game = new Game();
+            game.Run(InCity());
+            EditPrefs(game, "\"HeadPoint\":1", "\"HeadPoint\":3");
+            string info = Bar + "/Bg/BgMain/InfoBG";
+            string output = game.Run(InCity("click SignInView/Bg/CloseBtn", "click " + info + "/PhotoBg/PhotoBtn", "frames 5",
+                "click ChooseBg/ScrollView/Content/Photo1", "click ChooseBg/ConfirmBg/Confirm", "frames 5", "show " + info));
+            Assert.DoesNotContain("Exception", output);
+            Assert.DoesNotContain("InfoBG/ChooseBg/", output);
+            Assert.Contains("\"HeadPoint\":1", Prefs(game));
+        }
+
+        [Fact]
+        public void DayOneOfTheSignInIsAwardedOnceADay()
+        {
+            using Game game = new Game();
+            string output = game.Run(InCity("click SignInView/Bg/Days/Day1/Btn", "frames 10", "show GainPropView", "show " + Bar + "/GoldBg"));
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("GainPropView/Bg/Awards/Award(Clone)/TextBg/Text \"x 100\"", output);
+            Assert.Contains("GoldBg/num \"100\"", output);
+            output = game.Run(InCity("show SignInView", "show " + Bar + "/Reward", "click " + Bar + "/Reward/Reward", "frames 20", "click " + Bar + "/RewardDropDown/Sign",
+                "frames 10", "show SignInView/Bg/Days/Day1", "click SignInView/Bg/Days/Day1/Btn", "click SignInView/Bg/Days/Day2/Btn",
+                "frames 10", "show " + Bar + "/GoldBg"));
+            Assert.DoesNotContain("Exception", output);
+            Assert.True(output.IndexOf("UIRoot2D/SignInView") > output.IndexOf("ResourceBarView/Reward/Tip"));
+            Assert.Contains("SignInView/Bg/Days/Day1/Received", output);
+            Assert.DoesNotContain("GainPropView", output);
+            Assert.Contains("GoldBg/num \"100\"", output);
+            Assert.Contains("\\u0022_signInTimes\\u0022:1", Prefs(game));
+        }
+
+        [Fact]
+        public void AFinishedAchievementIsClaimedOnce()
+        {
+            using Game game = new Game();
+            game.Run(InCity());
+            string prefs = Prefs(game);
+            File.WriteAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json"), prefs.TrimEnd().TrimEnd('}') + ",\"KEY_Gold\":1000}");
+            string[] claim = InCity("click SignInView/Bg/CloseBtn", "click " + Bar + "/Reward/Reward", "frames 20",
+                "click " + Bar + "/RewardDropDown/Achieve", "frames 10", "show AchievementItem/bg",
+                "click AchievementItem/bg/Button", "frames 10", "show GainPropView", "frames 150", "show " + Bar + "/GoldBg");
+            string output = game.Run(claim);
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("AchievementItem/bg/des \"Achievement 5\"", output);
+            Assert.Contains("AchievementItem/bg/Button/Text \"领取\"", output);
+            Assert.Contains("GainPropView/Bg/Awards/Award(Clone)/TextBg/Text \"x 100\"", output);
+            Assert.Contains("GoldBg/num \"100\"", output);
+            Assert.Contains("\\u0022_type\\u0022:5,\\u0022_state\\u0022:2", Prefs(game));
+            output = game.Run(claim);
+            Assert.DoesNotContain("Button/Text \"领取\"", output);
+            Assert.DoesNotContain("GainPropView", output);
+            Assert.Contains("GoldBg/num \"100\"", output);
+        }
+
+        [Fact]
+        public void AWonCarOffersTheWayToTheGarage()
+        {
+            using Game game = new Game();
+            game.Run(InCity());
+            EditPrefs(game, "\\u0022_signInTimes\\u0022:0", "\\u0022_signInTimes\\u0022:6");
+            string output = game.Run(InCity("click SignInView/Bg/Days/Day7/Btn", "frames 10", "show GainPropView/Bg/Awards",
+                "click GainPropView/Bg/SureBtn/Button", "frames 10", "show ReturnGarageView",
+                "click ReturnGarageView/Bg/ConfirmBtn", "frames 30", "show UIRoot/UIRoot2D"));
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("GainPropView/Bg/Awards/Award_Car(Clone)/CarMount/CarDisplay_1/CarPos", output);
+            int prompt = output.IndexOf("ReturnGarageView/Bg/ConfirmBtn");
+            Assert.True(prompt > 0);
+            Assert.Contains("UIRoot/UIRoot2D/GarageView", output.Substring(prompt));
+            Assert.DoesNotContain("ReturnGarageView", output.Substring(output.IndexOf("UIRoot/UIRoot2D/GarageView")));
+        }
+    }
+}

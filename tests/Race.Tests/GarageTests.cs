@@ -1,0 +1,100 @@
+using System.IO;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Race.Tests
+{
+    // Jobs J21-J26: the garage (browse, buy, parts, lottery, tuning) and the drivers.
+    public class GarageTests
+    {
+        // A fresh save: past the audit notice, the guide choice and the sign-in popup, into the garage.
+        static readonly string[] FreshToGarage = { "frames 1200", "click AuditView/Bg/SureBtn", "frames 100", "click GuideChoose/Info/2/CellBtn",
+            "click GuideChoose/Btn/Btn", "frames 5", "click SignInView/Bg/CloseBtn", "frames 20", "click MainView/CloseUp", "frames 100" };
+        static readonly string[] AgainToGarage = { "frames 1200", "click AuditView/Bg/SureBtn", "frames 100", "click SignInView/Bg/CloseBtn",
+            "frames 20", "click MainView/CloseUp", "frames 100" };
+
+        static string[] Then(string[] start, params string[] more)
+        {
+            string[] all = new string[start.Length + more.Length];
+            start.CopyTo(all, 0);
+            more.CopyTo(all, start.Length);
+            return all;
+        }
+
+        static string Prefs(Game game) { return File.ReadAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json")); }
+
+        static void SetProp(Game game, string prop, int value)
+        {
+            string path = Path.Combine(game.SaveDir, "PlayerPrefs.json");
+            File.WriteAllText(path, Regex.Replace(File.ReadAllText(path), "\\\\u0022" + prop + "\\\\u0022:\\d+", "\\u0022" + prop + "\\u0022:" + value));
+        }
+
+        static string OwnCars(Game game) { return Regex.Match(Prefs(game), "\"OwnCars\":\"([^\"]*)\"").Groups[1].Value; }
+
+        static int LastCarId(Game game) { return int.Parse(Regex.Match(Prefs(game), "_carID\\\\u0022:(\\d+)").Groups[1].Value); }
+
+        [Fact]
+        public void TheArrowsBrowseTheCarsAndUseDrivesAnOwnedOne()
+        {
+            using Game game = new Game();
+            string output = game.Run(Then(FreshToGarage, "click GarageView/Right", "frames 100", "show GarageView"));
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("GarageView/CarList/2/bg/valueBg/Value \"2000\"", output);
+            Assert.Contains("GarageView/BuyNode/BuyBtn/icon/Text \"1000\"", output);
+            Assert.DoesNotContain("GarageView/UseBtn", output);
+            SetProp(game, "GOLD", 1000);
+            game.Run(Then(AgainToGarage, "click GarageView/Right", "frames 100", "click GarageView/BuyNode/BuyBtn", "frames 20"));
+            Assert.Equal(1, LastCarId(game));
+
+            output = game.Run(Then(AgainToGarage, "click GarageView/LeftBtn", "frames 100", "show GarageView/UseBtn",
+                "click GarageView/UseBtn", "frames 5", "show GarageView/UseBtn"));
+            Assert.DoesNotContain("Exception", output);
+            int use = output.IndexOf("GarageView/UseBtn/Text \"使用\"");
+            Assert.True(use > 0);
+            Assert.Contains("GarageView/UseBtn/Text \"使用中\"", output.Substring(use));
+            Assert.Equal(0, LastCarId(game));
+        }
+
+        [Fact]
+        public void BuyingACarWithTooLittleGoldOpensTheStoreAndWithEnoughOwnsAndDrivesIt()
+        {
+            using Game game = new Game();
+            string output = game.Run(Then(FreshToGarage, "click GarageView/CarList/1/bg", "frames 60", "click GarageView/BuyNode/BuyBtn", "frames 20", "show"));
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("TipView/Bg/Text \"Not enough gold\"", output);
+            Assert.Contains("UIRoot/UIRoot2D/StoreView", output);
+            Assert.DoesNotContain("\\u00221\\u0022:{", OwnCars(game));
+
+            SetProp(game, "GOLD", 1500);
+            output = game.Run(Then(AgainToGarage, "click GarageView/CarList/1/bg", "frames 60", "click GarageView/BuyNode/BuyBtn", "frames 20", "show"));
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("UIRoot/UIRoot2D/GainPropView", output);
+            Assert.Contains("ResourceBarView/GoldBg/num \"500\"", output);
+            Assert.Contains("\\u00221\\u0022:{", OwnCars(game));
+            Assert.Equal(1, LastCarId(game));
+        }
+
+        [Fact]
+        public void ADriverIsBoughtWithGoldChosenAndLevelledUpToTheLicenceCap()
+        {
+            using Game game = new Game();
+            game.Run(FreshToGarage);
+            string path = Path.Combine(game.SaveDir, "PlayerPrefs.json");
+            // The drivers open once stage 3 is passed: the save marks the function unlocked.
+            File.WriteAllText(path, File.ReadAllText(path).Replace("_function\\u0022:1,\\u0022_isLock\\u0022:false", "_function\\u0022:1,\\u0022_isLock\\u0022:true"));
+            SetProp(game, "GOLD", 5500);
+            const string info = "PersonView/Content/PersonViewBg/PersonInfo/PersonInfo/";
+            string output = game.Run("frames 1200", "click AuditView/Bg/SureBtn", "frames 100", "click SignInView/Bg/CloseBtn", "frames 20",
+                "click MainView/BottonBtn/PersonBtn", "frames 100", "click PersonView/Content/PersonViewBg/PerImg1/PerImg1", "frames 20",
+                "click " + info + "TwoBuy/GoldBg/GoldBtn", "frames 20", "click " + info + "UpGradeBg/UpGrade", "frames 20",
+                "click " + info + "UpGradeBg/UpGrade", "frames 20", "click " + info + "UpGradeBg/UpGrade", "frames 20", "show");
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains(info + "ChooseBg/Choose/Text \"已选择\"", output);
+            Assert.Contains(info + "About/Level/CurrentLv \"<color=#FDEA4AFF>3</color>/20\"", output);
+            Assert.Contains("UpGradeByDriLicense/Tip/TipContent \"当前等级上限为LV.3", output);
+            Assert.Contains("ResourceBarView/GoldBg/num \"0\"", output);
+            Assert.Contains("_curRoleId\\u0022:1,", Prefs(game));
+            Assert.Contains("_roleId\\u0022:1,\\u0022_roleLevel\\u0022:3,\\u0022_isUnLock\\u0022:true", Prefs(game));
+        }
+    }
+}

@@ -1,0 +1,76 @@
+using System.IO;
+using Xunit;
+
+namespace Race.Tests
+{
+    // Jobs J47 (choosing the tutorial type), J48 (guided steps and feature unlocks) and J38 (the
+    // textbook race that the guide script ends).
+    public class GuideTests
+    {
+        static string[] InCity(params string[] then)
+        {
+            string[] start = { "frames 1200", "click AuditView/Bg/SureBtn", "frames 100", "click SignInView/Bg/CloseBtn", "frames 5" };
+            string[] all = new string[start.Length + then.Length];
+            start.CopyTo(all, 0);
+            then.CopyTo(all, start.Length);
+            return all;
+        }
+
+        static string Prefs(Game game) { return File.ReadAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json")); }
+
+        // JSON inside the saved JSON strings has its quotes written as \u0022.
+        static string Q(string json) { return json.Replace("\"", "\\u0022"); }
+
+        [Fact]
+        public void TheLowGuideChosenOnAFreshSaveQueuesTheTextbookRace()
+        {
+            using Game game = new Game();
+            string output = game.Run(InCity("show UIRoot/UIRoot2D/GuideChoose",
+                "click GuideChoose/Info/1/CellBtn", "frames 5", "show GuideChoose/Info/Tip",
+                "click GuideChoose/Btn/Btn", "frames 5", "show UIRoot/UIRoot2D/GuideChoose"));
+            int chosen = output.IndexOf("GuideChoose/Info/Tip \"从来没有玩过赛车类型的游戏");
+            Assert.True(chosen > 0);
+            Assert.Contains("UIRoot/UIRoot2D/GuideChoose/Btn/Btn", output.Substring(0, chosen));
+            Assert.DoesNotContain("UIRoot/UIRoot2D/GuideChoose", output.Substring(chosen));
+            string prefs = Prefs(game);
+            Assert.Contains(Q("\"_unfinish\":[100]"), prefs);
+            Assert.Contains(Q("\"_guideType\":1"), prefs);
+        }
+
+        [Fact]
+        public void TheFirstGuidedStepPointsAtCompeteAndAClickOnItEndsTheStep()
+        {
+            using Game game = new Game();
+            string output = game.Run(InCity("click GuideChoose/Info/2/CellBtn", "click GuideChoose/Btn/Btn", "frames 100",
+                "show UIRoot/UIRoot2D/Guide", "click UIRoot/UIRoot2D/MainView/BottonBtn/CompeteBtn", "frames 10",
+                "show UIRoot/UIRoot2D/Guide"));
+            int step = output.IndexOf("Guide/GuideView/HardDialogue/Text \"Tap Compete to choose your first race\"");
+            Assert.True(step > 0);
+            Assert.Contains("UIRoot/UIRoot2D/Guide/GuideView/Finger", output);
+            int after = output.LastIndexOf("UIRoot/UIRoot2D/Guide\n");
+            Assert.True(after > step);
+            Assert.DoesNotContain("Guide/GuideView", output.Substring(after));
+            string prefs = Prefs(game);
+            Assert.Contains(Q("\"_guideType\":2"), prefs);
+            // Guide 1 is neither pending nor waiting nor archived: it is done.
+            Assert.Contains(Q("\"_unFinishMap\":[],\"_waitMap\":[],\"_waitingArchive\":[]"), prefs);
+        }
+
+        [Fact]
+        public void DriversStayLockedUntilStageThreeIsOpenThenOpen()
+        {
+            using Game game = new Game();
+            string locked = game.Run(InCity("click MainView/BottonBtn/PersonBtn", "show TipView"));
+            Assert.Contains("TipView/Bg/Text \"Drivers locked\"", locked);
+            string prefs = Prefs(game);
+            string stage3 = Q("\"_stageId\":3,\"_isUnlock\":false");
+            Assert.Contains(stage3, prefs);
+            File.WriteAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json"), prefs.Replace(stage3, Q("\"_stageId\":3,\"_isUnlock\":true")));
+            // The unlock is found and saved by the guide's unlock check, and the button no longer
+            // shows the tip but goes on to the drivers' view.
+            string open = game.Run(InCity("click MainView/BottonBtn/PersonBtn", "frames 30", "show TipView"));
+            Assert.DoesNotContain("Drivers locked", open);
+            Assert.Contains(Q("\"_function\":1,\"_isLock\":true"), Prefs(game));
+        }
+    }
+}
