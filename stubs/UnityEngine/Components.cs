@@ -20,18 +20,29 @@ namespace UnityEngine
     public sealed class Animator : Behaviour
     {
         AnimatorStateInfo _state;
+        bool _eventSent;
+        // The clips' animation events, as the prefab holds them: "State:Method;State:Method". Each
+        // is sent to the object's scripts when its state's clip ends.
+        [SerializeField] string events = "";
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public AnimatorUpdateMode updateMode { get; set; }
 
         public void Play(string stateName) { Play(stateName, -1, 0f); }
         public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
-        public void Play(string stateName, int layer, float normalizedTime) { _state = new AnimatorStateInfo { _name = stateName, normalizedTime = normalizedTime }; }
+        public void Play(string stateName, int layer, float normalizedTime) { _state = new AnimatorStateInfo { _name = stateName, normalizedTime = normalizedTime }; _eventSent = false; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return _state; }
 
         // Each state lasts one second.
         void Update()
         {
-            if (_state._name != null) _state.normalizedTime += updateMode == AnimatorUpdateMode.UnscaledTime && Time.timeScale > 0f ? Time.deltaTime / Time.timeScale : Time.deltaTime;
+            if (_state._name == null) return;
+            _state.normalizedTime += updateMode == AnimatorUpdateMode.UnscaledTime && Time.timeScale > 0f ? Time.deltaTime / Time.timeScale : Time.deltaTime;
+            if (_state.normalizedTime < 1f || _eventSent) return;
+            _eventSent = true;
+            foreach (string e in events.Split(';'))
+                if (e.StartsWith(_state._name + ":"))
+                    foreach (Component c in gameObject._components.ToArray())
+                        if (c is MonoBehaviour) Messages.Send(c, e.Substring(_state._name.Length + 1));
         }
     }
 

@@ -96,5 +96,57 @@ namespace Race.Tests
             Assert.Contains("_curRoleId\\u0022:1,", Prefs(game));
             Assert.Contains("_roleId\\u0022:1,\\u0022_roleLevel\\u0022:3,\\u0022_isUnLock\\u0022:true", Prefs(game));
         }
+
+        static int Shown(string output, string field, int nth)
+        {
+            MatchCollection m = Regex.Matches(output, "CarInfo/infoNode/" + field + "/Value \"(-?\\d+)\"");
+            return int.Parse(m[nth].Groups[1].Value);
+        }
+
+        [Fact]
+        public void AWonPartIsFittedRaisingTheFiguresAndResetTakesItOff()
+        {
+            using Game game = new Game();
+            game.Run(FreshToGarage);
+            string path = Path.Combine(game.SaveDir, "PlayerPrefs.json");
+            File.WriteAllText(path, File.ReadAllText(path).Replace("\\u0022EMPENNAGE\\u0022:[]", "\\u0022EMPENNAGE\\u0022:[1]"));
+            string output = game.Run(Then(AgainToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/ModBtn", "frames 100",
+                "click ModNode/EmpennageBtn", "frames 5", "show CarInfo/infoNode", "click Content/ModItem", "click Content/ModItem/UseBtn", "frames 5",
+                "show CarInfo/infoNode"));
+            Assert.DoesNotContain("Exception", output);
+            Assert.True(Shown(output, "MaxSpeed", 1) > Shown(output, "MaxSpeed", 0));
+            Assert.True(Shown(output, "Acc", 1) > Shown(output, "Acc", 0));
+            Assert.Contains("_carEmpennage\\u0022:1", OwnCars(game));
+            Assert.Matches("LastCar\":\"[^\"]*_carEmpennage\\\\u0022:1,", Prefs(game));
+
+            output = game.Run(Then(AgainToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/ModBtn", "frames 100",
+                "click ModNode/EmpennageBtn", "frames 5", "show CarInfo/infoNode", "click ViewNode/ModNode/resetBtn", "frames 5", "show CarInfo/infoNode"));
+            Assert.DoesNotContain("Exception", output);
+            Assert.True(Shown(output, "MaxSpeed", 1) < Shown(output, "MaxSpeed", 0));
+            Assert.Contains("_carEmpennage\\u0022:0", OwnCars(game));
+        }
+
+        [Fact]
+        public void TheLotteryBoxSellsATicketForModPointsOrSendsToTheStore()
+        {
+            using Game game = new Game();
+            string[] toBox = { "click GarageView/NearBtn", "frames 50", "click GarageView/ModBtn", "frames 100", "click ModNode/EmpennageBtn", "frames 5",
+                "click ViewNode/ModNode/LotteryBtn", "frames 20", "show OpenBoxView", "click OpenBoxView/BG/BuyBtn", "frames 10", "show" };
+            string output = game.Run(Then(FreshToGarage, toBox));
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("OpenBoxView/BG/BuyBtn/Icon/Text \"x100\"", output);
+            Assert.Contains("OpenBoxView/BG/RewardPool/Lotteryinfo \"未获得改装件x12\"", output);
+            Assert.Contains("UIRoot/UIRoot2D/StoreView", output);
+
+            SetProp(game, "MOD", 250);
+            output = game.Run(Then(AgainToGarage, toBox));
+            Assert.DoesNotContain("Exception", output);
+            Assert.DoesNotContain("UIRoot/UIRoot2D/StoreView", output);
+            Assert.Contains("OpenBoxView/BG/Icon/Text \"x1\"", output);
+            Assert.Contains("OpenBoxView/BG/BuyBtn/Icon/Text \"x200\"", output);
+            Assert.Contains("OpenBoxView/BG/RawImage/lotteryBtn", output);
+            Assert.Contains("ResourceBarView/AssetBg/num \"150\"", output);
+            Assert.Contains("EXTRACT_SCROLL\\u0022:1,", Prefs(game));
+        }
     }
 }
