@@ -23,7 +23,10 @@ namespace UnityEngine.UI
 
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
 
-        public virtual Material material { get { return m_Material; } set { m_Material = value; } }
+        public virtual Material material { get { return m_Material != null ? m_Material : defaultMaterial; } set { m_Material = value; } }
+        // Unity's shared default UI material, handed out while no material is set.
+        static Material s_DefaultMaterial;
+        public virtual Material defaultMaterial { get { return s_DefaultMaterial ??= new Material((Shader)null) { name = "Default UI Material" }; } }
 
         public virtual bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
 

@@ -114,7 +114,7 @@ namespace UnityEngine
                         Component c = (Component)Activator.CreateInstance(t, true);
                         if (brace >= 0) SetFields(c, parts[i].Substring(brace + 1).TrimEnd('}'));
                         go.AttachComponent(c);
-                        if (c is Camera && roots.Contains(go) && go.name == "MainCamera") go.tag = "MainCamera";
+                        if (c is Camera && (roots.Contains(go) && go.name == "MainCamera" || go.transform.parent?.name == "MainCamera")) go.tag = "MainCamera";
                     }
             return roots;
         }

@@ -97,6 +97,8 @@ namespace UnityEngine
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == _parent) return;
+            // As in Unity, a transform never becomes its own parent or the child of a descendant.
+            for (Transform a = p; a != null; a = a._parent) if (a == this) return;
             bool wasLive = gameObject.Live;
             Vector3 pos = position; Quaternion rot = rotation; Vector3 scale = lossyScale;
             _parent?._children.Remove(this);

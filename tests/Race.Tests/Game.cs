@@ -24,13 +24,13 @@ namespace Race.Tests
             psi.Environment["RACE_DATA_DIR"] = SaveDir;
             psi.Environment["RACE_SERVER_URL"] = ServerUrl;
             using Process p = Process.Start(psi);
+            var stdout = p.StandardOutput.ReadToEndAsync();
             var stderr = p.StandardError.ReadToEndAsync();
             foreach (string c in commands) p.StandardInput.WriteLine(c);
             p.StandardInput.WriteLine("quit");
             p.StandardInput.Close();
-            string output = p.StandardOutput.ReadToEnd();
-            if (!p.WaitForExit(120000)) { p.Kill(); throw new TimeoutException(output); }
-            return output + stderr.Result;
+            if (!p.WaitForExit(120000)) { p.Kill(true); throw new TimeoutException("The game did not quit within 2 minutes."); }
+            return stdout.Result + stderr.Result;
         }
 
         public void Dispose() { if (Directory.Exists(SaveDir)) Directory.Delete(SaveDir, true); }

@@ -1,0 +1,322 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.Json.Nodes;
+using Xunit;
+
+namespace Race.Tests
+{
+    // Jobs J15, J16, J40-J46: the online ladder and the server's mail and notices, played against
+    // the game-server stand-in (stubs/GameServer) on a free loopback port; without a server the
+    // views show the game's no-network tip.
+    public class ServerTests
+    {
+        const string Bar = "ResourceBar/ResourceBarView";
+        const string Hub = "ManyPeopleRankView/ManyPeopleRankBg";
+        const string Wait = "frames 1000";
+        // Matching answered and the race scene loaded (3 s after the answer); the race itself is not run.
+        const string Race = "frames 260";
+
+        // A started game server stand-in with its state file in the game's save folder.
+        sealed class Server : IDisposable
+        {
+            public readonly string Url;
+            public readonly string StatePath;
+            readonly int _port;
+            Process _process;
+
+            public Server(Game game)
+            {
+                TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                _port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+                Url = "http://127.0.0.1:" + _port;
+                Directory.CreateDirectory(game.SaveDir);
+                StatePath = Path.Combine(game.SaveDir, "server-state.json");
+                game.ServerUrl = Url;
+                Start();
+            }
+
+            public void Start()
+            {
+                ProcessStartInfo psi = new ProcessStartInfo("dotnet", "\"" + Dll() + "\" " + _port) { RedirectStandardOutput = true, RedirectStandardError = true };
+                psi.Environment["RACE_SERVER_STATE"] = StatePath;
+                _process = Process.Start(psi);
+                string line = _process.StandardOutput.ReadLine();
+                Assert.Equal("listening on " + Url + "/", line);
+                _process.StandardError.ReadToEndAsync();
+                _process.StandardOutput.ReadToEndAsync();
+            }
+
+            public void Stop()
+            {
+                if (_process == null) return;
+                _process.Kill();
+                _process.WaitForExit();
+                _process.Dispose();
+                _process = null;
+            }
+
+            public JsonNode State() { return JsonNode.Parse(File.ReadAllText(StatePath)); }
+
+            // Ends the running season: its end is moved into the past and the server restarted.
+            public void EndSeason()
+            {
+                Stop();
+                JsonNode state = State();
+                state["season"]["end"] = DateTime.Now.AddMinutes(-1).ToString("s");
+                File.WriteAllText(StatePath, state.ToJsonString());
+                Start();
+            }
+
+            public void Dispose() { Stop(); }
+
+            static string Dll()
+            {
+                string dir = AppContext.BaseDirectory;
+                string[] candidates =
+                {
+                    // --artifacts-path layout: bin/Race.Tests/<config>/ beside bin/GameServer/<config>/
+                    Path.Combine(dir, "..", "..", "GameServer", new DirectoryInfo(dir).Name, "GameServer.dll"),
+                    // default layout: tests/Race.Tests/bin/<Config>/net10.0/
+                    Path.Combine(dir, "..", "..", "..", "..", "..", "stubs", "GameServer", "bin", new DirectoryInfo(dir).Parent.Name, "net10.0", "GameServer.dll"),
+                };
+                foreach (string c in candidates) if (File.Exists(c)) return Path.GetFullPath(c);
+                throw new FileNotFoundException("GameServer.dll not built", candidates[0]);
+            }
+        }
+
+        static string[] InCity(params string[] then)
+        {
+            string[] start = { "frames 1200", "click AuditView/Bg/SureBtn", "frames 100", "click SignInView/Bg/CloseBtn" };
+            string[] all = new string[start.Length + then.Length];
+            start.CopyTo(all, 0);
+            then.CopyTo(all, start.Length);
+            return all;
+        }
+
+        static string[] InHub(params string[] then)
+        {
+            string[] open = { "click MainView/BottonBtn/RankingBtn", Wait };
+            string[] all = new string[open.Length + then.Length];
+            open.CopyTo(all, 0);
+            then.CopyTo(all, open.Length);
+            return InCity(all);
+        }
+
+        static string PrefsPath(Game game) { return Path.Combine(game.SaveDir, "PlayerPrefs.json"); }
+
+        static void EditPrefs(Game game, string from, string to)
+        {
+            string prefs = File.ReadAllText(PrefsPath(game));
+            Assert.Contains(from, prefs);
+            File.WriteAllText(PrefsPath(game), prefs.Replace(from, to));
+        }
+
+        static string Pref(Game game, string key) { return (string)JsonNode.Parse(File.ReadAllText(PrefsPath(game)))[key]?.ToString(); }
+
+        static string Q(string s) { return s.Replace("\"", "\\u0022"); }
+
+        // A save that has reached the ladder: the city was entered once, the tutorial type chosen
+        // and its guides done, the ladder function unlocked and the first driver unlocked (as the
+        // role guide does).
+        static void LadderSave(Game game)
+        {
+            game.Run(InCity());
+            EditPrefs(game, Q("\"_function\":3,\"_isLock\":false"), Q("\"_function\":3,\"_isLock\":true"));
+            EditPrefs(game, Q("\"_guideType\":0"), Q("\"_guideType\":2"));
+            EditPrefs(game, Q("\"_roleId\":0,\"_roleLevel\":1,\"_isUnLock\":false"), Q("\"_roleId\":0,\"_roleLevel\":1,\"_isUnLock\":true"));
+            // The tutorial's guides are done by then (the mail pop-up waits for that).
+            JsonNode prefs = JsonNode.Parse(File.ReadAllText(PrefsPath(game)));
+            JsonNode guide = JsonNode.Parse((string)prefs["GuideInfo"]);
+            guide["_unfinish"] = new JsonArray();
+            guide["_unFinishMap"] = new JsonArray();
+            guide["_waitMap"] = new JsonArray();
+            prefs["GuideInfo"] = guide.ToJsonString();
+            File.WriteAllText(PrefsPath(game), prefs.ToJsonString());
+        }
+
+        // The ladder save after the first ladder visit: a nickname picked, checked and archived.
+        static string Archived(Game game)
+        {
+            LadderSave(game);
+            game.Run(InHub("click RandomNBg/RandomBtn", "click RandomNBg/ConfirmBtn", Wait));
+            string name = Pref(game, "PlayerName");
+            Assert.NotEqual("你", name);
+            return name;
+        }
+
+        [Fact]
+        public void TheLadderHubAsksTheSeasonFirstAndShowsItWithTheNamePrompt()
+        {
+            using Game game = new Game();
+            using Server server = new Server(game);
+            LadderSave(game);
+            string output = game.Run(InHub("show " + Hub, "show RandomNameView"));
+            Assert.DoesNotContain("Exception", output);
+            JsonNode season = server.State()["season"];
+            Assert.Matches(Hub + "/RightAbout/Time \"" + @"\d{4}\.\d\d\.\d\d \d\d:\d\d-\d{4}\.\d\d\.\d\d \d\d:\d\d" + "\"", output);
+            Assert.Contains(Hub + "/LeftAbout/Level \"Bronze\"", output);
+            Assert.Contains(Hub + "/LeftAbout/Score \"0\"", output);
+            Assert.Contains("UIRoot/UIRoot2D/RandomNameView/RandomNBg/ConfirmBtn", output);
+            Assert.Equal(1, (int)season["id"]);
+        }
+
+        [Fact]
+        public void APickedNicknameIsCheckedArchivedAndKept()
+        {
+            using Game game = new Game();
+            using Server server = new Server(game);
+            string name = Archived(game);
+            JsonNode player = server.State()["players"]["desktop-vm"];
+            Assert.True((bool)player["archived"]);
+            Assert.Equal(name, (string)player["nikeName"]);
+            Assert.Equal(14, ((string)player["carStatus"]).Split(';').Length);
+            Assert.Equal("0", Pref(game, "IsFirstRanking"));
+            string output = game.Run(InHub("show " + Hub + "/Top", "show RandomNameView"));
+            Assert.Contains(Hub + "/Top/Name \"" + name + "\"", output);
+            Assert.DoesNotContain("RandomNameView/RandomNBg", output);
+        }
+
+        [Fact]
+        public void MatchingFindsFiveOpponentsAndStartsTheLadderRace()
+        {
+            using Game game = new Game();
+            using Server server = new Server(game);
+            Archived(game);
+            string output = game.Run(InHub("click " + Hub + "/ButtomBtns/MatchBtn/Btn", "frames 60", "show WaitView", "frames 200", "show"));
+            Assert.Contains("WaitView/Text \"Starting in 2\"", output);
+            Assert.Contains("匹配接收到下行", output);
+            Assert.Contains("\nJust4Test", output);
+            JsonNode ladder = JsonNode.Parse(Pref(game, "LadderEntity"));
+            JsonArray npcs = ladder["_curData"]["_NPCList"].AsArray();
+            Assert.True(npcs.Count >= 5);
+        }
+
+        [Fact]
+        public void ASupplyItemIsBoughtWithGoldBeforeTheMatch()
+        {
+            using Game game = new Game();
+            using Server server = new Server(game);
+            Archived(game);
+            EditPrefs(game, Q("\"GOLD\":0"), Q("\"GOLD\":500"));
+            JsonNode prefs = JsonNode.Parse(File.ReadAllText(PrefsPath(game)));
+            prefs["IS_HAS_ENABLE_SEPCIAL"] = 1;
+            File.WriteAllText(PrefsPath(game), prefs.ToJsonString());
+            string output = game.Run(InHub("click " + Hub + "/ButtomBtns/MatchBtn/Btn", "frames 5", "click SupplyBg/Item1/Image",
+                "show SupplyView/SupplyBg/Item1", "show SupplyView/SupplyBg/Gold", "click SupplyBg/Next", Race, "show"));
+            Assert.Contains("SupplyBg/Item1/Num \"x1\"", output);
+            Assert.Contains("SupplyBg/Gold/Num \"400\"", output);
+            Assert.Contains("匹配接收到下行", output);
+            Assert.Contains("\nJust4Test", output);
+            Assert.Contains(Q("\"GOLD\":400"), File.ReadAllText(PrefsPath(game)));
+        }
+
+        [Fact]
+        public void TheLeaderboardListsTheArchivedPlayers()
+        {
+            using Game game = new Game();
+            using Server server = new Server(game);
+            string name = Archived(game);
+            string output = game.Run(InHub("click " + Hub + "/Top/RankBtn/Btn", Wait, "click RankingList/RefreshBtn", Wait, "show RankingList"));
+            string item = "RankingList/RankingList/ScrollView/ScrollRect/Content/TopRankItem";
+            Assert.Contains(item + "/Rank \"1\"", output);
+            Assert.Contains(item + "/Name \"" + name + "\"", output);
+            Assert.Contains(item + "/Level \"Bronze\"", output);
+            Assert.Contains("RankingList/PlayerComInfo/Name \"" + name + "\"", output);
+        }
+
+        [Fact]
+        public void TheLadderInfoPopUpsOpenAndClose()
+        {
+            using Game game = new Game();
+            using Server server = new Server(game);
+            Archived(game);
+            string output = game.Run(InHub(
+                "click " + Hub + "/ButtomBtns/LevelBtn/Btn", "frames 5", "show Level", "click Level/Close/CloseBtn", "frames 20",
+                "click " + Hub + "/Top/ReacentRecordBtn/Btn", "frames 5", "show ReacentRecord", "click ReacentRecord/Close/CloseBtn", "frames 20",
+                "click " + Hub + "/Top/RewardBtn/Btn", "frames 5", "show Reward", "click Reward/Close/CloseBtn", "frames 20",
+                "click " + Hub + "/Top/RuleBtn/Btn", "frames 5", "show Rule", "click Rule/Close/CloseBtn", "frames 20",
+                "click " + Hub + "/Top/ItemBtn/Btn", "frames 5", "show Explain", "click Content/CloseBtnBg/CloseBtn", "frames 20",
+                "show UIRoot/UIRoot2D"));
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("Content/LevelType1/Name \"Bronze\"", output);
+            Assert.Contains("ReacentRecord/ReacentRecord/ScrollView", output);
+            Assert.Contains("Reward/text/ScrollView/Content/Text \"第1名", output);
+            Assert.Contains("Content/Content/Text \"Ladder rules\"", output);
+            Assert.Contains("ScrollView/Content/Text \"Item help\"", output);
+            string after = output.Substring(output.LastIndexOf("\nUIRoot/UIRoot2D\n"));
+            foreach (string view in new[] { "Level", "ReacentRecord", "Reward", "Rule", "Explain" })
+                Assert.DoesNotContain("UIRoot/UIRoot2D/" + view + "\n", after);
+        }
+
+        // A ladder race that was started and left counts at the next ladder visit (RANK_SETTLE), so
+        // the player is ranked when the season ends.
+        static string RankedInEndedSeason(Game game, Server server)
+        {
+            string name = Archived(game);
+            game.Run(InHub("click " + Hub + "/ButtomBtns/MatchBtn/Btn", Race));
+            game.Run(InHub());
+            Assert.Equal(1, (int)server.State()["players"]["desktop-vm"]["lastSettleSeason"]);
+            server.EndSeason();
+            return name;
+        }
+
+        [Fact]
+        public void ASeasonRewardMailIsGrantedOnce()
+        {
+            using Game game = new Game();
+            using Server server = new Server(game);
+            RankedInEndedSeason(game, server);
+            string output = game.Run(InCity(Wait, "show Message", "click Message/Button", Wait, "show " + Bar + "/GoldBg", "show Message"));
+            Assert.Contains("Message/Info/Item1/Num \"2000\"", output);
+            Assert.Contains(Bar + "/GoldBg/num \"2,000\"", output);
+            output = game.Run(InCity(Wait, "show Message", "show " + Bar + "/GoldBg"));
+            Assert.DoesNotContain("UIRoot/UIRoot2D/Message", output);
+            Assert.Contains(Bar + "/GoldBg/num \"2,000\"", output);
+            Assert.True((bool)server.State()["rewards"][0]["claimed"]);
+        }
+
+        [Fact]
+        public void TheSeasonResultsListTheRankedPlayersAfterTheSeason()
+        {
+            using Game game = new Game();
+            using Server server = new Server(game);
+            string[] activity = { "click " + Bar + "/Reward/Reward", "frames 20", "click " + Bar + "/RewardDropDown/Activity", Wait };
+            string name = Archived(game);
+            string output = game.Run(InCity(activity[0], activity[1], activity[2], "frames 40", "show TipView", "frames 40", "show TipView", "frames 40", "show TipView"));
+            Assert.Contains("TipView/Bg/Text \"活动未开启\"", output);
+            game.Run(InHub("click " + Hub + "/ButtomBtns/MatchBtn/Btn", Race));
+            game.Run(InHub());
+            server.EndSeason();
+            output = game.Run(InCity(activity[0], activity[1], activity[2], activity[3], "show LadderInfoView"));
+            Assert.Contains("LadderInfoItem/Name \"" + name + "\"", output);
+            Assert.Contains("LadderInfoItem/Rank \"1\"", output);
+        }
+
+        [Fact]
+        public void TheMarqueeShowsTheServersNotices()
+        {
+            using Game game = new Game();
+            using Server server = new Server(game);
+            string name = Archived(game);
+            game.Run(InCity());
+            string output = game.Run(InCity(Wait, "show Marquee"));
+            Assert.Matches("Marquee/BG/Text \".*" + name + ".*玩家登录\"", output);
+        }
+
+        [Fact]
+        public void WithoutAServerTheLadderShowsTheNoNetworkTip()
+        {
+            using Game game = new Game();
+            LadderSave(game);
+            string output = game.Run(InCity("click MainView/BottonBtn/RankingBtn", "frames 40", "show TipView", "frames 40", "show TipView", "frames 40", "show UIRoot/UIRoot2D"));
+            Assert.Contains("TipView/Bg/Text \"No network\"", output);
+            Assert.DoesNotContain("ManyPeopleRankView", output);
+            Assert.DoesNotContain("WaitView", output.Substring(output.LastIndexOf("\nUIRoot/UIRoot2D\n")));
+        }
+    }
+}
