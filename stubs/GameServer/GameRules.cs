@@ -147,20 +147,7 @@ namespace GameServer
             List<PlayerRecord> ranked = ladder();
             for (int i = 0; i < ranked.Count && i < LADDER_TOP_COUNT; i++)
             {
-                PlayerRecord record = ranked[i];
-                LadderTopList.LadderTopListItem item = new LadderTopList.LadderTopListItem();
-                item.machineId = record.machineId;
-                item.nikeName = record.nikeName;
-                item.carStatus = record.carStatus;
-                item.grading = record.grading;
-                item.integral = record.integral;
-                item.level = record.level;
-                item.licence = record.licence;
-                item.portrait = record.portrait;
-                item.prValue = record.prValue;
-                item.status = record.status;
-                item.rank = i + 1;
-                response.topLists.Add(item);
+                response.topLists.Add(topListItem(ranked[i], i + 1));
             }
             return response;
         }
@@ -204,21 +191,26 @@ namespace GameServer
             int index = ranked.IndexOf(record);
             if (index >= 0)
             {
-                LadderTopList.LadderTopListItem item = new LadderTopList.LadderTopListItem();
-                item.machineId = record.machineId;
-                item.nikeName = record.nikeName;
-                item.carStatus = record.carStatus;
-                item.grading = record.grading;
-                item.integral = record.integral;
-                item.level = record.level;
-                item.licence = record.licence;
-                item.portrait = record.portrait;
-                item.prValue = record.prValue;
-                item.status = record.status;
-                item.rank = index + 1;
-                response.topLists.Add(item);
+                response.topLists.Add(topListItem(record, index + 1));
             }
             return response;
+        }
+
+        private static LadderTopList.LadderTopListItem topListItem(PlayerRecord record, int rank)
+        {
+            LadderTopList.LadderTopListItem item = new LadderTopList.LadderTopListItem();
+            item.machineId = record.machineId;
+            item.nikeName = record.nikeName;
+            item.carStatus = record.carStatus;
+            item.grading = record.grading;
+            item.integral = record.integral;
+            item.level = record.level;
+            item.licence = record.licence;
+            item.portrait = record.portrait;
+            item.prValue = record.prValue;
+            item.status = record.status;
+            item.rank = rank;
+            return item;
         }
 
         /// <summary>

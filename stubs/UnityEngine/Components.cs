@@ -98,9 +98,11 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
     }
+    // A box in its transform's local space; the one shape Physics.Raycast tests.
     public sealed class BoxCollider : Collider
     {
-        public Vector3 size { get; set; } = Vector3.one;
+        public Vector3 size = Vector3.one;
+        public Vector3 center;
     }
     public sealed class SphereCollider : Collider { public float radius { get; set; } = 0.5f; }
 
@@ -130,12 +132,50 @@ namespace UnityEngine
         public Transform transform { get { return collider?.transform; } }
     }
 
+    // No simulation: a ray hits only the enabled BoxColliders of active objects on a layer in the mask
+    // (a layout places them, e.g. a race track's road); the nearest hit within maxDistance is reported.
     public static class Physics
     {
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default(RaycastHit); return false; }
+        const int DefaultRaycastLayers = ~(1 << 2);
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) { return Raycast(origin, direction, out hitInfo, maxDistance, DefaultRaycastLayers); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, DefaultRaycastLayers); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask); }
+
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        {
+            hitInfo = default(RaycastHit);
+            Vector3 dir = direction.normalized;
+            bool hit = false;
+            foreach (GameObject go in Engine.AllObjects())
+            {
+                if (!go.Live || (layerMask & (1 << go.layer)) == 0) continue;
+                foreach (Component c in go._components)
+                {
+                    BoxCollider box = c as BoxCollider;
+                    if (box == null || !box.enabled) continue;
+                    // Slab test in the box's local space; t stays a world distance along dir.
+                    Matrix4x4 toLocal = go.transform.localToWorldMatrix.inverse;
+                    Vector3 lo = toLocal.MultiplyPoint3x4(origin) - box.center, ld = toLocal.MultiplyVector(dir);
+                    float[] o = { lo.x, lo.y, lo.z }, d = { ld.x, ld.y, ld.z }, half = { box.size.x * 0.5f, box.size.y * 0.5f, box.size.z * 0.5f };
+                    float near = 0f, far = maxDistance;
+                    int axis = -1;
+                    for (int i = 0; i < 3 && near <= far; i++)
+                    {
+                        if (d[i] == 0f) { if (o[i] < -half[i] || o[i] > half[i]) near = far + 1f; continue; }
+                        float t1 = (-half[i] - o[i]) / d[i], t2 = (half[i] - o[i]) / d[i];
+                        if (Math.Min(t1, t2) > near) { near = Math.Min(t1, t2); axis = i; }
+                        far = Math.Min(far, Math.Max(t1, t2));
+                    }
+                    if (near > far || axis < 0 || hit && near >= hitInfo.distance) continue;
+                    float side = d[axis] > 0f ? -1f : 1f;
+                    Vector3 n = axis == 0 ? new Vector3(side, 0f, 0f) : axis == 1 ? new Vector3(0f, side, 0f) : new Vector3(0f, 0f, side);
+                    hitInfo = new RaycastHit { point = origin + dir * near, normal = go.transform.rotation * n, distance = near, collider = box };
+                    hit = true;
+                }
+            }
+            return hit;
+        }
     }
 
     // Android's Java bridge: on a desktop player there is no Java side, so calls return defaults.

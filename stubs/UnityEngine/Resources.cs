@@ -73,7 +73,8 @@ namespace UnityEngine
     }
 
     /// <summary>Builds GameObject trees from layout files: one line per object, its path below the
-    /// root ("." for the root) and its component type names; a leading '-' starts it inactive.</summary>
+    /// root ("." for the root) and its component type names; a leading '-' starts it inactive;
+    /// "layer=Name" sets the object's layer.</summary>
     public static class Layout
     {
         static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
@@ -107,7 +108,9 @@ namespace UnityEngine
             }
             foreach ((GameObject go, string[] parts) in pending)
                 for (int i = 1; i < parts.Length; i++)
-                    if (parts[i] != "RectTransform" && parts[i] != "Transform")
+                    if (parts[i].StartsWith("layer="))
+                        go.layer = LayerMask.NameToLayer(parts[i].Substring(6));
+                    else if (parts[i] != "RectTransform" && parts[i] != "Transform")
                     {
                         int brace = parts[i].IndexOf('{');
                         Type t = FindType(brace < 0 ? parts[i] : parts[i].Substring(0, brace));
@@ -133,7 +136,7 @@ namespace UnityEngine
         }
 
         // A component's serialized fields, as a prefab holds them: "Type{Field=value|Field=value}"
-        // (no spaces); an AnimationCurve value is its keys "time,value;time,value" (linear).
+        // (no spaces); an AnimationCurve value is its keys "time,value;time,value" (linear), a Vector3 "x,y,z".
         static void SetFields(Component c, string fields)
         {
             foreach (string pair in fields.Split('|'))
@@ -150,6 +153,11 @@ namespace UnityEngine
                         keys.Add(new Keyframe(float.Parse(tv[0], CultureInfo.InvariantCulture), float.Parse(tv[1], CultureInfo.InvariantCulture), 0f, 0f));
                     }
                     f.SetValue(c, new AnimationCurve(keys.ToArray()));
+                }
+                else if (f.FieldType == typeof(Vector3))
+                {
+                    string[] xyz = kv[1].Split(',');
+                    f.SetValue(c, new Vector3(float.Parse(xyz[0], CultureInfo.InvariantCulture), float.Parse(xyz[1], CultureInfo.InvariantCulture), float.Parse(xyz[2], CultureInfo.InvariantCulture)));
                 }
                 else f.SetValue(c, Convert.ChangeType(kv[1], f.FieldType, CultureInfo.InvariantCulture));
             }

@@ -31,7 +31,7 @@ namespace UnityEngine
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
     }
 
-    // What a raycast reports; with no physics here nothing fills one in beyond its defaults.
+    // What a raycast reports (Physics.Raycast fills it in for a hit on a BoxCollider).
     public struct RaycastHit
     {
         public Vector3 point;
