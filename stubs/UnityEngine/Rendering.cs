@@ -64,8 +64,10 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled { get; set; } = true;
-        public Material sharedMaterial { get; set; }
-        public Material material { get { return sharedMaterial ?? (sharedMaterial = new Material((Shader)null)); } set { sharedMaterial = value; } }
+        // A prefab's renderer has its (blank placeholder) material from the start.
+        Material _sharedMaterial;
+        public Material sharedMaterial { get { return _sharedMaterial ?? (_sharedMaterial = new Material((Shader)null)); } set { _sharedMaterial = value; } }
+        public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
     }
     public class MeshRenderer : Renderer { }

@@ -4,6 +4,10 @@ using System;
 using System.Diagnostics;
 using System.IO;
 
+// The game runs frames as fast as it can while server replies come in real time, so the tests run
+// one at a time: games started side by side would slow each other past the game's own time-outs.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Race.Tests
 {
     public sealed class Game : IDisposable

@@ -72,5 +72,25 @@ namespace Race.Tests
             Assert.DoesNotContain("Drivers locked", open);
             Assert.Contains(Q("\"_function\":1,\"_isLock\":true"), Prefs(game));
         }
+
+        [Fact]
+        public void TheTextbookRaceEndsThroughTheGuideStepBackInTheCityWithTheTextbookDone()
+        {
+            using Game game = new Game();
+            string output = game.Run(InCity("click GuideChoose/Info/1/CellBtn", "frames 5", "click GuideChoose/Btn/Btn",
+                "frames 700", "show UIRoot/UIRoot2D", "frames 500", "show UIRoot/UIRoot2D"));
+            int city = output.LastIndexOf("UIRoot/UIRoot2D\n");
+            Assert.Contains("UIRoot/UIRoot2D/RacingView", output.Substring(0, city));
+            // Only the guide's NEXTSTAGE step loads the city without a click; the results view,
+            // due two seconds after the end, never shows.
+            string after = output.Substring(city);
+            Assert.Contains("UIRoot/UIRoot2D/MainView/BottonBtn/CompeteBtn", after);
+            Assert.DoesNotContain("RacingView", after);
+            Assert.DoesNotContain("Settle", output);
+            string prefs = Prefs(game);
+            // Textbook 100 is no longer unfinished, and guide 2 (pending before the race) is gone.
+            Assert.Contains(Q("\"_unfinish\":[]"), prefs);
+            Assert.DoesNotContain(Q("\"_guideId\":2"), prefs);
+        }
     }
 }

@@ -3,8 +3,8 @@ using Xunit;
 
 namespace Race.Tests
 {
-    // Jobs J27-J30: choose a career stage, load the race with its countdown, drive with the HUD,
-    // pause and give up.
+    // Jobs J27-J31, J35: choose a career stage, load the race with its countdown, drive with the HUD,
+    // pause and give up, finish the laps and see the result and awards.
     public class RaceTests
     {
         static readonly string[] ToStageChoice =
@@ -45,6 +45,63 @@ namespace Race.Tests
             string prefs = File.ReadAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json"));
             Assert.Contains("\\u0022GOLD\\u0022:0", prefs);
             Assert.Contains("\\u0022_stageId\\u0022:2,\\u0022_isUnlock\\u0022:false", prefs);
+        }
+
+        [Fact]
+        public void ClassicStageOneEndsAfterTheLapsWithRankAndGoldAndUnlocksStageTwo()
+        {
+            using Game game = new Game();
+            string output = game.Run(Then("click LevelView/Bg/GoBtn", "frames 2000", "show RaceSettle"));
+            Assert.Contains("InfoDes/InfoType \"Rank:\"", output);
+            Assert.Contains("InfoDes/InfoContent \"1\"", output);
+            Assert.Contains("GoldAbout/MoneyNum \"x2\"", output);
+            string prefs = File.ReadAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json"));
+            Assert.Contains("\\u0022GOLD\\u0022:2", prefs);
+            Assert.Contains("\\u0022_stageId\\u0022:2,\\u0022_isUnlock\\u0022:true", prefs);
+        }
+
+        // A saved game with the career stages up to `stage` unlocked, as winning the ones before does,
+        // and one more edit of the save if given.
+        static Game SaveWithStagesUnlocked(int stage, string edit = null, string replacement = null)
+        {
+            Game game = new Game();
+            game.Run("frames 1200", "click AuditView/Bg/SureBtn", "frames 100");
+            string file = Path.Combine(game.SaveDir, "PlayerPrefs.json");
+            string prefs = File.ReadAllText(file);
+            for (int id = 2; id <= stage; id++)
+                prefs = prefs.Replace("\\u0022_stageId\\u0022:" + id + ",\\u0022_isUnlock\\u0022:false", "\\u0022_stageId\\u0022:" + id + ",\\u0022_isUnlock\\u0022:true");
+            if (edit != null) prefs = prefs.Replace(edit, replacement);
+            File.WriteAllText(file, prefs);
+            return game;
+        }
+
+        [Theory]
+        [InlineData(2, "计时赛（安全赛）", 3000, 1)]
+        [InlineData(3, "6人淘汰赛", 4500, 2)]
+        [InlineData(4, "1v1追逐赛", 3000, 1)]
+        public void TimedKnockoutAndPursuitStagesEndByTheirRuleAndUnlockTheNextStage(int stage, string mode, int frames, int gold)
+        {
+            using Game game = SaveWithStagesUnlocked(stage);
+            string output = game.Run(Then("click LevelView/Bg/GoBtn", "frames " + frames, "show RaceSettle"));
+            Assert.Contains(mode, output);
+            Assert.Contains("InfoDes/InfoContent \"1\"", output);
+            string prefs = File.ReadAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json"));
+            Assert.Contains("\\u0022GOLD\\u0022:" + gold, prefs);
+            Assert.Contains("\\u0022_stageId\\u0022:" + (stage + 1) + ",\\u0022_isUnlock\\u0022:true", prefs);
+        }
+
+        [Fact]
+        public void PassingTheFirstLicenceTestShowsTheNewLicenceAndSavesIt()
+        {
+            using Game game = SaveWithStagesUnlocked(3, "\\u0022_roleId\\u0022:0,\\u0022_roleLevel\\u0022:1,\\u0022_isUnLock\\u0022:false",
+                "\\u0022_roleId\\u0022:0,\\u0022_roleLevel\\u0022:3,\\u0022_isUnLock\\u0022:true");
+            string output = game.Run("frames 1200", "click AuditView/Bg/SureBtn", "frames 100", "click SignInView/Bg/CloseBtn", "frames 20",
+                "click LicenseBtn", "frames 100", "show LicenseView", "click LicenseView/Bottom/GoBtn", "frames 3000", "show LicenseSettleView");
+            Assert.Contains("LicenseView/Top/LicenseGradeBtn/LicenseGrade_1/LicenseName \"Licence 1\"", output);
+            Assert.Contains("驾照幽灵赛", output);
+            Assert.Contains("LicenseSettleView/VictoryBg/CarPos/Bg/PriceBg/Text", output);
+            string prefs = File.ReadAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json"));
+            Assert.Contains("\"LicenseLevel\":1", prefs);
         }
     }
 }

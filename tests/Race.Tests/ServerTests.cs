@@ -171,7 +171,7 @@ namespace Race.Tests
             using Game game = new Game();
             using Server server = new Server(game);
             string name = Archived(game);
-            JsonNode player = server.State()["players"]["desktop-vm"];
+            JsonNode player = server.State()["players"][UnityEngine.SystemInfo.deviceUniqueIdentifier];
             Assert.True((bool)player["archived"]);
             Assert.Equal(name, (string)player["nikeName"]);
             Assert.Equal(14, ((string)player["carStatus"]).Split(';').Length);
@@ -260,7 +260,7 @@ namespace Race.Tests
             string name = Archived(game);
             game.Run(InHub("click " + Hub + "/ButtomBtns/MatchBtn/Btn", Race));
             game.Run(InHub());
-            Assert.Equal(1, (int)server.State()["players"]["desktop-vm"]["lastSettleSeason"]);
+            Assert.Equal(1, (int)server.State()["players"][UnityEngine.SystemInfo.deviceUniqueIdentifier]["lastSettleSeason"]);
             server.EndSeason();
             return name;
         }
@@ -306,6 +306,34 @@ namespace Race.Tests
             game.Run(InCity());
             string output = game.Run(InCity(Wait, "show Marquee"));
             Assert.Matches("Marquee/BG/Text \".*" + name + ".*玩家登录\"", output);
+        }
+
+        // Job J37 with J49: the item race against the matched opponents runs to its end, its
+        // settlement takes ladder points (a loss from 300 stops at the 180 floor), RANK_SETTLE and
+        // the race log reach the server, and the leaderboard then shows the new score.
+        [Fact]
+        public void TheItemRaceEndsWithItsSettlementWhoseScoreTheLeaderboardShows()
+        {
+            using Game game = new Game();
+            using Server server = new Server(game);
+            string name = Archived(game);
+            server.Stop();
+            JsonNode state = server.State();
+            state["players"]["desktop-vm"]["integral"] = 300;
+            File.WriteAllText(server.StatePath, state.ToJsonString());
+            server.Start();
+            string output = game.Run(InHub("click " + Hub + "/ButtomBtns/MatchBtn/Btn", Race, "frames 2000", "show ItemSettle"));
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("ItemSettle/intergral \"积分<color=#ffaa00ff>180（-120）</color>\"", output);
+            Assert.Contains("ItemSettle/Rank/RankItem6/Player", output);
+            Assert.Contains("ItemSettle/Rank/RankItem6/Name \"" + name + "\"", output);
+            JsonNode player = server.State()["players"]["desktop-vm"];
+            Assert.Equal(180, (int)player["integral"]);
+            JsonNode log = server.State()["userLogs"][0];
+            Assert.Equal(6, (int)log["curResult"]);
+            Assert.Equal(1, (int)log["tryNum"]);
+            output = game.Run(InHub("click " + Hub + "/Top/RankBtn/Btn", Wait, "click RankingList/RefreshBtn", Wait, "show RankingList"));
+            Assert.Contains("Content/TopRankItem/Internal \"180\"", output);
         }
 
         [Fact]

@@ -40,6 +40,27 @@ namespace Race.Tests
             string prefs = File.ReadAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json"));
             Assert.DoesNotContain("\\u0022_isBuy\\u0022:true", prefs);
         }
+
+        [Fact]
+        public void LosingStageOneOffersACarWhoseBuyButtonReachesTheSdkAndUnpaidGrantsNothing()
+        {
+            using Game game = new Game();
+            // Steering into the side for 20 s leaves the player last in stage 1 (top 3 needed).
+            string output = game.Run(Start, CloseAudit, "frames 100", CloseSignIn, "frames 20", "click CompeteBtn", "frames 100",
+                "click LevelView/Bg/GoBtn", "frames 600", "down RacingView/LeftButton", "frames 1000", "up RacingView/LeftButton",
+                "frames 2500", "show RaceSettle/Top", "show CarProductView", "click CarProductView/Bg/PayInfo/BuyBtn/Button", "frames 20",
+                "show GainPropView");
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("RaceSettle/Top/PlayerResult/NoPass", output);
+            Assert.Contains("CarProductView/Bg/PayInfo/BuyBtn/Button/Text \"￥6\"", output);
+            Assert.Contains("\"_id\":5,\"_price\":6.0,\"_name\":\"Car 7\"", output);
+            Assert.DoesNotContain("UIRoot2D/GainPropView", output);
+            string prefs = File.ReadAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json"));
+            Assert.Contains("\\u0022_showCarIdx\\u0022:1", prefs);
+            Assert.Contains("\\u0022CAR_BJD\\u0022:0", prefs);
+            Assert.Contains("\"OwnCars\":\"{\\u00220\\u0022:{\\u0022_carShell\\u0022:0,\\u0022_carWheel\\u0022:0,\\u0022_carSpoiler\\u0022:0,"
+                + "\\u0022_carEmpennage\\u0022:0,\\u0022_carAirport\\u0022:0,\\u0022_carAirModel\\u0022:0}}\"", prefs);
+        }
     }
 
     [CollectionDefinition("InProcessGame", DisableParallelization = true)]
