@@ -54,9 +54,9 @@ namespace Race.Tests
             string output = game.Run(Then("click LevelView/Bg/GoBtn", "frames 2000", "show RaceSettle"));
             Assert.Contains("InfoDes/InfoType \"Rank:\"", output);
             Assert.Contains("InfoDes/InfoContent \"1\"", output);
-            Assert.Contains("GoldAbout/MoneyNum \"x2\"", output);
+            Assert.Contains("GoldAbout/MoneyNum \"x250\"", output);
             string prefs = File.ReadAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json"));
-            Assert.Contains("\\u0022GOLD\\u0022:2", prefs);
+            Assert.Contains("\\u0022GOLD\\u0022:250", prefs);
             Assert.Contains("\\u0022_stageId\\u0022:2,\\u0022_isUnlock\\u0022:true", prefs);
         }
 
@@ -76,9 +76,9 @@ namespace Race.Tests
         }
 
         [Theory]
-        [InlineData(2, "计时赛（安全赛）", 3000, 1)]
-        [InlineData(3, "6人淘汰赛", 4500, 2)]
-        [InlineData(4, "1v1追逐赛", 3000, 1)]
+        [InlineData(2, "计时赛（安全赛）", 3000, 200)]
+        [InlineData(3, "6人淘汰赛", 4500, 250)]
+        [InlineData(4, "1v1追逐赛", 3000, 200)]
         public void TimedKnockoutAndPursuitStagesEndByTheirRuleAndUnlockTheNextStage(int stage, string mode, int frames, int gold)
         {
             using Game game = SaveWithStagesUnlocked(stage);
