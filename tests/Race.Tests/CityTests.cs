@@ -18,13 +18,12 @@ namespace Race.Tests
             return all;
         }
 
-        static string Prefs(Game game) { return File.ReadAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json")); }
 
         static void EditPrefs(Game game, string from, string to)
         {
-            string prefs = Prefs(game);
+            string prefs = game.Prefs;
             Assert.Contains(from, prefs);
-            File.WriteAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json"), prefs.Replace(from, to));
+            File.WriteAllText(game.SaveFile, prefs.Replace(from, to));
         }
 
         [Fact]
@@ -57,7 +56,7 @@ namespace Race.Tests
             Assert.Contains("GainPropView/Bg/SureBtn/Button/Text \"领取\"", output);
             Assert.Contains("GainPropView/Bg/Awards/Award_Car(Clone)/CarMount", output);
             Assert.Contains("UIRoot/UIRoot2D/StoreView", output);
-            string prefs = Prefs(game);
+            string prefs = game.Prefs;
             Assert.Contains("\\u0022CAR_SCROLL\\u0022:0", prefs);
             Assert.Matches("OwnCars\":\"\\{[^\"]*\\\\u0022[1-9]\\\\u0022:", prefs);
         }
@@ -86,7 +85,7 @@ namespace Race.Tests
             Assert.DoesNotContain("Exception", output);
             int off = output.IndexOf("SetDropDown/Sound/Off");
             Assert.True(output.IndexOf("SetDropDown/Sound/On") < off && off > 0);
-            Assert.Contains("\"IsPlaySound\":0", Prefs(game));
+            Assert.Contains("\"IsPlaySound\":0", game.Prefs);
             output = game.Run(InCity("click SignInView/Bg/CloseBtn", "click " + Bar + "/SetBg/SetBtn", "frames 20", "show SetDropDown/Sound"));
             Assert.Contains("SetDropDown/Sound/Off", output);
             Assert.DoesNotContain("SetDropDown/Sound/On", output);
@@ -119,7 +118,7 @@ namespace Race.Tests
                 "click ChooseBg/ScrollView/Content/Photo1", "click ChooseBg/ConfirmBg/Confirm", "frames 5", "show " + info));
             Assert.DoesNotContain("Exception", output);
             Assert.DoesNotContain("InfoBG/ChooseBg/", output);
-            Assert.Contains("\"HeadPoint\":1", Prefs(game));
+            Assert.Contains("\"HeadPoint\":1", game.Prefs);
         }
 
         [Fact]
@@ -138,7 +137,7 @@ namespace Race.Tests
             Assert.Contains("SignInView/Bg/Days/Day1/Received", output);
             Assert.DoesNotContain("GainPropView", output);
             Assert.Contains("GoldBg/num \"100\"", output);
-            Assert.Contains("\\u0022_signInTimes\\u0022:1", Prefs(game));
+            Assert.Contains("\\u0022_signInTimes\\u0022:1", game.Prefs);
         }
 
         [Fact]
@@ -146,8 +145,8 @@ namespace Race.Tests
         {
             using Game game = new Game();
             game.Run(InCity());
-            string prefs = Prefs(game);
-            File.WriteAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json"), prefs.TrimEnd().TrimEnd('}') + ",\"KEY_Gold\":1000}");
+            string prefs = game.Prefs;
+            File.WriteAllText(game.SaveFile, prefs.TrimEnd().TrimEnd('}') + ",\"KEY_Gold\":1000}");
             string[] claim = InCity("click SignInView/Bg/CloseBtn", "click " + Bar + "/Reward/Reward", "frames 20",
                 "click " + Bar + "/RewardDropDown/Achieve", "frames 10", "show AchievementItem/bg",
                 "click AchievementItem/bg/Button", "frames 10", "show GainPropView", "frames 150", "show " + Bar + "/GoldBg");
@@ -157,7 +156,7 @@ namespace Race.Tests
             Assert.Contains("AchievementItem/bg/Button/Text \"领取\"", output);
             Assert.Contains("GainPropView/Bg/Awards/Award(Clone)/TextBg/Text \"x 100\"", output);
             Assert.Contains("GoldBg/num \"100\"", output);
-            Assert.Contains("\\u0022_type\\u0022:5,\\u0022_state\\u0022:2", Prefs(game));
+            Assert.Contains("\\u0022_type\\u0022:5,\\u0022_state\\u0022:2", game.Prefs);
             output = game.Run(claim);
             Assert.DoesNotContain("Button/Text \"领取\"", output);
             Assert.DoesNotContain("GainPropView", output);

@@ -16,6 +16,10 @@ namespace Race.Tests
         public string ServerUrl = "http://127.0.0.1:9";
         public readonly string SaveDir = Path.Combine(Path.GetTempPath(), "race-test-" + Guid.NewGuid().ToString("N"));
 
+        /// <summary>The save file (PlayerPrefs) and its text, which a test may edit between runs.</summary>
+        public string SaveFile { get { return Path.Combine(SaveDir, "PlayerPrefs.json"); } }
+        public string Prefs { get { return File.ReadAllText(SaveFile); } }
+
         public string Run(params string[] commands)
         {
             ProcessStartInfo psi = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Race.Host.dll"))

@@ -21,17 +21,16 @@ namespace Race.Tests
             return all;
         }
 
-        static string Prefs(Game game) { return File.ReadAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json")); }
 
         static void SetProp(Game game, string prop, int value)
         {
-            string path = Path.Combine(game.SaveDir, "PlayerPrefs.json");
+            string path = game.SaveFile;
             File.WriteAllText(path, Regex.Replace(File.ReadAllText(path), "\\\\u0022" + prop + "\\\\u0022:\\d+", "\\u0022" + prop + "\\u0022:" + value));
         }
 
-        static string OwnCars(Game game) { return Regex.Match(Prefs(game), "\"OwnCars\":\"([^\"]*)\"").Groups[1].Value; }
+        static string OwnCars(Game game) { return Regex.Match(game.Prefs, "\"OwnCars\":\"([^\"]*)\"").Groups[1].Value; }
 
-        static int LastCarId(Game game) { return int.Parse(Regex.Match(Prefs(game), "_carID\\\\u0022:(\\d+)").Groups[1].Value); }
+        static int LastCarId(Game game) { return int.Parse(Regex.Match(game.Prefs, "_carID\\\\u0022:(\\d+)").Groups[1].Value); }
 
         [Fact]
         public void TheArrowsBrowseTheCarsAndUseDrivesAnOwnedOne()
@@ -79,7 +78,7 @@ namespace Race.Tests
         {
             using Game game = new Game();
             game.Run(FreshToGarage);
-            string path = Path.Combine(game.SaveDir, "PlayerPrefs.json");
+            string path = game.SaveFile;
             // The drivers open once stage 3 is passed: the save marks the function unlocked.
             File.WriteAllText(path, File.ReadAllText(path).Replace("_function\\u0022:1,\\u0022_isLock\\u0022:false", "_function\\u0022:1,\\u0022_isLock\\u0022:true"));
             SetProp(game, "GOLD", 5500);
@@ -93,8 +92,8 @@ namespace Race.Tests
             Assert.Contains(info + "About/Level/CurrentLv \"<color=#FDEA4AFF>3</color>/20\"", output);
             Assert.Contains("UpGradeByDriLicense/Tip/TipContent \"当前等级上限为LV.3", output);
             Assert.Contains("ResourceBarView/GoldBg/num \"0\"", output);
-            Assert.Contains("_curRoleId\\u0022:1,", Prefs(game));
-            Assert.Contains("_roleId\\u0022:1,\\u0022_roleLevel\\u0022:3,\\u0022_isUnLock\\u0022:true", Prefs(game));
+            Assert.Contains("_curRoleId\\u0022:1,", game.Prefs);
+            Assert.Contains("_roleId\\u0022:1,\\u0022_roleLevel\\u0022:3,\\u0022_isUnLock\\u0022:true", game.Prefs);
         }
 
         static int Shown(string output, string field, int nth)
@@ -108,7 +107,7 @@ namespace Race.Tests
         {
             using Game game = new Game();
             game.Run(FreshToGarage);
-            string path = Path.Combine(game.SaveDir, "PlayerPrefs.json");
+            string path = game.SaveFile;
             File.WriteAllText(path, File.ReadAllText(path).Replace("\\u0022EMPENNAGE\\u0022:[]", "\\u0022EMPENNAGE\\u0022:[1]"));
             string output = game.Run(Then(AgainToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/ModBtn", "frames 100",
                 "click ModNode/EmpennageBtn", "frames 5", "show CarInfo/infoNode", "click Content/ModItem", "click Content/ModItem/UseBtn", "frames 5",
@@ -117,7 +116,7 @@ namespace Race.Tests
             Assert.True(Shown(output, "MaxSpeed", 1) > Shown(output, "MaxSpeed", 0));
             Assert.True(Shown(output, "Acc", 1) > Shown(output, "Acc", 0));
             Assert.Contains("_carEmpennage\\u0022:1", OwnCars(game));
-            Assert.Matches("LastCar\":\"[^\"]*_carEmpennage\\\\u0022:1,", Prefs(game));
+            Assert.Matches("LastCar\":\"[^\"]*_carEmpennage\\\\u0022:1,", game.Prefs);
 
             output = game.Run(Then(AgainToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/ModBtn", "frames 100",
                 "click ModNode/EmpennageBtn", "frames 5", "show CarInfo/infoNode", "click ViewNode/ModNode/resetBtn", "frames 5", "show CarInfo/infoNode"));
@@ -146,7 +145,7 @@ namespace Race.Tests
             Assert.Contains("OpenBoxView/BG/BuyBtn/Icon/Text \"x200\"", output);
             Assert.Contains("OpenBoxView/BG/RawImage/lotteryBtn", output);
             Assert.Contains("ResourceBarView/AssetBg/num \"150\"", output);
-            Assert.Contains("EXTRACT_SCROLL\\u0022:1,", Prefs(game));
+            Assert.Contains("EXTRACT_SCROLL\\u0022:1,", game.Prefs);
         }
     }
 }

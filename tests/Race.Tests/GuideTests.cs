@@ -16,7 +16,6 @@ namespace Race.Tests
             return all;
         }
 
-        static string Prefs(Game game) { return File.ReadAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json")); }
 
         // JSON inside the saved JSON strings has its quotes written as \u0022.
         static string Q(string json) { return json.Replace("\"", "\\u0022"); }
@@ -32,7 +31,7 @@ namespace Race.Tests
             Assert.True(chosen > 0);
             Assert.Contains("UIRoot/UIRoot2D/GuideChoose/Btn/Btn", output.Substring(0, chosen));
             Assert.DoesNotContain("UIRoot/UIRoot2D/GuideChoose", output.Substring(chosen));
-            string prefs = Prefs(game);
+            string prefs = game.Prefs;
             Assert.Contains(Q("\"_unfinish\":[100]"), prefs);
             Assert.Contains(Q("\"_guideType\":1"), prefs);
         }
@@ -50,7 +49,7 @@ namespace Race.Tests
             int after = output.LastIndexOf("UIRoot/UIRoot2D/Guide\n");
             Assert.True(after > step);
             Assert.DoesNotContain("Guide/GuideView", output.Substring(after));
-            string prefs = Prefs(game);
+            string prefs = game.Prefs;
             Assert.Contains(Q("\"_guideType\":2"), prefs);
             // Guide 1 is neither pending nor waiting nor archived: it is done.
             Assert.Contains(Q("\"_unFinishMap\":[],\"_waitMap\":[],\"_waitingArchive\":[]"), prefs);
@@ -62,15 +61,15 @@ namespace Race.Tests
             using Game game = new Game();
             string locked = game.Run(InCity("click MainView/BottonBtn/PersonBtn", "show TipView"));
             Assert.Contains("TipView/Bg/Text \"Drivers locked\"", locked);
-            string prefs = Prefs(game);
+            string prefs = game.Prefs;
             string stage3 = Q("\"_stageId\":3,\"_isUnlock\":false");
             Assert.Contains(stage3, prefs);
-            File.WriteAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json"), prefs.Replace(stage3, Q("\"_stageId\":3,\"_isUnlock\":true")));
+            File.WriteAllText(game.SaveFile, prefs.Replace(stage3, Q("\"_stageId\":3,\"_isUnlock\":true")));
             // The unlock is found and saved by the guide's unlock check, and the button no longer
             // shows the tip but goes on to the drivers' view.
             string open = game.Run(InCity("click MainView/BottonBtn/PersonBtn", "frames 30", "show TipView"));
             Assert.DoesNotContain("Drivers locked", open);
-            Assert.Contains(Q("\"_function\":1,\"_isLock\":true"), Prefs(game));
+            Assert.Contains(Q("\"_function\":1,\"_isLock\":true"), game.Prefs);
         }
 
         [Fact]
@@ -87,7 +86,7 @@ namespace Race.Tests
             Assert.Contains("UIRoot/UIRoot2D/MainView/BottonBtn/CompeteBtn", after);
             Assert.DoesNotContain("RacingView", after);
             Assert.DoesNotContain("Settle", output);
-            string prefs = Prefs(game);
+            string prefs = game.Prefs;
             // Textbook 100 is no longer unfinished, and guide 2 (pending before the race) is gone.
             Assert.Contains(Q("\"_unfinish\":[]"), prefs);
             Assert.DoesNotContain(Q("\"_guideId\":2"), prefs);

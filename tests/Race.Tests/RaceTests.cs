@@ -42,7 +42,7 @@ namespace Race.Tests
                 "show PauseView", "click PauseView/OtherStage/GiveUp/GiveUpBtn", "frames 300", "show MainView/BottonBtn"));
             Assert.Contains("UIRoot/UIRoot2D/PauseView/OtherStage/GiveUp/GiveUpBtn", output);
             Assert.Contains("UIRoot/UIRoot2D/MainView/BottonBtn/CompeteBtn", output);
-            string prefs = File.ReadAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json"));
+            string prefs = game.Prefs;
             Assert.Contains("\\u0022GOLD\\u0022:0", prefs);
             Assert.Contains("\\u0022_stageId\\u0022:2,\\u0022_isUnlock\\u0022:false", prefs);
         }
@@ -55,7 +55,7 @@ namespace Race.Tests
             Assert.Contains("InfoDes/InfoType \"Rank:\"", output);
             Assert.Contains("InfoDes/InfoContent \"1\"", output);
             Assert.Contains("GoldAbout/MoneyNum \"x250\"", output);
-            string prefs = File.ReadAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json"));
+            string prefs = game.Prefs;
             Assert.Contains("\\u0022GOLD\\u0022:250", prefs);
             Assert.Contains("\\u0022_stageId\\u0022:2,\\u0022_isUnlock\\u0022:true", prefs);
         }
@@ -66,7 +66,7 @@ namespace Race.Tests
         {
             Game game = new Game();
             game.Run("frames 1200", "click AuditView/Bg/SureBtn", "frames 100");
-            string file = Path.Combine(game.SaveDir, "PlayerPrefs.json");
+            string file = game.SaveFile;
             string prefs = File.ReadAllText(file);
             for (int id = 2; id <= stage; id++)
                 prefs = prefs.Replace("\\u0022_stageId\\u0022:" + id + ",\\u0022_isUnlock\\u0022:false", "\\u0022_stageId\\u0022:" + id + ",\\u0022_isUnlock\\u0022:true");
@@ -85,7 +85,7 @@ namespace Race.Tests
             string output = game.Run(Then("click LevelView/Bg/GoBtn", "frames " + frames, "show RaceSettle"));
             Assert.Contains(mode, output);
             Assert.Contains("InfoDes/InfoContent \"1\"", output);
-            string prefs = File.ReadAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json"));
+            string prefs = game.Prefs;
             Assert.Contains("\\u0022GOLD\\u0022:" + gold, prefs);
             Assert.Contains("\\u0022_stageId\\u0022:" + (stage + 1) + ",\\u0022_isUnlock\\u0022:true", prefs);
         }
@@ -100,7 +100,7 @@ namespace Race.Tests
             Assert.Contains("LicenseView/Top/LicenseGradeBtn/LicenseGrade_1/LicenseName \"Licence 1\"", output);
             Assert.Contains("驾照幽灵赛", output);
             Assert.Contains("LicenseSettleView/VictoryBg/CarPos/Bg/PriceBg/Text", output);
-            string prefs = File.ReadAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json"));
+            string prefs = game.Prefs;
             Assert.Contains("\"LicenseLevel\":1", prefs);
         }
     }

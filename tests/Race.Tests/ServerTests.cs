@@ -107,16 +107,15 @@ namespace Race.Tests
             return InCity(all);
         }
 
-        static string PrefsPath(Game game) { return Path.Combine(game.SaveDir, "PlayerPrefs.json"); }
 
         static void EditPrefs(Game game, string from, string to)
         {
-            string prefs = File.ReadAllText(PrefsPath(game));
+            string prefs = game.Prefs;
             Assert.Contains(from, prefs);
-            File.WriteAllText(PrefsPath(game), prefs.Replace(from, to));
+            File.WriteAllText(game.SaveFile, prefs.Replace(from, to));
         }
 
-        static string Pref(Game game, string key) { return (string)JsonNode.Parse(File.ReadAllText(PrefsPath(game)))[key]?.ToString(); }
+        static string Pref(Game game, string key) { return (string)JsonNode.Parse(game.Prefs)[key]?.ToString(); }
 
         static string Q(string s) { return s.Replace("\"", "\\u0022"); }
 
@@ -130,13 +129,13 @@ namespace Race.Tests
             EditPrefs(game, Q("\"_guideType\":0"), Q("\"_guideType\":2"));
             EditPrefs(game, Q("\"_roleId\":0,\"_roleLevel\":1,\"_isUnLock\":false"), Q("\"_roleId\":0,\"_roleLevel\":1,\"_isUnLock\":true"));
             // The tutorial's guides are done by then (the mail pop-up waits for that).
-            JsonNode prefs = JsonNode.Parse(File.ReadAllText(PrefsPath(game)));
+            JsonNode prefs = JsonNode.Parse(game.Prefs);
             JsonNode guide = JsonNode.Parse((string)prefs["GuideInfo"]);
             guide["_unfinish"] = new JsonArray();
             guide["_unFinishMap"] = new JsonArray();
             guide["_waitMap"] = new JsonArray();
             prefs["GuideInfo"] = guide.ToJsonString();
-            File.WriteAllText(PrefsPath(game), prefs.ToJsonString());
+            File.WriteAllText(game.SaveFile, prefs.ToJsonString());
         }
 
         // The ladder save after the first ladder visit: a nickname picked, checked and archived.
@@ -203,16 +202,16 @@ namespace Race.Tests
             using Server server = new Server(game);
             Archived(game);
             EditPrefs(game, Q("\"GOLD\":0"), Q("\"GOLD\":500"));
-            JsonNode prefs = JsonNode.Parse(File.ReadAllText(PrefsPath(game)));
+            JsonNode prefs = JsonNode.Parse(game.Prefs);
             prefs["IS_HAS_ENABLE_SEPCIAL"] = 1;
-            File.WriteAllText(PrefsPath(game), prefs.ToJsonString());
+            File.WriteAllText(game.SaveFile, prefs.ToJsonString());
             string output = game.Run(InHub("click " + Hub + "/ButtomBtns/MatchBtn/Btn", "frames 5", "click SupplyBg/Item1/Image",
                 "show SupplyView/SupplyBg/Item1", "show SupplyView/SupplyBg/Gold", "click SupplyBg/Next", Race, "show"));
             Assert.Contains("SupplyBg/Item1/Num \"x1\"", output);
             Assert.Contains("SupplyBg/Gold/Num \"400\"", output);
             Assert.Contains("匹配接收到下行", output);
             Assert.Contains("\nJust4Test", output);
-            Assert.Contains(Q("\"GOLD\":400"), File.ReadAllText(PrefsPath(game)));
+            Assert.Contains(Q("\"GOLD\":400"), game.Prefs);
         }
 
         [Fact]

@@ -21,7 +21,7 @@ namespace Race.Tests
             Assert.True(audit > 0);
             Assert.Contains("UIRoot/UIRoot2D/MainView/BottonBtn/CompeteBtn", output.Substring(audit));
             Assert.Contains("ResourceBarView/GoldBg/num \"0\"", output.Substring(audit));
-            Assert.True(File.Exists(Path.Combine(game.SaveDir, "PlayerPrefs.json")));
+            Assert.True(File.Exists(game.SaveFile));
         }
 
         [Fact]
@@ -29,7 +29,7 @@ namespace Race.Tests
         {
             using Game game = new Game();
             game.Run(ToMainView);
-            string prefs = Path.Combine(game.SaveDir, "PlayerPrefs.json");
+            string prefs = game.SaveFile;
             File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("\\u0022GOLD\\u0022:0", "\\u0022GOLD\\u0022:4321"));
             string output = game.Run(ToMainView);
             Assert.DoesNotContain("CGView", output);

@@ -37,7 +37,7 @@ namespace Race.Tests
             Assert.Contains("Card0/BuyBtn/Money/Num \"￥6.00\"", output);
             Assert.DoesNotContain("Card0/ReceiveBtn", output);
             Assert.DoesNotContain("GainPropView", output);
-            string prefs = File.ReadAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json"));
+            string prefs = game.Prefs;
             Assert.DoesNotContain("\\u0022_isBuy\\u0022:true", prefs);
         }
 
@@ -55,7 +55,7 @@ namespace Race.Tests
             Assert.Contains("CarProductView/Bg/PayInfo/BuyBtn/Button/Text \"￥6\"", output);
             Assert.Contains("\"_id\":5,\"_price\":6.0,\"_name\":\"Car 7\"", output);
             Assert.DoesNotContain("UIRoot2D/GainPropView", output);
-            string prefs = File.ReadAllText(Path.Combine(game.SaveDir, "PlayerPrefs.json"));
+            string prefs = game.Prefs;
             Assert.Contains("\\u0022_showCarIdx\\u0022:1", prefs);
             Assert.Contains("\\u0022CAR_BJD\\u0022:0", prefs);
             Assert.Contains("\"OwnCars\":\"{\\u00220\\u0022:{\\u0022_carShell\\u0022:0,\\u0022_carWheel\\u0022:0,\\u0022_carSpoiler\\u0022:0,"
