@@ -32,6 +32,8 @@ static class Program
                 case "click": Press(arg); break;
                 case "down": Raise(arg, EventTriggerType.PointerDown); break;
                 case "up": Raise(arg, EventTriggerType.PointerUp); break;
+                case "touch": string[] xy = arg.Split(' '); Input.SetPointer(new Vector2(float.Parse(xy[0]), float.Parse(xy[1]))); break;
+                case "untouch": Input.SetPointer(null); break;
                 case "key": Input.SetKey(Enum.Parse<KeyCode>(arg), true); break;
                 case "unkey": Input.SetKey(Enum.Parse<KeyCode>(arg), false); break;
                 case "show": Show(arg); break;
@@ -42,13 +44,16 @@ static class Program
         return 0;
     }
 
-    // An active object by its full path from a root, or else by the end of its path.
+    // An active object by its full path from a root, or else by the end of its path; PATH#N takes
+    // the N-th of the active objects whose path ends so (items of a list share one name).
     static GameObject Find(string path)
     {
         GameObject go = GameObject.Find(path);
         if (go != null) return go;
+        string[] parts = path.Split('#');
+        int nth = parts.Length > 1 ? int.Parse(parts[1]) : 1;
         foreach (GameObject o in Engine.AllObjects())
-            if (o.activeInHierarchy && ("/" + PathOf(o.transform)).EndsWith("/" + path)) return o;
+            if (o.activeInHierarchy && ("/" + PathOf(o.transform)).EndsWith("/" + parts[0]) && --nth == 0) return o;
         Console.WriteLine("no active object at " + path);
         return null;
     }

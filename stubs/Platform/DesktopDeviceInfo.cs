@@ -1,7 +1,7 @@
 // Stand-in for the Android platform's device information (DeviceInfoAndroidImpl, which asks Java):
 // on a desktop player the same facts come from the engine's SystemInfo and Screen and from .NET.
-// A desktop has no phone, SIM card or SD card, so those read as empty or zero; the store channel is
-// Channel.TEST.
+// A desktop has no phone, SIM card or SD card, so those read as empty or zero; the store channel,
+// which a phone build carries, is RACE_CHANNEL (a Channel number) when set, else Channel.TEST.
 using System;
 using System.Runtime.InteropServices;
 using UnityEngine;
@@ -168,7 +168,7 @@ namespace Race.Platform
 
         public string getChannelId()
         {
-            return ((int)Channel.TEST).ToString();
+            return Environment.GetEnvironmentVariable("RACE_CHANNEL") ?? ((int)Channel.TEST).ToString();
         }
 
         public string getAppVersionName()

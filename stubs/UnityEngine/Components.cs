@@ -178,11 +178,12 @@ namespace UnityEngine
         }
     }
 
-    // Android's Java bridge: on a desktop player there is no Java side, so calls return defaults.
+    // Android's Java bridge: there is no Java side here, so a call is only logged and returns defaults.
     public class AndroidJavaClass : IDisposable
     {
-        public AndroidJavaClass(string className) { }
-        public void CallStatic(string methodName, params object[] args) { }
+        readonly string _className;
+        public AndroidJavaClass(string className) { _className = className; }
+        public void CallStatic(string methodName, params object[] args) { Debug.Log("java: " + _className + "." + methodName + "(" + string.Join(", ", args) + ")"); }
         public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
         public void Dispose() { }
     }

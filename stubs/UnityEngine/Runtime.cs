@@ -1,6 +1,6 @@
-// Stand-ins for Unity's static runtime classes: Time (advanced by Engine.Step), Input (keys that
-// the host presses; no mouse or touch), Application (a desktop player), Screen, SystemInfo,
-// QualitySettings and Debug (to standard output).
+// Stand-ins for Unity's static runtime classes: Time (advanced by Engine.Step), Input (keys and the
+// one pointer, touch or mouse, that the host presses), Application (a desktop player unless
+// RACE_PLATFORM names another), Screen, SystemInfo, QualitySettings and Debug (to standard output).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,6 +43,19 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> s_pendingDown = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> s_pendingUp = new HashSet<KeyCode>();
 
+        // The one pointer (a touch, which is also mouse button 0) while it is down and on the frame it lifts.
+        static Touch? s_touch;
+        static Vector2 s_pointer;
+        static bool s_pointerPending;
+        static Vector2? s_pointerNext;
+
+        /// <summary>The host puts the pointer down at, or moves it to, a screen point, or lifts it (null), from the next frame on.</summary>
+        public static void SetPointer(Vector2? position)
+        {
+            s_pointerPending = true;
+            s_pointerNext = position;
+        }
+
         /// <summary>The host holds (true) or releases (false) a key from the next frame on.</summary>
         public static void SetKey(KeyCode key, bool held)
         {
@@ -55,15 +68,26 @@ namespace UnityEngine
             foreach (KeyCode k in s_pendingDown) if (s_held.Add(k)) s_down.Add(k);
             foreach (KeyCode k in s_pendingUp) if (s_held.Remove(k)) s_up.Add(k);
             s_pendingDown.Clear(); s_pendingUp.Clear();
+            bool wasDown = s_touch != null && s_touch.Value.phase != TouchPhase.Ended;
+            Vector2 at = s_pointerPending && s_pointerNext != null ? s_pointerNext.Value : s_pointer;
+            if (s_pointerPending && s_pointerNext == null) s_touch = wasDown ? new Touch { phase = TouchPhase.Ended, position = s_pointer } : (Touch?)null;
+            else if (s_pointerPending || wasDown) s_touch = new Touch { phase = !wasDown ? TouchPhase.Began : at != s_pointer ? TouchPhase.Moved : TouchPhase.Stationary, position = at };
+            else s_touch = null;
+            s_pointer = at;
+            s_pointerPending = false;
         }
 
         public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return s_up.Contains(key); }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
-        public static int touchCount { get { return 0; } }
-        public static Touch GetTouch(int index) { throw new ArgumentOutOfRangeException(nameof(index), "No touch on a desktop player."); }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && s_touch?.phase == TouchPhase.Began; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && s_touch?.phase == TouchPhase.Ended; }
+        public static Vector3 mousePosition { get { return s_pointer; } }
+        public static int touchCount { get { return s_touch == null ? 0 : 1; } }
+        public static Touch GetTouch(int index)
+        {
+            if (index != 0 || s_touch == null) throw new ArgumentOutOfRangeException(nameof(index), "No touch at this index.");
+            return s_touch.Value;
+        }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
@@ -71,7 +95,11 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        /// <summary>The player the game runs as: RACE_PLATFORM (e.g. Android) when set, else a desktop player.</summary>
+        public static RuntimePlatform platform
+        {
+            get { return Enum.TryParse(Environment.GetEnvironmentVariable("RACE_PLATFORM"), out RuntimePlatform p) ? p : RuntimePlatform.LinuxPlayer; }
+        }
         public static bool isEditor { get { return false; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static int targetFrameRate { get; set; } = -1;

@@ -92,19 +92,21 @@ namespace Race.Tests
         }
 
         [Fact]
-        public void AboutAndServiceShowTheirTexts()
+        public void AboutAndServiceShowTheirTextsAndTheTelecomChannelOffersMoreGames()
         {
             using Game game = new Game();
+            game.Settings["RACE_CHANNEL"] = "2";
             string output = game.Run(InCity("click SignInView/Bg/CloseBtn", "click " + Bar + "/SetBg/SetBtn", "frames 20",
                 "click " + Bar + "/SetDropDown/About/AboutBtn", "frames 5", "show AboutAndServiceView",
                 "click AboutAndServiceView/Content/CloseBtnBg/CloseBtn", "frames 5",
-                "click " + Bar + "/SetDropDown/Service/ServiceBtn", "frames 5", "show ServiceView"));
+                "click " + Bar + "/SetDropDown/Service/ServiceBtn", "frames 5", "show ServiceView", "click ServiceView/Content/MoreBtnGg/Btn"));
             Assert.DoesNotContain("Exception", output);
             Assert.Contains("AboutAndServiceView/Content/TitleBg/Title \"关于\"", output);
             Assert.Contains("AboutAndServiceView/Content/AboutContent/ScrollView/Content/Text \"About this game\"", output);
             Assert.Contains("ServiceView/Content/TitleBg/Title \"客服\"", output);
-            Assert.Contains("ServiceView/Content/AboutContent/ScrollView/Content/Text1 \"Service\"", output);
+            Assert.Contains("ServiceView/Content/AboutContent/ScrollView/Content/Text1 \"Service (e)\"", output);
             Assert.Contains("ServiceView/Content/AboutContent/ScrollView/Content/Text2 \"Service hours\"", output);
+            Assert.Contains("sdk: more games", output);
         }
 
         [Fact]

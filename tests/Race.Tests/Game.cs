@@ -14,6 +14,8 @@ namespace Race.Tests
     {
         /// <summary>The game server's base URL; by default a loopback port where nothing listens.</summary>
         public string ServerUrl = "http://127.0.0.1:9";
+        /// <summary>More settings for the game's environment, e.g. RACE_PLATFORM or RACE_CHANNEL.</summary>
+        public readonly System.Collections.Generic.Dictionary<string, string> Settings = new System.Collections.Generic.Dictionary<string, string>();
         public readonly string SaveDir = Path.Combine(Path.GetTempPath(), "race-test-" + Guid.NewGuid().ToString("N"));
 
         /// <summary>The save file (PlayerPrefs) and its text, which a test may edit between runs.</summary>
@@ -31,6 +33,7 @@ namespace Race.Tests
             };
             psi.Environment["RACE_DATA_DIR"] = SaveDir;
             psi.Environment["RACE_SERVER_URL"] = ServerUrl;
+            foreach (var setting in Settings) psi.Environment[setting.Key] = setting.Value;
             using Process p = Process.Start(psi);
             var stdout = p.StandardOutput.ReadToEndAsync();
             var stderr = p.StandardError.ReadToEndAsync();

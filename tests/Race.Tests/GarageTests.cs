@@ -138,14 +138,31 @@ namespace Race.Tests
             Assert.Contains("UIRoot/UIRoot2D/StoreView", output);
 
             SetProp(game, "MOD", 250);
-            output = game.Run(Then(AgainToGarage, toBox));
+            output = game.Run(Then(AgainToGarage, Then(toBox, "touch 400 200", "down OpenBoxView/BG/RawImage/lotteryBtn", "frames 2",
+                "touch 400 300", "frames 2", "untouch", "frames 100", "show OpenBoxView/BG/RewardPool")));
             Assert.DoesNotContain("Exception", output);
             Assert.DoesNotContain("UIRoot/UIRoot2D/StoreView", output);
             Assert.Contains("OpenBoxView/BG/Icon/Text \"x1\"", output);
             Assert.Contains("OpenBoxView/BG/BuyBtn/Icon/Text \"x200\"", output);
             Assert.Contains("OpenBoxView/BG/RawImage/lotteryBtn", output);
             Assert.Contains("ResourceBarView/AssetBg/num \"150\"", output);
-            Assert.Contains("EXTRACT_SCROLL\\u0022:1,", game.Prefs);
+            Assert.Contains("OpenBoxView/BG/RewardPool/Lotteryinfo \"未获得改装件x11\"", output);
+            Assert.Contains("EXTRACT_SCROLL\\u0022:0,", game.Prefs);
+        }
+
+        [Fact]
+        public void AnotherSkinIsBoughtWithModPointsAndFitted()
+        {
+            using Game game = new Game();
+            game.Run(FreshToGarage);
+            SetProp(game, "MOD", 150);
+            string output = game.Run(Then(AgainToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/ModBtn", "frames 100",
+                "click ModNode/SkinBtn", "frames 5", "click Content/SkinItem#2", "frames 5", "show SkinNode", "click Content/SkinItem/BuyBtn", "frames 5",
+                "show ResourceBarView/AssetBg"));
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("SkinItem/ValueBg/value \"x100\"", output);
+            Assert.Contains("AssetBg/num \"50\"", output);
+            Assert.Contains("_carShell\\u0022:1", OwnCars(game));
         }
     }
 }

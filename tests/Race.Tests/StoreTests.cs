@@ -21,6 +21,16 @@ namespace Race.Tests
         const string OpenStore = "click ResourceBarView/GoldBg/GoldBtn";
 
         [Fact]
+        public void TheBackKeyOnAndroidAsksTheBridgeToQuit()
+        {
+            using Game game = new Game();
+            game.Settings["RACE_PLATFORM"] = "Android";
+            string output = game.Run(Start, CloseAudit, "frames 100", CloseSignIn, "frames 20", "key Escape", "frames 2");
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("JavaCSharpBridge.receiveMsg(1, {\"_dtType\":1})", output);
+        }
+
+        [Fact]
         public void PackBoughtFromTheStoreReachesTheSdkAndUnpaidGrantsNothing()
         {
             using Game game = new Game();
