@@ -41,21 +41,27 @@ namespace UnityEngine
 
         public void Render() { }
 
-        // A pinhole projection through the camera's transform, with the screen's pixel size.
+        public bool orthographic { get; set; }
+        public float orthographicSize { get; set; } = 5f;
+
+        // A pinhole projection through the camera's transform, with the screen's pixel size; an
+        // orthographic camera shows orthographicSize units above and below its centre.
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
             Vector3 v = transform.InverseTransformPoint(p);
-            float f = pixelHeight * 0.5f / Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-            float z = Mathf.Abs(v.z) < 1e-6f ? 1e-6f : v.z;
+            float f = orthographic ? pixelHeight * 0.5f / orthographicSize : pixelHeight * 0.5f / Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float z = orthographic ? 1f : Mathf.Abs(v.z) < 1e-6f ? 1e-6f : v.z;
             return new Vector3(pixelWidth * 0.5f + v.x * f / z, pixelHeight * 0.5f + v.y * f / z, v.z);
         }
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
-            float f = pixelHeight * 0.5f / Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-            return transform.TransformPoint(new Vector3((p.x - pixelWidth * 0.5f) * p.z / f, (p.y - pixelHeight * 0.5f) * p.z / f, p.z));
+            float f = orthographic ? pixelHeight * 0.5f / orthographicSize : pixelHeight * 0.5f / Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float z = orthographic ? 1f : p.z;
+            return transform.TransformPoint(new Vector3((p.x - pixelWidth * 0.5f) * z / f, (p.y - pixelHeight * 0.5f) * z / f, p.z));
         }
         public Ray ScreenPointToRay(Vector3 p)
         {
+            if (orthographic) return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0f)), transform.forward);
             Vector3 far = ScreenToWorldPoint(new Vector3(p.x, p.y, 1f));
             return new Ray(transform.position, far - transform.position);
         }

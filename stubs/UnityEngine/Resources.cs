@@ -74,7 +74,7 @@ namespace UnityEngine
 
     /// <summary>Builds GameObject trees from layout files: one line per object, its path below the
     /// root ("." for the root) and its component type names; a leading '-' starts it inactive;
-    /// "layer=Name" sets the object's layer.</summary>
+    /// "layer=Name" sets the object's layer and "pos=x,y,z" its local position.</summary>
     public static class Layout
     {
         static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
@@ -110,6 +110,8 @@ namespace UnityEngine
                 for (int i = 1; i < parts.Length; i++)
                     if (parts[i].StartsWith("layer="))
                         go.layer = LayerMask.NameToLayer(parts[i].Substring(6));
+                    else if (parts[i].StartsWith("pos="))
+                        go.transform.localPosition = ParseVector3(parts[i].Substring(4));
                     else if (parts[i] != "RectTransform" && parts[i] != "Transform")
                     {
                         int brace = parts[i].IndexOf('{');
@@ -136,13 +138,15 @@ namespace UnityEngine
         }
 
         // A component's serialized fields, as a prefab holds them: "Type{Field=value|Field=value}"
-        // (no spaces); an AnimationCurve value is its keys "time,value;time,value" (linear), a Vector3 "x,y,z".
+        // (no spaces), or its properties; an AnimationCurve value is its keys "time,value;time,value" (linear), a Vector3 "x,y,z".
         static void SetFields(Component c, string fields)
         {
             foreach (string pair in fields.Split('|'))
             {
                 string[] kv = pair.Split('=', 2);
                 FieldInfo f = c.GetType().GetField(kv[0], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+                PropertyInfo p = f == null ? c.GetType().GetProperty(kv[0]) : null;
+                if (p != null) { p.SetValue(c, Convert.ChangeType(kv[1], p.PropertyType, CultureInfo.InvariantCulture)); continue; }
                 if (f == null) throw new UnityException("Layout names an unknown field: " + c.GetType().Name + "." + kv[0]);
                 if (f.FieldType == typeof(AnimationCurve))
                 {
@@ -155,12 +159,15 @@ namespace UnityEngine
                     f.SetValue(c, new AnimationCurve(keys.ToArray()));
                 }
                 else if (f.FieldType == typeof(Vector3))
-                {
-                    string[] xyz = kv[1].Split(',');
-                    f.SetValue(c, new Vector3(float.Parse(xyz[0], CultureInfo.InvariantCulture), float.Parse(xyz[1], CultureInfo.InvariantCulture), float.Parse(xyz[2], CultureInfo.InvariantCulture)));
-                }
+                    f.SetValue(c, ParseVector3(kv[1]));
                 else f.SetValue(c, Convert.ChangeType(kv[1], f.FieldType, CultureInfo.InvariantCulture));
             }
+        }
+
+        static Vector3 ParseVector3(string xyz)
+        {
+            string[] v = xyz.Split(',');
+            return new Vector3(float.Parse(v[0], CultureInfo.InvariantCulture), float.Parse(v[1], CultureInfo.InvariantCulture), float.Parse(v[2], CultureInfo.InvariantCulture));
         }
 
         static Type FindType(string name)

@@ -151,6 +151,24 @@ namespace Race.Tests
         }
 
         [Fact]
+        public void TurningTheTuningDialUpTradesAccelerationForTopSpeedFor175Gold()
+        {
+            using Game game = new Game();
+            game.Run(FreshToGarage);
+            SetProp(game, "GOLD", 200);
+            string needle = "DebugView/bg/watch/needle/needle/Button";
+            string output = game.Run(Then(AgainToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/DebugBtn", "frames 10",
+                "show DebugView/bg/maxSpeed", "touch 540 360", "down " + needle, "frames 2", "touch 640 460", "frames 2", "untouch", "up " + needle,
+                "frames 2", "show DebugView/bg", "click DebugView/bg/debugBtn", "frames 5", "show ResourceBarView/GoldBg"));
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("maxSpeed/value \"180\"", output);
+            Assert.Contains("maxSpeed/value \"184\"", output);
+            Assert.Contains("acc/value \"19.6\"", output);
+            Assert.Contains("GoldBg/num \"25\"", output);
+            Assert.Contains("_speedDebug\\u0022:0.02142", game.Prefs);
+        }
+
+        [Fact]
         public void AnotherSkinIsBoughtWithModPointsAndFitted()
         {
             using Game game = new Game();

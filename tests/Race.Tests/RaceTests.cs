@@ -103,5 +103,19 @@ namespace Race.Tests
             string prefs = game.Prefs;
             Assert.Contains("\"LicenseLevel\":1", prefs);
         }
+
+        [Fact]
+        public void SteeringIntoTheSideFailsTheLicenceTestAndTheCityReopensTheLicenceView()
+        {
+            using Game game = SaveWithStagesUnlocked(3, "\\u0022_roleId\\u0022:0,\\u0022_roleLevel\\u0022:1,\\u0022_isUnLock\\u0022:false",
+                "\\u0022_roleId\\u0022:0,\\u0022_roleLevel\\u0022:3,\\u0022_isUnLock\\u0022:true");
+            string output = game.Run("frames 1200", "click AuditView/Bg/SureBtn", "frames 100", "click SignInView/Bg/CloseBtn", "frames 20",
+                "click LicenseBtn", "frames 100", "click LicenseView/Bottom/GoBtn", "frames 250", "key LeftArrow", "frames 450",
+                "show LicenseSettleView", "frames 400", "show LicenseView/Top");
+            Assert.Contains("LicenseSettleView/FailBg", output);
+            Assert.DoesNotContain("LicenseSettleView/VictoryBg", output);
+            Assert.Contains("LicenseView/Top/LicenseGradeBtn/LicenseGrade_1/LicenseName \"Licence 1\"", output);
+            Assert.Contains("\"LicenseLevel\":0", game.Prefs);
+        }
     }
 }
