@@ -44,18 +44,21 @@ namespace UnityEngine
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
 
+        // Pixels per unit: at distance 1 for a pinhole, anywhere for an orthographic camera.
+        float pixelsPerUnit { get { return pixelHeight * 0.5f / (orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad)); } }
+
         // A pinhole projection through the camera's transform, with the screen's pixel size; an
         // orthographic camera shows orthographicSize units above and below its centre.
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
             Vector3 v = transform.InverseTransformPoint(p);
-            float f = orthographic ? pixelHeight * 0.5f / orthographicSize : pixelHeight * 0.5f / Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float f = pixelsPerUnit;
             float z = orthographic ? 1f : Mathf.Abs(v.z) < 1e-6f ? 1e-6f : v.z;
             return new Vector3(pixelWidth * 0.5f + v.x * f / z, pixelHeight * 0.5f + v.y * f / z, v.z);
         }
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
-            float f = orthographic ? pixelHeight * 0.5f / orthographicSize : pixelHeight * 0.5f / Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float f = pixelsPerUnit;
             float z = orthographic ? 1f : p.z;
             return transform.TransformPoint(new Vector3((p.x - pixelWidth * 0.5f) * z / f, (p.y - pixelHeight * 0.5f) * z / f, p.z));
         }

@@ -3,6 +3,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 // The game runs frames as fast as it can while server replies come in real time, so the tests run
 // one at a time: games started side by side would slow each other past the game's own time-outs.
@@ -21,6 +22,9 @@ namespace Race.Tests
         /// <summary>The save file (PlayerPrefs) and its text, which a test may edit between runs.</summary>
         public string SaveFile { get { return Path.Combine(SaveDir, "PlayerPrefs.json"); } }
         public string Prefs { get { return File.ReadAllText(SaveFile); } }
+
+        /// <summary>The commands of start, then more.</summary>
+        public static string[] Then(string[] start, params string[] more) { return start.Concat(more).ToArray(); }
 
         public string Run(params string[] commands)
         {

@@ -13,14 +13,6 @@ namespace Race.Tests
         static readonly string[] AgainToGarage = { "frames 1200", "click AuditView/Bg/SureBtn", "frames 100", "click SignInView/Bg/CloseBtn",
             "frames 20", "click MainView/CloseUp", "frames 100" };
 
-        static string[] Then(string[] start, params string[] more)
-        {
-            string[] all = new string[start.Length + more.Length];
-            start.CopyTo(all, 0);
-            more.CopyTo(all, start.Length);
-            return all;
-        }
-
 
         static void SetProp(Game game, string prop, int value)
         {
@@ -36,16 +28,16 @@ namespace Race.Tests
         public void TheArrowsBrowseTheCarsAndUseDrivesAnOwnedOne()
         {
             using Game game = new Game();
-            string output = game.Run(Then(FreshToGarage, "click GarageView/Right", "frames 100", "show GarageView"));
+            string output = game.Run(Game.Then(FreshToGarage, "click GarageView/Right", "frames 100", "show GarageView"));
             Assert.DoesNotContain("Exception", output);
             Assert.Contains("GarageView/CarList/2/bg/valueBg/Value \"2000\"", output);
             Assert.Contains("GarageView/BuyNode/BuyBtn/icon/Text \"1000\"", output);
             Assert.DoesNotContain("GarageView/UseBtn", output);
             SetProp(game, "GOLD", 1000);
-            game.Run(Then(AgainToGarage, "click GarageView/Right", "frames 100", "click GarageView/BuyNode/BuyBtn", "frames 20"));
+            game.Run(Game.Then(AgainToGarage, "click GarageView/Right", "frames 100", "click GarageView/BuyNode/BuyBtn", "frames 20"));
             Assert.Equal(1, LastCarId(game));
 
-            output = game.Run(Then(AgainToGarage, "click GarageView/LeftBtn", "frames 100", "show GarageView/UseBtn",
+            output = game.Run(Game.Then(AgainToGarage, "click GarageView/LeftBtn", "frames 100", "show GarageView/UseBtn",
                 "click GarageView/UseBtn", "frames 5", "show GarageView/UseBtn"));
             Assert.DoesNotContain("Exception", output);
             int use = output.IndexOf("GarageView/UseBtn/Text \"使用\"");
@@ -58,14 +50,14 @@ namespace Race.Tests
         public void BuyingACarWithTooLittleGoldOpensTheStoreAndWithEnoughOwnsAndDrivesIt()
         {
             using Game game = new Game();
-            string output = game.Run(Then(FreshToGarage, "click GarageView/CarList/1/bg", "frames 60", "click GarageView/BuyNode/BuyBtn", "frames 20", "show"));
+            string output = game.Run(Game.Then(FreshToGarage, "click GarageView/CarList/1/bg", "frames 60", "click GarageView/BuyNode/BuyBtn", "frames 20", "show"));
             Assert.DoesNotContain("Exception", output);
             Assert.Contains("TipView/Bg/Text \"Not enough gold\"", output);
             Assert.Contains("UIRoot/UIRoot2D/StoreView", output);
             Assert.DoesNotContain("\\u00221\\u0022:{", OwnCars(game));
 
             SetProp(game, "GOLD", 1500);
-            output = game.Run(Then(AgainToGarage, "click GarageView/CarList/1/bg", "frames 60", "click GarageView/BuyNode/BuyBtn", "frames 20", "show"));
+            output = game.Run(Game.Then(AgainToGarage, "click GarageView/CarList/1/bg", "frames 60", "click GarageView/BuyNode/BuyBtn", "frames 20", "show"));
             Assert.DoesNotContain("Exception", output);
             Assert.Contains("UIRoot/UIRoot2D/GainPropView", output);
             Assert.Contains("ResourceBarView/GoldBg/num \"500\"", output);
@@ -109,7 +101,7 @@ namespace Race.Tests
             game.Run(FreshToGarage);
             string path = game.SaveFile;
             File.WriteAllText(path, File.ReadAllText(path).Replace("\\u0022EMPENNAGE\\u0022:[]", "\\u0022EMPENNAGE\\u0022:[1]"));
-            string output = game.Run(Then(AgainToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/ModBtn", "frames 100",
+            string output = game.Run(Game.Then(AgainToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/ModBtn", "frames 100",
                 "click ModNode/EmpennageBtn", "frames 5", "show CarInfo/infoNode", "click Content/ModItem", "click Content/ModItem/UseBtn", "frames 5",
                 "show CarInfo/infoNode"));
             Assert.DoesNotContain("Exception", output);
@@ -118,7 +110,7 @@ namespace Race.Tests
             Assert.Contains("_carEmpennage\\u0022:1", OwnCars(game));
             Assert.Matches("LastCar\":\"[^\"]*_carEmpennage\\\\u0022:1,", game.Prefs);
 
-            output = game.Run(Then(AgainToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/ModBtn", "frames 100",
+            output = game.Run(Game.Then(AgainToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/ModBtn", "frames 100",
                 "click ModNode/EmpennageBtn", "frames 5", "show CarInfo/infoNode", "click ViewNode/ModNode/resetBtn", "frames 5", "show CarInfo/infoNode"));
             Assert.DoesNotContain("Exception", output);
             Assert.True(Shown(output, "MaxSpeed", 1) < Shown(output, "MaxSpeed", 0));
@@ -131,14 +123,14 @@ namespace Race.Tests
             using Game game = new Game();
             string[] toBox = { "click GarageView/NearBtn", "frames 50", "click GarageView/ModBtn", "frames 100", "click ModNode/EmpennageBtn", "frames 5",
                 "click ViewNode/ModNode/LotteryBtn", "frames 20", "show OpenBoxView", "click OpenBoxView/BG/BuyBtn", "frames 10", "show" };
-            string output = game.Run(Then(FreshToGarage, toBox));
+            string output = game.Run(Game.Then(FreshToGarage, toBox));
             Assert.DoesNotContain("Exception", output);
             Assert.Contains("OpenBoxView/BG/BuyBtn/Icon/Text \"x100\"", output);
             Assert.Contains("OpenBoxView/BG/RewardPool/Lotteryinfo \"未获得改装件x12\"", output);
             Assert.Contains("UIRoot/UIRoot2D/StoreView", output);
 
             SetProp(game, "MOD", 250);
-            output = game.Run(Then(AgainToGarage, Then(toBox, "touch 400 200", "down OpenBoxView/BG/RawImage/lotteryBtn", "frames 2",
+            output = game.Run(Game.Then(AgainToGarage, Game.Then(toBox, "touch 400 200", "down OpenBoxView/BG/RawImage/lotteryBtn", "frames 2",
                 "touch 400 300", "frames 2", "untouch", "frames 100", "show OpenBoxView/BG/RewardPool")));
             Assert.DoesNotContain("Exception", output);
             Assert.DoesNotContain("UIRoot/UIRoot2D/StoreView", output);
@@ -157,7 +149,7 @@ namespace Race.Tests
             game.Run(FreshToGarage);
             SetProp(game, "GOLD", 200);
             string needle = "DebugView/bg/watch/needle/needle/Button";
-            string output = game.Run(Then(AgainToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/DebugBtn", "frames 10",
+            string output = game.Run(Game.Then(AgainToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/DebugBtn", "frames 10",
                 "show DebugView/bg/maxSpeed", "touch 540 360", "down " + needle, "frames 2", "touch 640 460", "frames 2", "untouch", "up " + needle,
                 "frames 2", "show DebugView/bg", "click DebugView/bg/debugBtn", "frames 5", "show ResourceBarView/GoldBg"));
             Assert.DoesNotContain("Exception", output);
@@ -174,7 +166,7 @@ namespace Race.Tests
             using Game game = new Game();
             game.Run(FreshToGarage);
             SetProp(game, "MOD", 150);
-            string output = game.Run(Then(AgainToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/ModBtn", "frames 100",
+            string output = game.Run(Game.Then(AgainToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/ModBtn", "frames 100",
                 "click ModNode/SkinBtn", "frames 5", "click Content/SkinItem#2", "frames 5", "show SkinNode", "click Content/SkinItem/BuyBtn", "frames 5",
                 "show ResourceBarView/AssetBg"));
             Assert.DoesNotContain("Exception", output);

@@ -9,11 +9,7 @@ namespace Race.Tests
     {
         static string[] InCity(params string[] then)
         {
-            string[] start = { "frames 1200", "click AuditView/Bg/SureBtn", "frames 100", "click SignInView/Bg/CloseBtn", "frames 5" };
-            string[] all = new string[start.Length + then.Length];
-            start.CopyTo(all, 0);
-            then.CopyTo(all, start.Length);
-            return all;
+            return Game.Then(new[] { "frames 1200", "click AuditView/Bg/SureBtn", "frames 100", "click SignInView/Bg/CloseBtn", "frames 5" }, then);
         }
 
 

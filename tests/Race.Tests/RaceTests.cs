@@ -13,13 +13,7 @@ namespace Race.Tests
             "click CompeteBtn", "frames 100", "show LevelView",
         };
 
-        static string[] Then(params string[] more)
-        {
-            string[] all = new string[ToStageChoice.Length + more.Length];
-            ToStageChoice.CopyTo(all, 0);
-            more.CopyTo(all, ToStageChoice.Length);
-            return all;
-        }
+        static string[] Then(params string[] more) { return Game.Then(ToStageChoice, more); }
 
         [Fact]
         public void ChoosingStageOneLoadsTheRaceAndTheCountdownStartsIt()
