@@ -39,10 +39,15 @@ namespace UnityEngine
             _state.normalizedTime += updateMode == AnimatorUpdateMode.UnscaledTime && Time.timeScale > 0f ? Time.deltaTime / Time.timeScale : Time.deltaTime;
             if (_state.normalizedTime < 1f || _eventSent) return;
             _eventSent = true;
+            SendEvents(gameObject, events, _state._name);
+        }
+
+        internal static void SendEvents(GameObject go, string events, string clip)
+        {
             foreach (string e in events.Split(';'))
-                if (e.StartsWith(_state._name + ":"))
-                    foreach (Component c in gameObject._components.ToArray())
-                        if (c is MonoBehaviour) Messages.Send(c, e.Substring(_state._name.Length + 1));
+                if (e.StartsWith(clip + ":"))
+                    foreach (Component c in go._components.ToArray())
+                        if (c is MonoBehaviour) Messages.Send(c, e.Substring(clip.Length + 1));
         }
     }
 
@@ -56,11 +61,23 @@ namespace UnityEngine
     public sealed class Animation : Behaviour
     {
         readonly Dictionary<string, AnimationState> _states = new Dictionary<string, AnimationState>();
+        // The clips' animation events, as the prefab holds them: "Clip:Method;Clip:Method". Each is
+        // sent to the object's scripts when the clip played by name ends, unless it is stopped first.
+        [SerializeField] string events = "";
+        string _clip;
         public bool isPlaying { get; private set; }
         public AnimationState this[string name] { get { return _states.TryGetValue(name, out AnimationState s) ? s : _states[name] = new AnimationState(); } }
         public bool Play() { isPlaying = true; return true; }
-        public bool Play(string animation) { isPlaying = true; this[animation]._start = Time.time; return true; }
-        public void Stop() { isPlaying = false; }
+        public bool Play(string animation) { isPlaying = true; this[animation]._start = Time.time; _clip = animation; return true; }
+        public void Stop() { isPlaying = false; _clip = null; }
+
+        void Update()
+        {
+            if (_clip == null || this[_clip].normalizedTime < 1f) return;
+            string clip = _clip;
+            _clip = null;
+            Animator.SendEvents(gameObject, events, clip);
+        }
     }
 
     public sealed class AudioClip : Object { }
@@ -178,13 +195,24 @@ namespace UnityEngine
         }
     }
 
-    // Android's Java bridge: there is no Java side here, so a call is only logged and returns defaults.
+    // Android's Java bridge: there is no Java side here, so a call is only logged and returns defaults,
+    // but a string is answered as the desktop device info (stubs/Platform) gives it, never null: e.g.
+    // getChannelId gives the RACE_CHANNEL setting.
     public class AndroidJavaClass : IDisposable
     {
+        // The Java side's names for the device-info calls that the desktop device info names otherwise.
+        static readonly Dictionary<string, string> s_desktopNames = new Dictionary<string, string> { { "getSDKVersion", "getAppVersion" },
+            { "getOperateType", "getOperatorType" }, { "getSimCardIpAddress", "getIpAddress4G" }, { "getWifiIpAddress", "getIpAddressWifi" } };
         readonly string _className;
         public AndroidJavaClass(string className) { _className = className; }
         public void CallStatic(string methodName, params object[] args) { Debug.Log("java: " + _className + "." + methodName + "(" + string.Join(", ", args) + ")"); }
-        public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+        public T CallStatic<T>(string methodName, params object[] args)
+        {
+            if (typeof(T) != typeof(string)) return default(T);
+            Type info = Type.GetType("Race.Platform.DesktopDeviceInfo, Race");
+            System.Reflection.MethodInfo m = info.GetMethod(s_desktopNames.TryGetValue(methodName, out string name) ? name : methodName, Type.EmptyTypes);
+            return (T)(m?.Invoke(Activator.CreateInstance(info), null) ?? string.Empty);
+        }
         public void Dispose() { }
     }
 }

@@ -8,6 +8,7 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -88,7 +89,8 @@ namespace UnityEngine
             {
                 string line = raw.Trim();
                 if (line.Length == 0 || line.StartsWith("#")) continue;
-                string[] parts = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+                // Split at spaces outside a component's braces, which may hold values with spaces.
+                string[] parts = Regex.Split(line, @"\s+(?![^{]*})");
                 int quote = line.IndexOf('"');
                 if (quote >= 0 && quote <= 1)
                 {
@@ -138,7 +140,7 @@ namespace UnityEngine
         }
 
         // A component's serialized fields, as a prefab holds them: "Type{Field=value|Field=value}"
-        // (no spaces), or its properties; an AnimationCurve value is its keys "time,value;time,value" (linear), a Vector3 "x,y,z".
+        // (spaces only in a value), or its properties; an AnimationCurve value is its keys "time,value;time,value" (linear), a Vector3 "x,y,z".
         static void SetFields(Component c, string fields)
         {
             foreach (string pair in fields.Split('|'))
