@@ -1,5 +1,6 @@
 // Stand-ins for Unity's animation, audio, particle and physics components. Nothing is simulated:
-// Animator records the state it plays and runs its normalized time; AudioSource and
+// Animator records the state it plays and runs its normalized time; Animator and Animation send
+// their clips' events when a clip ends; AudioSource and
 // ParticleSystem keep their play state; CharacterController.Move moves its transform by the
 // vector; Physics.Raycast hits nothing.
 using System;

@@ -88,7 +88,7 @@ namespace Race.Tests
         }
 
         [Fact]
-        public void AboutAndServiceShowTheirTextsAndTheTelecomChannelOffersMoreGames()
+        public void AboutAndServiceShowTheirTextsAndTheTelecomChannelOffersMoreGamesAlsoOnAndroid()
         {
             using Game game = new Game();
             game.Settings["RACE_CHANNEL"] = "2";
@@ -103,6 +103,13 @@ namespace Race.Tests
             Assert.Contains("ServiceView/Content/AboutContent/ScrollView/Content/Text1 \"Service (e)\"", output);
             Assert.Contains("ServiceView/Content/AboutContent/ScrollView/Content/Text2 \"Service hours\"", output);
             Assert.Contains("sdk: more games", output);
+
+            game.Settings["RACE_PLATFORM"] = "Android";
+            output = game.Run(InCity("click SignInView/Bg/CloseBtn", "click " + Bar + "/SetBg/SetBtn", "frames 20",
+                "click " + Bar + "/SetDropDown/Service/ServiceBtn", "frames 5", "show ServiceView", "click ServiceView/Content/MoreBtnGg/Btn"));
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("ServiceView/Content/TitleBg/Title \"客服\"", output);
+            Assert.Contains("JavaCSharpBridge.receiveMsg(4, {\"_dtType\":4})", output);
         }
 
         [Fact]

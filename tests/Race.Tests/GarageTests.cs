@@ -118,7 +118,7 @@ namespace Race.Tests
         }
 
         [Fact]
-        public void TheLotteryBoxSellsATicketForModPointsOrSendsToTheStore()
+        public void TheLotteryBoxSellsATicketForModPointsOrSendsToTheStoreAndASwipeShowsThePart()
         {
             using Game game = new Game();
             string[] toBox = { "click GarageView/NearBtn", "frames 50", "click GarageView/ModBtn", "frames 100", "click ModNode/EmpennageBtn", "frames 5",
@@ -131,7 +131,7 @@ namespace Race.Tests
 
             SetProp(game, "MOD", 250);
             output = game.Run(Game.Then(AgainToGarage, Game.Then(toBox, "touch 400 200", "down OpenBoxView/BG/RawImage/lotteryBtn", "frames 2",
-                "touch 400 300", "frames 2", "untouch", "frames 100", "show OpenBoxView/BG/RewardPool")));
+                "touch 400 300", "frames 2", "untouch", "frames 100", "show OpenBoxView/BG/RewardPool", "show OpenBoxView/BG/Box")));
             Assert.DoesNotContain("Exception", output);
             Assert.DoesNotContain("UIRoot/UIRoot2D/StoreView", output);
             Assert.Contains("OpenBoxView/BG/Icon/Text \"x1\"", output);
@@ -140,6 +140,9 @@ namespace Race.Tests
             Assert.Contains("ResourceBarView/AssetBg/num \"150\"", output);
             Assert.Contains("OpenBoxView/BG/RewardPool/Lotteryinfo \"未获得改装件x11\"", output);
             Assert.Contains("EXTRACT_SCROLL\\u0022:0,", game.Prefs);
+            Assert.Contains("BoxPos/Reward/reward", output);
+            Assert.Contains("Effect_Item_Chest/ParticleSystem6", output);
+            Assert.Contains("Object017/ParticleSystem7", output);
         }
 
         [Fact]
