@@ -109,6 +109,7 @@ namespace Race
                 Singleton<EntityManager>.Instance._mountEntity._lastUseCar._carModInfo._carShellH = currentInfor._garagePrefab;
                 Singleton<DaoManager>.Instance._mountDao.saveLastCar();
             }
+            Singleton<EntityManager>.Instance._mountEntity._carOwnDic[currentView._modModView._garageView._currentCar._carID]._carShell = currentInfor._modID;
             Singleton<DaoManager>.Instance._mountDao.saveOwnCars();
 
             currentView.setUseItem(this);

@@ -118,6 +118,7 @@ namespace Race
                 Singleton<EntityManager>.Instance._mountEntity._lastUseCar._carModInfo._carWheelH = currentInfor._garagePrefab;
                 Singleton<DaoManager>.Instance._mountDao.saveLastCar();
             }
+            Singleton<EntityManager>.Instance._mountEntity._carOwnDic[currentView._modModView._garageView._currentCar._carID]._carWheel = currentInfor._modID;
             Singleton<DaoManager>.Instance._mountDao.saveOwnCars();
 
             currentView.setUseItem(this);

@@ -30,13 +30,15 @@ namespace Race.Tests
                 "click MainView/BottonBtn/LicenseBtn", "show TipView",
                 "click MainView/BottonBtn/PersonBtn", "show TipView",
                 "click MainView/BottonBtn/RankingBtn", "show TipView",
+                "click " + Bar + "/Reward/Reward", "frames 20", "click " + Bar + "/RewardDropDown/Achieve", "show TipView",
                 "click MainView/BottonBtn/CompeteBtn", "frames 30", "show UIRoot/UIRoot2D"));
             Assert.DoesNotContain("Exception", output);
             int licence = output.IndexOf("TipView/Bg/Text \"Licence locked\"");
             int drivers = output.IndexOf("TipView/Bg/Text \"Drivers locked\"");
             int ladder = output.IndexOf("TipView/Bg/Text \"Ladder locked\"");
-            Assert.True(licence > 0 && drivers > licence && ladder > drivers);
-            Assert.Contains("UIRoot/UIRoot2D/LevelView", output.Substring(ladder));
+            int achievements = output.IndexOf("TipView/Bg/Text \"Achievements locked\"");
+            Assert.True(licence > 0 && drivers > licence && ladder > drivers && achievements > ladder);
+            Assert.Contains("UIRoot/UIRoot2D/LevelView", output.Substring(achievements));
         }
 
         [Fact]
@@ -144,6 +146,8 @@ namespace Race.Tests
             using Game game = new Game();
             game.Run(InCity());
             string prefs = game.Prefs;
+            // Achievements open with stage 2; the save marks the function unlocked.
+            prefs = prefs.Replace("_function\\u0022:4,\\u0022_isLock\\u0022:false", "_function\\u0022:4,\\u0022_isLock\\u0022:true");
             File.WriteAllText(game.SaveFile, prefs.TrimEnd().TrimEnd('}') + ",\"KEY_Gold\":1000}");
             string[] claim = InCity("click SignInView/Bg/CloseBtn", "click " + Bar + "/Reward/Reward", "frames 20",
                 "click " + Bar + "/RewardDropDown/Achieve", "frames 10", "show AchievementItem/bg",

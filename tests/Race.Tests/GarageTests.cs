@@ -20,6 +20,9 @@ namespace Race.Tests
             File.WriteAllText(path, Regex.Replace(File.ReadAllText(path), "\\\\u0022" + prop + "\\\\u0022:\\d+", "\\u0022" + prop + "\\u0022:" + value));
         }
 
+        // Opens every locked function (parts, tuning, drivers, ...) in the save, as play does stage by stage.
+        static void OpenAll(Game game) { File.WriteAllText(game.SaveFile, game.Prefs.Replace("_isLock\\u0022:false", "_isLock\\u0022:true")); }
+
         static string OwnCars(Game game) { return Regex.Match(game.Prefs, "\"OwnCars\":\"([^\"]*)\"").Groups[1].Value; }
 
         static int LastCarId(Game game) { return int.Parse(Regex.Match(game.Prefs, "_carID\\\\u0022:(\\d+)").Groups[1].Value); }
@@ -28,16 +31,22 @@ namespace Race.Tests
         public void TheArrowsBrowseTheCarsAndUseDrivesAnOwnedOne()
         {
             using Game game = new Game();
-            string output = game.Run(Game.Then(FreshToGarage, "click GarageView/Right", "frames 100", "show GarageView"));
+            // Car 1 comes from the sign-in, car 2 from the ladder, car 3 for gold or money.
+            string output = game.Run(Game.Then(FreshToGarage, "click GarageView/Right", "frames 100", "click GarageView/BuyNode/CarGetBtn",
+                "show TipView", "click GarageView/Right", "frames 100", "click GarageView/BuyNode/CarGetBtn", "show TipView",
+                "click GarageView/Right", "frames 100", "show GarageView"));
             Assert.DoesNotContain("Exception", output);
-            Assert.Contains("GarageView/CarList/2/bg/valueBg/Value \"2000\"", output);
-            Assert.Contains("GarageView/BuyNode/BuyBtn/icon/Text \"1000\"", output);
+            int signIn = output.IndexOf("TipView/Bg/Text \"Sign in to get this car\"");
+            Assert.True(signIn > 0 && output.IndexOf("TipView/Bg/Text \"Reach the ladder to get this car\"") > signIn);
+            Assert.Contains("GarageView/CarList/4/bg/valueBg/Value \"￥6\"", output);
+            Assert.Contains("GarageView/BuyNode/BuyBtn/icon/Text \"3000\"", output);
+            Assert.Contains("GarageView/BuyNode/RMBBuyBtn/Text \"￥6\"", output);
             Assert.DoesNotContain("GarageView/UseBtn", output);
-            SetProp(game, "GOLD", 1000);
-            game.Run(Game.Then(AgainToGarage, "click GarageView/Right", "frames 100", "click GarageView/BuyNode/BuyBtn", "frames 20"));
-            Assert.Equal(1, LastCarId(game));
+            SetProp(game, "GOLD", 3000);
+            game.Run(Game.Then(AgainToGarage, "click GarageView/CarList/3/bg", "frames 100", "click GarageView/BuyNode/BuyBtn", "frames 20"));
+            Assert.Equal(3, LastCarId(game));
 
-            output = game.Run(Game.Then(AgainToGarage, "click GarageView/LeftBtn", "frames 100", "show GarageView/UseBtn",
+            output = game.Run(Game.Then(AgainToGarage, "click GarageView/CarList/0/bg", "frames 100", "show GarageView/UseBtn",
                 "click GarageView/UseBtn", "frames 5", "show GarageView/UseBtn"));
             Assert.DoesNotContain("Exception", output);
             int use = output.IndexOf("GarageView/UseBtn/Text \"使用\"");
@@ -50,19 +59,19 @@ namespace Race.Tests
         public void BuyingACarWithTooLittleGoldOpensTheStoreAndWithEnoughOwnsAndDrivesIt()
         {
             using Game game = new Game();
-            string output = game.Run(Game.Then(FreshToGarage, "click GarageView/CarList/1/bg", "frames 60", "click GarageView/BuyNode/BuyBtn", "frames 20", "show"));
+            string output = game.Run(Game.Then(FreshToGarage, "click GarageView/CarList/3/bg", "frames 60", "click GarageView/BuyNode/BuyBtn", "frames 20", "show"));
             Assert.DoesNotContain("Exception", output);
             Assert.Contains("TipView/Bg/Text \"Not enough gold\"", output);
             Assert.Contains("UIRoot/UIRoot2D/StoreView", output);
-            Assert.DoesNotContain("\\u00221\\u0022:{", OwnCars(game));
+            Assert.DoesNotContain("\\u00223\\u0022:{", OwnCars(game));
 
-            SetProp(game, "GOLD", 1500);
-            output = game.Run(Game.Then(AgainToGarage, "click GarageView/CarList/1/bg", "frames 60", "click GarageView/BuyNode/BuyBtn", "frames 20", "show"));
+            SetProp(game, "GOLD", 3500);
+            output = game.Run(Game.Then(AgainToGarage, "click GarageView/CarList/3/bg", "frames 60", "click GarageView/BuyNode/BuyBtn", "frames 20", "show"));
             Assert.DoesNotContain("Exception", output);
             Assert.Contains("UIRoot/UIRoot2D/GainPropView", output);
             Assert.Contains("ResourceBarView/GoldBg/num \"500\"", output);
-            Assert.Contains("\\u00221\\u0022:{", OwnCars(game));
-            Assert.Equal(1, LastCarId(game));
+            Assert.Contains("\\u00223\\u0022:{", OwnCars(game));
+            Assert.Equal(3, LastCarId(game));
         }
 
         [Fact]
@@ -70,9 +79,7 @@ namespace Race.Tests
         {
             using Game game = new Game();
             game.Run(FreshToGarage);
-            string path = game.SaveFile;
-            // The drivers open once stage 3 is passed: the save marks the function unlocked.
-            File.WriteAllText(path, File.ReadAllText(path).Replace("_function\\u0022:1,\\u0022_isLock\\u0022:false", "_function\\u0022:1,\\u0022_isLock\\u0022:true"));
+            OpenAll(game);
             SetProp(game, "GOLD", 5500);
             const string info = "PersonView/Content/PersonViewBg/PersonInfo/PersonInfo/";
             string output = game.Run("frames 1200", "click AuditView/Bg/SureBtn", "frames 100", "click SignInView/Bg/CloseBtn", "frames 20",
@@ -99,6 +106,7 @@ namespace Race.Tests
         {
             using Game game = new Game();
             game.Run(FreshToGarage);
+            OpenAll(game);
             string path = game.SaveFile;
             File.WriteAllText(path, File.ReadAllText(path).Replace("\\u0022EMPENNAGE\\u0022:[]", "\\u0022EMPENNAGE\\u0022:[1]"));
             string output = game.Run(Game.Then(AgainToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/ModBtn", "frames 100",
@@ -123,7 +131,9 @@ namespace Race.Tests
             using Game game = new Game();
             string[] toBox = { "click GarageView/NearBtn", "frames 50", "click GarageView/ModBtn", "frames 100", "click ModNode/EmpennageBtn", "frames 5",
                 "click ViewNode/ModNode/LotteryBtn", "frames 20", "show OpenBoxView", "click OpenBoxView/BG/BuyBtn", "frames 10", "show" };
-            string output = game.Run(Game.Then(FreshToGarage, toBox));
+            game.Run(FreshToGarage);
+            OpenAll(game);
+            string output = game.Run(Game.Then(AgainToGarage, toBox));
             Assert.DoesNotContain("Exception", output);
             Assert.Contains("OpenBoxView/BG/BuyBtn/Icon/Text \"x100\"", output);
             Assert.Contains("OpenBoxView/BG/RewardPool/Lotteryinfo \"未获得改装件x12\"", output);
@@ -146,7 +156,11 @@ namespace Race.Tests
         public void TurningTheTuningDialUpTradesAccelerationForTopSpeedFor175Gold()
         {
             using Game game = new Game();
-            game.Run(FreshToGarage);
+            string locked = game.Run(Game.Then(FreshToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/ModBtn", "show TipView",
+                "click GarageView/DebugBtn", "show TipView"));
+            int parts = locked.IndexOf("TipView/Bg/Text \"Parts locked\"");
+            Assert.True(parts > 0 && locked.IndexOf("TipView/Bg/Text \"Tuning locked\"") > parts);
+            OpenAll(game);
             SetProp(game, "GOLD", 200);
             string needle = "DebugView/bg/watch/needle/needle/Button";
             string output = game.Run(Game.Then(AgainToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/DebugBtn", "frames 10",
@@ -165,6 +179,7 @@ namespace Race.Tests
         {
             using Game game = new Game();
             game.Run(FreshToGarage);
+            OpenAll(game);
             SetProp(game, "MOD", 150);
             string output = game.Run(Game.Then(AgainToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/ModBtn", "frames 100",
                 "click ModNode/SkinBtn", "frames 5", "click Content/SkinItem#2", "frames 5", "show SkinNode", "click Content/SkinItem/BuyBtn", "frames 5",
@@ -173,6 +188,26 @@ namespace Race.Tests
             Assert.Contains("SkinItem/ValueBg/value \"x100\"", output);
             Assert.Contains("AssetBg/num \"50\"", output);
             Assert.Contains("_carShell\\u0022:1", OwnCars(game));
+        }
+
+        [Fact]
+        public void AnOwnedSkinAndWheelPutBackOnTheDrivenCarStayOnTheNextVisit()
+        {
+            using Game game = new Game();
+            game.Run(FreshToGarage);
+            OpenAll(game);
+            SetProp(game, "MOD", 200);
+            string output = game.Run(Game.Then(AgainToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/ModBtn", "frames 100",
+                "click ModNode/SkinBtn", "frames 5", "click Content/SkinItem#2", "frames 5", "click Content/SkinItem/BuyBtn", "frames 5",
+                "click ModNode/WheelBtn", "frames 5", "click Content/WheelItem#2", "frames 5", "click Content/WheelItem/BuyBtn", "frames 5",
+                "click ModNode/SkinBtn", "frames 5", "click Content/SkinItem#1", "frames 5", "click Content/SkinItem/UseBtn", "frames 5",
+                "click ModNode/WheelBtn", "frames 5", "click Content/WheelItem#1", "frames 5", "click Content/WheelItem/UseBtn", "frames 5",
+                "show CarInfo/infoNode"));
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("MOD\\u0022:0,", game.Prefs);
+            Assert.Contains("_carShell\\u0022:0,\\u0022_carWheel\\u0022:0,", OwnCars(game));
+            string next = game.Run(Game.Then(AgainToGarage, "show CarInfo/infoNode"));
+            Assert.Equal(Shown(output, "MaxSpeed", 0), Shown(next, "MaxSpeed", 0));
         }
     }
 }

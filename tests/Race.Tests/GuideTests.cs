@@ -32,23 +32,39 @@ namespace Race.Tests
             Assert.Contains(Q("\"_guideType\":1"), prefs);
         }
 
+        // The guide's texts type out in real time, so only their beginnings are looked for.
         [Fact]
-        public void TheFirstGuidedStepPointsAtCompeteAndAClickOnItEndsTheStep()
+        public void TheGuideTalksPointsAtCompeteAndOnStageTwoLeadsIntoTheGarageToItsParts()
         {
             using Game game = new Game();
-            string output = game.Run(InCity("click GuideChoose/Info/2/CellBtn", "click GuideChoose/Btn/Btn", "frames 100",
-                "show UIRoot/UIRoot2D/Guide", "click UIRoot/UIRoot2D/MainView/BottonBtn/CompeteBtn", "frames 10",
-                "show UIRoot/UIRoot2D/Guide"));
-            int step = output.IndexOf("Guide/GuideView/HardDialogue/Text \"Tap Compete to choose your first race\"");
-            Assert.True(step > 0);
+            const string G = "UIRoot/UIRoot2D/Guide";
+            string output = game.Run(InCity("click GuideChoose/Info/2/CellBtn", "click GuideChoose/Btn/Btn", "frames 100", "show " + G,
+                "click " + G + "/GuideView/Btn", "frames 100", "show " + G, "click UIRoot/UIRoot2D/MainView/BottonBtn/CompeteBtn", "frames 10",
+                "show " + G));
+            int talk = output.IndexOf("GuideView/Dialogue/Text \"Welco");
+            int step = output.IndexOf("GuideView/HardDialogue/Text \"Tap C");
+            Assert.True(talk > 0 && step > talk);
             Assert.Contains("UIRoot/UIRoot2D/Guide/GuideView/Finger", output);
-            int after = output.LastIndexOf("UIRoot/UIRoot2D/Guide\n");
+            int after = output.LastIndexOf(G + "\n");
             Assert.True(after > step);
             Assert.DoesNotContain("Guide/GuideView", output.Substring(after));
             string prefs = game.Prefs;
             Assert.Contains(Q("\"_guideType\":2"), prefs);
             // Guide 1 is neither pending nor waiting nor archived: it is done.
-            Assert.Contains(Q("\"_unFinishMap\":[],\"_waitMap\":[],\"_waitingArchive\":[]"), prefs);
+            Assert.Contains(Q("\"_unFinishMap\":[{\"_isFinish\":false,\"_guideId\":3,"), prefs);
+            Assert.Contains(Q("\"_waitMap\":[],\"_waitingArchive\":[]"), prefs);
+
+            // Stage 2 open unlocks the parts: the next group talks, opens the garage (a pop-view
+            // step), tips a closer look, points softly at the parts and then waits for a part won.
+            File.WriteAllText(game.SaveFile, prefs.Replace(Q("\"_stageId\":2,\"_isUnlock\":false"), Q("\"_stageId\":2,\"_isUnlock\":true")));
+            output = game.Run(InCity("frames 100", "show " + G, "click " + G + "/GuideView/Btn", "frames 100", "show " + G,
+                "click GarageView/NearBtn", "frames 100", "show " + G, "click GarageView/ModBtn", "frames 100", "show " + G));
+            Assert.DoesNotContain("Exception", output);
+            talk = output.IndexOf("GuideView/Dialogue/Text \"Parts");
+            int tip = output.IndexOf("GuideView/Info \"Tap t");
+            int soft = output.IndexOf("GuideView/HardDialogue/Text \"Parts");
+            Assert.True(talk > 0 && tip > talk && soft > tip);
+            Assert.Contains("UIRoot/UIRoot2D/Guide/GuideView/TipAni", output.Substring(soft));
         }
 
         [Fact]
