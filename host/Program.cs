@@ -32,6 +32,7 @@ static class Program
                 case "click": Press(arg); break;
                 case "down": Raise(arg, EventTriggerType.PointerDown); break;
                 case "up": Raise(arg, EventTriggerType.PointerUp); break;
+                case "type": Enter(arg); break;
                 case "touch": string[] xy = arg.Split(' '); Input.SetPointer(new Vector2(float.Parse(xy[0]), float.Parse(xy[1]))); break;
                 case "untouch": Input.SetPointer(null); break;
                 case "key": Input.SetKey(Enum.Parse<KeyCode>(arg), true); break;
@@ -60,19 +61,38 @@ static class Program
 
     static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
 
+    // A tap, as Unity's event system gives it: nothing when the object's graphic takes no raycasts,
+    // else its Button's click and its EventTrigger's PointerClick.
     static void Press(string path)
     {
-        Button b = Find(path)?.GetComponent<Button>();
+        GameObject go = Find(path);
+        Graphic graphic = go?.GetComponent<Graphic>();
+        if (graphic != null && !graphic.raycastTarget) { Console.WriteLine("no tap reaches " + path); return; }
+        Button b = go?.GetComponent<Button>();
+        EventTrigger trigger = go?.GetComponent<EventTrigger>();
         if (b != null) b.Press();
-        else Console.WriteLine("no button at " + path);
+        if (trigger != null) trigger.Raise(EventTriggerType.PointerClick, Pointer(go));
+        else if (b == null) Console.WriteLine("no button at " + path);
     }
 
     static void Raise(string path, EventTriggerType type)
     {
-        EventTrigger trigger = Find(path)?.GetComponent<EventTrigger>();
+        GameObject go = Find(path);
+        EventTrigger trigger = go?.GetComponent<EventTrigger>();
         if (trigger == null) { Console.WriteLine("no event trigger at " + path); return; }
-        PointerEventData data = new PointerEventData(EventSystem.current);
-        trigger.Raise(type, data);
+        trigger.Raise(type, Pointer(go));
+    }
+
+    // The pointer's event data: the object it pressed is the one its raycast hit.
+    static PointerEventData Pointer(GameObject go) { return new PointerEventData(EventSystem.current) { pointerPressRaycast = new RaycastResult { gameObject = go } }; }
+
+    // Typing into the InputField at PATH: its text becomes TEXT (empty when none is given).
+    static void Enter(string arg)
+    {
+        string[] words = arg.Split(' ', 2);
+        InputField field = Find(words[0])?.GetComponent<InputField>();
+        if (field != null) field.text = words.Length > 1 ? words[1] : "";
+        else Console.WriteLine("no input field at " + words[0]);
     }
 
     static void Show(string path)

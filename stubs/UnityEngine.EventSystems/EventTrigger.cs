@@ -38,7 +38,8 @@ namespace UnityEngine.EventSystems
         }
 
         // What the event system does when the pointer acts on this object: runs the callback of
-        // every entry for that event type. Like Unity, an inactive or disabled trigger gets nothing.
+        // every entry for that event type. Like Unity, an inactive or disabled trigger gets nothing,
+        // and an exception from a callback is logged and ends the event.
         public void Raise(EventTriggerType id, BaseEventData eventData)
         {
             if (!isActiveAndEnabled)
@@ -46,7 +47,8 @@ namespace UnityEngine.EventSystems
             foreach (Entry entry in triggers.ToArray())
             {
                 if (entry.eventID == id && entry.callback != null)
-                    entry.callback.Invoke(eventData);
+                    try { entry.callback.Invoke(eventData); }
+                    catch (System.Exception ex) { Engine.Report(ex); return; }
             }
         }
     }

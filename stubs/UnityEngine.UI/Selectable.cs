@@ -31,12 +31,13 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
 
         // A click on the button: like Unity, an inactive, disabled or non-interactable button
-        // ignores it.
+        // ignores it, and an exception from a listener is logged and the game goes on.
         public void Press()
         {
             if (!IsActive() || !IsInteractable())
                 return;
-            m_OnClick.Invoke();
+            try { m_OnClick.Invoke(); }
+            catch (System.Exception ex) { Engine.Report(ex); }
         }
     }
 }

@@ -99,6 +99,22 @@ namespace Race.Tests
         }
 
         [Fact]
+        public void ATappedSecondLicenceTierIsRefusedUntilTheFirstIsPassedAndThenStarts()
+        {
+            using Game game = SaveWithStagesUnlocked(3, "\\u0022_roleId\\u0022:0,\\u0022_roleLevel\\u0022:1,\\u0022_isUnLock\\u0022:false",
+                "\\u0022_roleId\\u0022:0,\\u0022_roleLevel\\u0022:3,\\u0022_isUnLock\\u0022:true");
+            string[] tier2 = { "frames 1200", "click AuditView/Bg/SureBtn", "frames 100", "click SignInView/Bg/CloseBtn", "frames 20",
+                "click LicenseBtn", "frames 100", "click LicenseGrade_2/2", "click LicenseView/Bottom/GoBtn", "show TipView", "frames 300" };
+            string output = game.Run(tier2);
+            Assert.Contains("TipView/Bg/Text \"Cannot take this test yet\"", output);
+            Assert.DoesNotContain("驾照幽灵赛", output);
+            File.WriteAllText(game.SaveFile, game.Prefs.Replace("\"LicenseLevel\":0", "\"LicenseLevel\":1").Replace("\\u0022_roleLevel\\u0022:3", "\\u0022_roleLevel\\u0022:7"));
+            output = game.Run(tier2);
+            Assert.DoesNotContain("TipView/Bg/Text", output);
+            Assert.Contains("驾照幽灵赛", output);
+        }
+
+        [Fact]
         public void SteeringIntoTheSideFailsTheLicenceTestAndTheCityReopensTheLicenceView()
         {
             using Game game = SaveWithStagesUnlocked(3, "\\u0022_roleId\\u0022:0,\\u0022_roleLevel\\u0022:1,\\u0022_isUnLock\\u0022:false",

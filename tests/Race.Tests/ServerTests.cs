@@ -161,17 +161,24 @@ namespace Race.Tests
         }
 
         [Fact]
-        public void APickedNicknameIsCheckedArchivedAndKept()
+        public void ATypedNicknameIsCheckedArchivedAndKept()
         {
             using Game game = new Game();
             using Server server = new Server(game);
-            string name = Archived(game);
+            LadderSave(game);
+            string output = game.Run(InHub("type RandomNBg/Name", "click RandomNBg/ConfirmBtn", "show TipView/Bg", "frames 200",
+                "type RandomNBg/Name no badword", "click RandomNBg/ConfirmBtn", "show TipView/Bg", "frames 200",
+                "type RandomNBg/Name Speedy Li", "click RandomNBg/ConfirmBtn", Wait));
+            Assert.Contains("TipView/Bg/Text \"当前名字为空！\"", output);
+            Assert.Contains("TipView/Bg/Text \"当前包含不文明用语！\"", output);
+            string name = Pref(game, "PlayerName");
+            Assert.Equal("Speedy Li", name);
             JsonNode player = server.State()["players"][UnityEngine.SystemInfo.deviceUniqueIdentifier];
             Assert.True((bool)player["archived"]);
             Assert.Equal(name, (string)player["nikeName"]);
             Assert.Equal(14, ((string)player["carStatus"]).Split(';').Length);
             Assert.Equal("0", Pref(game, "IsFirstRanking"));
-            string output = game.Run(InHub("show " + Hub + "/Top", "show RandomNameView"));
+            output = game.Run(InHub("show " + Hub + "/Top", "show RandomNameView"));
             Assert.Contains(Hub + "/Top/Name \"" + name + "\"", output);
             Assert.DoesNotContain("RandomNameView/RandomNBg", output);
         }
