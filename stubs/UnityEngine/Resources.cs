@@ -74,7 +74,7 @@ namespace UnityEngine
 
     /// <summary>Builds GameObject trees from layout files: one line per object, its path below the
     /// root ("." for the root) and its component type names; a leading '-' starts it inactive;
-    /// "layer=Name" sets the object's layer and "pos=x,y,z" its local position.</summary>
+    /// "layer=Name" sets the object's layer, "pos=x,y,z" its local position and "scale=x,y,z" its local scale.</summary>
     public static class Layout
     {
         static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
@@ -112,6 +112,8 @@ namespace UnityEngine
                         go.layer = LayerMask.NameToLayer(parts[i].Substring(6));
                     else if (parts[i].StartsWith("pos="))
                         go.transform.localPosition = ParseVector3(parts[i].Substring(4));
+                    else if (parts[i].StartsWith("scale="))
+                        go.transform.localScale = ParseVector3(parts[i].Substring(6));
                     else if (parts[i] != "RectTransform" && parts[i] != "Transform")
                     {
                         int brace = parts[i].IndexOf('{');

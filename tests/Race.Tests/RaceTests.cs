@@ -85,6 +85,14 @@ namespace Race.Tests
         }
 
         [Fact]
+        public void ATappedStageCardIsTheStageGoStarts()
+        {
+            using Game game = SaveWithStagesUnlocked(3);
+            string output = game.Run(Then("click Stage_1/StageCont/Btn", "frames 100", "click LevelView/Bg/GoBtn", "frames 100"));
+            Assert.Contains("计时赛（安全赛）", output);
+        }
+
+        [Fact]
         public void PassingTheFirstLicenceTestShowsTheNewLicenceAndSavesIt()
         {
             using Game game = SaveWithStagesUnlocked(3, "\\u0022_roleId\\u0022:0,\\u0022_roleLevel\\u0022:1,\\u0022_isUnLock\\u0022:false",
