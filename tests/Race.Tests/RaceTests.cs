@@ -85,6 +85,14 @@ namespace Race.Tests
         }
 
         [Fact]
+        public void ATappedStageCardIsTheStageGoStarts()
+        {
+            using Game game = SaveWithStagesUnlocked(3);
+            string output = game.Run(Then("click Stage_1/StageCont/Btn", "frames 100", "click LevelView/Bg/GoBtn", "frames 100"));
+            Assert.Contains("计时赛（安全赛）", output);
+        }
+
+        [Fact]
         public void PassingTheFirstLicenceTestShowsTheNewLicenceAndSavesIt()
         {
             using Game game = SaveWithStagesUnlocked(3, "\\u0022_roleId\\u0022:0,\\u0022_roleLevel\\u0022:1,\\u0022_isUnLock\\u0022:false",
@@ -96,6 +104,22 @@ namespace Race.Tests
             Assert.Contains("LicenseSettleView/VictoryBg/CarPos/Bg/PriceBg/Text", output);
             string prefs = game.Prefs;
             Assert.Contains("\"LicenseLevel\":1", prefs);
+        }
+
+        [Fact]
+        public void ATappedSecondLicenceTierIsRefusedUntilTheFirstIsPassedAndThenStarts()
+        {
+            using Game game = SaveWithStagesUnlocked(3, "\\u0022_roleId\\u0022:0,\\u0022_roleLevel\\u0022:1,\\u0022_isUnLock\\u0022:false",
+                "\\u0022_roleId\\u0022:0,\\u0022_roleLevel\\u0022:3,\\u0022_isUnLock\\u0022:true");
+            string[] tier2 = { "frames 1200", "click AuditView/Bg/SureBtn", "frames 100", "click SignInView/Bg/CloseBtn", "frames 20",
+                "click LicenseBtn", "frames 100", "click LicenseGrade_2/2", "click LicenseView/Bottom/GoBtn", "show TipView", "frames 300" };
+            string output = game.Run(tier2);
+            Assert.Contains("TipView/Bg/Text \"Cannot take this test yet\"", output);
+            Assert.DoesNotContain("驾照幽灵赛", output);
+            File.WriteAllText(game.SaveFile, game.Prefs.Replace("\"LicenseLevel\":0", "\"LicenseLevel\":1").Replace("\\u0022_roleLevel\\u0022:3", "\\u0022_roleLevel\\u0022:7"));
+            output = game.Run(tier2);
+            Assert.DoesNotContain("TipView/Bg/Text", output);
+            Assert.Contains("驾照幽灵赛", output);
         }
 
         [Fact]
