@@ -33,6 +33,7 @@ public class Launcher : MonoBehaviour
         Singleton<LifeCycleManager>.Instance.launcheGame();
         initScene();
         NotificationCenter.getInstance().regNotify(501, addGroundGlassFilter);
+        NotificationCenter.getInstance().regNotify(RegNotify.Resume, resume);
     }
 
     public void InitManager() {
@@ -99,6 +100,15 @@ public class Launcher : MonoBehaviour
 
         }
 
+        return false;
+    }
+
+    /// <summary>
+    /// Each scene sends this on entry: game time runs again after a race paused it.
+    /// </summary>
+    public bool resume(int d, object o)
+    {
+        Time.timeScale = 1;
         return false;
     }
 

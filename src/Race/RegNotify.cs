@@ -1,6 +1,6 @@
 /*
  * Notification ids under the name RegNotify: the race state (Event.RACE_STATE, payload a
- * RaceControllerBase.GAMESTATE) and the resume sent when a scene is entered, which nothing
+ * RaceControllerBase.GAMESTATE) and the resume sent when a scene is entered, which Launcher
  * handles (a fresh id).
  */
 namespace Race

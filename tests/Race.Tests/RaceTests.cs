@@ -29,13 +29,24 @@ namespace Race.Tests
         }
 
         [Fact]
+        public void RestartingFromThePauseViewRunsTheRaceAgainFromItsCountdown()
+        {
+            using Game game = new Game();
+            string output = game.Run(Then("click LevelView/Bg/GoBtn", "frames 700", "click RacingView/SetBtn", "frames 50",
+                "click PauseView/OtherStage/Restart/RestartBtn", "frames 20", "show StartView", "frames 600", "show RacingView"));
+            Assert.Contains("UIRoot/UIRoot2D/StartView", output);
+            Assert.Matches("GameTime/Time \"00:0[1-9]", output);
+        }
+
+        [Fact]
         public void GivingUpFromThePauseViewReturnsToTheCityWithNothingAwarded()
         {
             using Game game = new Game();
             string output = game.Run(Then("click LevelView/Bg/GoBtn", "frames 700", "click RacingView/SetBtn", "frames 50",
-                "show PauseView", "click PauseView/OtherStage/GiveUp/GiveUpBtn", "frames 300", "show MainView/BottonBtn"));
+                "show PauseView", "click PauseView/OtherStage/GiveUp/GiveUpBtn", "frames 300", "show MainView/BottonBtn",
+                "click CompeteBtn", "frames 100", "show LevelView/Bg/GoBtn"));
             Assert.Contains("UIRoot/UIRoot2D/PauseView/OtherStage/GiveUp/GiveUpBtn", output);
-            Assert.Contains("UIRoot/UIRoot2D/MainView/BottonBtn/CompeteBtn", output);
+            Assert.Matches("MainView/BottonBtn/CompeteBtn[\\s\\S]*LevelView/Bg/GoBtn", output);
             string prefs = game.Prefs;
             Assert.Contains("\\u0022GOLD\\u0022:0", prefs);
             Assert.Contains("\\u0022_stageId\\u0022:2,\\u0022_isUnlock\\u0022:false", prefs);
