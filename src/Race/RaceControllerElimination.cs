@@ -180,6 +180,9 @@ namespace Race {
                 // Stalls every car still in the race, including the player.
                 car.getMoveComp().setStall(true);
             }
+            // Calls the base check directly, since this class's override returns false once
+            // _isGameEnd is set.
+            base.checkGameEnd();
         }
 
         protected override void updateRank()

@@ -121,6 +121,7 @@ namespace Race
 						// the total effective time ends the race as a loss.
 						if (_cutDownList [i] == 0) {
 							endGame (false);
+							base.checkGameEnd();
 						}
 					}
 				}

@@ -95,6 +95,19 @@ namespace Race.Tests
             Assert.Contains("\\u0022_stageId\\u0022:" + (stage + 1) + ",\\u0022_isUnlock\\u0022:true", prefs);
         }
 
+        // Steering into the side from the start: the player is knocked out, or the time runs out.
+        [Theory]
+        [InlineData(3, 2400)]
+        [InlineData(2, 9800)]
+        public void KnockoutAndTimedStagesLostCountATryAndSendTheirLogToTheServer(int stage, int frames)
+        {
+            using Game game = SaveWithStagesUnlocked(stage);
+            using ServerTests.Server server = new ServerTests.Server(game);
+            game.Run(Then("click LevelView/Bg/GoBtn", "frames 600", "down RacingView/LeftButton", "frames " + frames));
+            Assert.Contains("\\u0022_try\\u0022:{\\u0022" + stage + "\\u0022:1}", game.Prefs);
+            Assert.Equal(stage, (int)server.State()["userLogs"][0]["hurdle"]);
+        }
+
         [Fact]
         public void PassingTheFirstLicenceTestShowsTheNewLicenceAndSavesIt()
         {

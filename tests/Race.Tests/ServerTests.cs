@@ -20,7 +20,7 @@ namespace Race.Tests
         const string Race = "frames 260";
 
         // A started game server stand-in with its state file in the game's save folder.
-        sealed class Server : IDisposable
+        internal sealed class Server : IDisposable
         {
             public readonly string Url;
             public readonly string StatePath;
