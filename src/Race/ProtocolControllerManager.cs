@@ -14,6 +14,7 @@ namespace Race {
             this._payProtocolController = new PayProtocolController();
             this._heartProtocolController = new HeartProtocolController();
             this._logProtocolController = new LogProtocolController();
+            this._payProtocolController.queryChannel();
         }
     }
 

@@ -52,6 +52,21 @@ namespace Race.Tests
         }
 
         [Fact]
+        public void WhereTheServerSaysToOrderAPackIsOrderedThereAndTheSdkGetsItsOrderId()
+        {
+            using Game game = new Game();
+            using ServerTests.Server server = new ServerTests.Server(game);
+            // The server's channel answer names the desktop channel (0) as one that orders first.
+            server.Stop();
+            File.WriteAllText(server.StatePath, "{\"channel\":{\"isOrder\":\"0\"}}");
+            server.Start();
+            string output = game.Run(Start, CloseAudit, "frames 100", CloseSignIn, "frames 20", OpenStore, "frames 20",
+                "click Store/Top/Glod2/Button", "frames 1000", "show ResourceBarView/GoldBg");
+            Assert.Contains("sdk: pay {\"_orderId\":\"" + (string)server.State()["orders"][0]["orderId"] + "\"", output);
+            Assert.Contains("GoldBg/num \"0\"", output);
+        }
+
+        [Fact]
         public void LosingStageOneOffersACarWhoseBuyButtonReachesTheSdkAndUnpaidGrantsNothing()
         {
             using Game game = new Game();
