@@ -202,7 +202,7 @@ namespace Race
                 if ((score <= dic[i]._max && score >= dic[i]._min) ||
                     (dic[i]._max < dic[i]._min && score >= dic[i]._min)) // 最后一个小段位的描述
                 {
-                    ret = i + 1;
+                    ret = i;
                     break;
                 }
             }

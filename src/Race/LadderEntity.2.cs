@@ -167,7 +167,7 @@ namespace Race
 		/// </summary>
 		public void saveIsHasChange(bool ishas)
 		{
-			PlayerPrefsHelper.Save<bool>(IS_HAS_CHANGE, ishas);
+			PlayerPrefsHelper.SaveBool(IS_HAS_CHANGE, ishas);
 		}
 
 		public bool getIsHasChange()

@@ -239,6 +239,9 @@ namespace Race.Tests
                 "show UIRoot/UIRoot2D"));
             Assert.DoesNotContain("Exception", output);
             Assert.Contains("Content/LevelType1/Name \"Bronze\"", output);
+            Assert.Contains("Content/LevelType1/Num3/Intergral \"600 — 999\"", output);
+            Assert.Contains("Content/LevelType1/Name \"Silver\"", output);
+            Assert.Contains("Content/LevelType1/Num2/Intergral \"1000+\"", output);
             Assert.Contains("ReacentRecord/ReacentRecord/ScrollView", output);
             Assert.Contains("Reward/text/ScrollView/Content/Text \"第1名", output);
             Assert.Contains("Content/Content/Text \"Ladder rules\"", output);
@@ -287,9 +290,14 @@ namespace Race.Tests
             game.Run(InHub("click " + Hub + "/ButtomBtns/MatchBtn/Btn", Race));
             game.Run(InHub());
             server.EndSeason();
-            output = game.Run(InCity(activity[0], activity[1], activity[2], activity[3], "show LadderInfoView"));
+            output = game.Run(InCity(Wait, activity[0], activity[1], "show " + Bar + "/RewardDropDown/Activity", activity[2], activity[3], "show LadderInfoView",
+                "click LadderInfoView/Close/CloseBtn", "frames 20", activity[0], activity[1], activity[0], activity[1], "show " + Bar + "/RewardDropDown/Activity"));
             Assert.Contains("LadderInfoItem/Name \"" + name + "\"", output);
             Assert.Contains("LadderInfoItem/Rank \"1\"", output);
+            // The activity badge lights at the season's end and goes off once its results are seen.
+            int lit = output.IndexOf("RewardDropDown/Activity/Tip");
+            Assert.True(lit > 0 && lit < output.IndexOf("LadderInfoItem/Name"));
+            Assert.DoesNotContain("Activity/Tip", output.Substring(output.LastIndexOf("RewardDropDown/Activity\n")));
         }
 
         [Fact]
@@ -303,9 +311,37 @@ namespace Race.Tests
             Assert.Matches("Marquee/BG/Text \".*" + name + ".*玩家登录\"", output);
         }
 
+        // J16: a ladder race left at 0 points keeps the player Bronze and posts no promotion; one
+        // left at 1300 points makes the player Silver, and the ticker tells the Bronze player's
+        // login, then the promotion to Silver.
+        [Fact]
+        public void TheTickerShowsThePlayersOwnGradeAndAPromotionOnlyForARise()
+        {
+            using Game game = new Game();
+            using Server server = new Server(game);
+            string name = Archived(game);
+            string[] leave = { "click " + Hub + "/ButtomBtns/MatchBtn/Btn", Race };
+            game.Run(InHub(leave));
+            game.Run(InHub());
+            server.Stop();
+            JsonNode state = server.State();
+            Assert.Equal(0, (int)state["players"]["desktop-vm"]["grading"]);
+            state["players"]["desktop-vm"]["integral"] = 1300;
+            File.WriteAllText(server.StatePath, state.ToJsonString());
+            server.Start();
+            game.Run(InHub(leave));
+            string output = game.Run(InHub(Wait, "show Marquee"));
+            output += game.Run(InCity(Wait, "show Marquee"));
+            Assert.DoesNotContain("Exception", output);
+            int bronze = output.IndexOf("Bronze</color><color=#00b4ff>" + name + "</color>玩家登录");
+            Assert.True(bronze > 0 && output.IndexOf(name + "</color>成功晋级<color=#ffba00>Silver") > bronze);
+            Assert.Single(server.State()["notices"].AsArray(), n => (int)n["type"] == 1);
+        }
+
         // Job J37 with J49: the item race against the matched opponents runs to its end, its
-        // settlement takes ladder points (a loss from 300 stops at the 180 floor), RANK_SETTLE and
-        // the race log reach the server, and the leaderboard then shows the new score.
+        // settlement takes ladder points (a loss to five players of equal points costs half the
+        // K factor 32 for each), RANK_SETTLE and the race log reach the server, and the
+        // leaderboard then shows the new score.
         [Fact]
         public void TheItemRaceEndsWithItsSettlementWhoseScoreTheLeaderboardShows()
         {
@@ -315,20 +351,27 @@ namespace Race.Tests
             server.Stop();
             JsonNode state = server.State();
             state["players"]["desktop-vm"]["integral"] = 300;
+            for (int i = 1; i <= 5; i++)
+            {
+                JsonNode rival = state["players"]["desktop-vm"].DeepClone();
+                rival["machineId"] = "rival" + i;
+                rival["nikeName"] = "rival" + i;
+                state["players"]["rival" + i] = rival;
+            }
             File.WriteAllText(server.StatePath, state.ToJsonString());
             server.Start();
             string output = game.Run(InHub("click " + Hub + "/ButtomBtns/MatchBtn/Btn", Race, "frames 2000", "show ItemSettle"));
             Assert.DoesNotContain("Exception", output);
-            Assert.Contains("ItemSettle/intergral \"积分<color=#ffaa00ff>180（-120）</color>\"", output);
+            Assert.Contains("ItemSettle/intergral \"积分<color=#ffaa00ff>220（-80）</color>\"", output);
             Assert.Contains("ItemSettle/Rank/RankItem6/Player", output);
             Assert.Contains("ItemSettle/Rank/RankItem6/Name \"" + name + "\"", output);
             JsonNode player = server.State()["players"]["desktop-vm"];
-            Assert.Equal(180, (int)player["integral"]);
+            Assert.Equal(220, (int)player["integral"]);
             JsonNode log = server.State()["userLogs"][0];
             Assert.Equal(6, (int)log["curResult"]);
             Assert.Equal(1, (int)log["tryNum"]);
             output = game.Run(InHub("click " + Hub + "/Top/RankBtn/Btn", Wait, "click RankingList/RefreshBtn", Wait, "show RankingList"));
-            Assert.Contains("Content/TopRankItem/Internal \"180\"", output);
+            Assert.Contains("Content/TopRankItem/Internal \"220\"", output);
         }
 
         [Fact]
