@@ -98,7 +98,7 @@ namespace Race.Tests
                 "click " + Bar + "/SetDropDown/Service/ServiceBtn", "frames 5", "show ServiceView", "click ServiceView/Content/MoreBtnGg/Btn"));
             Assert.DoesNotContain("Exception", output);
             Assert.Contains("AboutAndServiceView/Content/TitleBg/Title \"关于\"", output);
-            Assert.Contains("AboutAndServiceView/Content/AboutContent/ScrollView/Content/Text \"About this game\"", output);
+            Assert.Contains("AboutAndServiceView/Content/AboutContent/ScrollView/Content/Text \"About this game, version 0.00.92\"", output);
             Assert.Contains("ServiceView/Content/TitleBg/Title \"客服\"", output);
             Assert.Contains("ServiceView/Content/AboutContent/ScrollView/Content/Text1 \"Service (e)\"", output);
             Assert.Contains("ServiceView/Content/AboutContent/ScrollView/Content/Text2 \"Service hours\"", output);

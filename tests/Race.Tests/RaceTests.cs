@@ -84,6 +84,21 @@ namespace Race.Tests
             Assert.Contains("\\u0022_stageId\\u0022:" + (stage + 1) + ",\\u0022_isUnlock\\u0022:true", prefs);
         }
 
+        // Held into the side: the timed stage runs out of time; the pursuit stage finishes behind the rival.
+        [Theory]
+        [InlineData(2, 9500, 100)]
+        [InlineData(4, 800, 600)]
+        public void ATimedStageLostOnItsTimeOutAndAPursuitLostToTheRivalFailAndUnlockNothing(int stage, int held, int frames)
+        {
+            using Game game = SaveWithStagesUnlocked(stage);
+            string output = game.Run(Then("click LevelView/Bg/GoBtn", "frames 250", "key LeftArrow", "frames " + held, "unkey LeftArrow",
+                "frames " + frames, "show RaceSettle/Top/PlayerResult"));
+            Assert.Contains("RaceSettle/Top/PlayerResult/NoPass", output);
+            string prefs = game.Prefs;
+            Assert.Contains("\\u0022_stageId\\u0022:" + (stage + 1) + ",\\u0022_isUnlock\\u0022:false", prefs);
+            Assert.Contains("\\u0022_roleId\\u0022:0,\\u0022_roleLevel\\u0022:1,\\u0022_isUnLock\\u0022:false", prefs);
+        }
+
         [Fact]
         public void PassingTheFirstLicenceTestShowsTheNewLicenceAndSavesIt()
         {
