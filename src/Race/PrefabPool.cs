@@ -1,6 +1,6 @@
 /*
  * Loads prefabs and other assets through Resources once per path and keeps them. getObject hands
- * out a new active instance of a prefab; getPrefab returns the loaded asset itself. Clear forgets
+ * out a new instance of a prefab, active or not as the prefab is saved; getPrefab returns the loaded asset itself. Clear forgets
  * the cache.
  */
 using System.Collections.Generic;
@@ -13,7 +13,7 @@ namespace Race
         private Dictionary<string, Object> _assets = new Dictionary<string, Object>();
 
         /// <summary>
-        /// A new, active instance of the prefab at resPath, or null when there is none.
+        /// A new instance of the prefab at resPath, active or not as the prefab is saved, or null when there is none.
         /// </summary>
         public GameObject getObject(string resPath)
         {
@@ -25,7 +25,6 @@ namespace Race
             }
             GameObject obj = (GameObject)Object.Instantiate(prefab);
             obj.name = prefab.name;
-            obj.SetActive(true);
             return obj;
         }
 

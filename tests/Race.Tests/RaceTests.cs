@@ -95,16 +95,23 @@ namespace Race.Tests
             Assert.Contains("\\u0022_stageId\\u0022:" + (stage + 1) + ",\\u0022_isUnlock\\u0022:true", prefs);
         }
 
-        // Steering into the side from the start: the player is knocked out, or the time runs out.
+        // Held into the side: the knockout player is knocked out, the timed stage runs out of time, the
+        // pursuit stage finishes behind the rival; each fails, counts a try and sends its log.
         [Theory]
-        [InlineData(3, 2400)]
-        [InlineData(2, 9800)]
-        public void KnockoutAndTimedStagesLostCountATryAndSendTheirLogToTheServer(int stage, int frames)
+        [InlineData(3, 2400, 100)]
+        [InlineData(2, 9500, 100)]
+        [InlineData(4, 800, 600)]
+        public void LostKnockoutTimedAndPursuitStagesFailUnlockNothingAndCountATryOnTheServer(int stage, int held, int frames)
         {
             using Game game = SaveWithStagesUnlocked(stage);
             using ServerTests.Server server = new ServerTests.Server(game);
-            game.Run(Then("click LevelView/Bg/GoBtn", "frames 600", "down RacingView/LeftButton", "frames " + frames));
-            Assert.Contains("\\u0022_try\\u0022:{\\u0022" + stage + "\\u0022:1}", game.Prefs);
+            string output = game.Run(Then("click LevelView/Bg/GoBtn", "frames 250", "key LeftArrow", "frames " + held, "unkey LeftArrow",
+                "frames " + frames, "show RaceSettle/Top/PlayerResult"));
+            Assert.Contains("RaceSettle/Top/PlayerResult/NoPass", output);
+            string prefs = game.Prefs;
+            Assert.Contains("\\u0022_stageId\\u0022:" + (stage + 1) + ",\\u0022_isUnlock\\u0022:false", prefs);
+            Assert.Contains("\\u0022_roleId\\u0022:0,\\u0022_roleLevel\\u0022:1,\\u0022_isUnLock\\u0022:false", prefs);
+            Assert.Contains("\\u0022_try\\u0022:{\\u0022" + stage + "\\u0022:1}", prefs);
             Assert.Equal(stage, (int)server.State()["userLogs"][0]["hurdle"]);
         }
 
