@@ -1,7 +1,7 @@
 // Stand-ins for Unity's animation, audio, particle and physics components. Nothing is simulated:
 // Animator records the state it plays and runs its normalized time; AudioSource and
 // ParticleSystem keep their play state; CharacterController.Move moves its transform by the
-// vector; Physics.Raycast hits nothing.
+// vector; Physics.Raycast and the trigger messages test only BoxColliders (below).
 using System;
 using System.Collections.Generic;
 
@@ -96,9 +96,10 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
     }
-    // A box in its transform's local space; the one shape Physics.Raycast tests.
+    // A box in its transform's local space; the one shape Physics.Raycast and the triggers test.
     public sealed class BoxCollider : Collider
     {
         public Vector3 size = Vector3.one;
@@ -175,6 +176,62 @@ namespace UnityEngine
                 }
             }
             return hit;
+        }
+
+        static HashSet<(BoxCollider, BoxCollider)> s_touching = new HashSet<(BoxCollider, BoxCollider)>();
+
+        // Run by the frame loop after FixedUpdate: two enabled BoxColliders of live objects that
+        // overlap, one of them a trigger, send both objects' scripts OnTriggerEnter with the other
+        // collider, then OnTriggerStay each step, and OnTriggerExit once they part.
+        internal static void SendTriggers()
+        {
+            List<BoxCollider> boxes = new List<BoxCollider>();
+            foreach (GameObject go in Engine.AllObjects())
+                if (go.Live)
+                    foreach (Component c in go._components)
+                        if (c is BoxCollider box && box.enabled) boxes.Add(box);
+            HashSet<(BoxCollider, BoxCollider)> touching = new HashSet<(BoxCollider, BoxCollider)>();
+            for (int i = 0; i < boxes.Count; i++)
+                for (int j = i + 1; j < boxes.Count; j++)
+                    if ((boxes[i].isTrigger || boxes[j].isTrigger) && Overlap(boxes[i], boxes[j])) touching.Add((boxes[i], boxes[j]));
+            foreach (var pair in touching) SendTrigger(pair, s_touching.Remove(pair) ? "OnTriggerStay" : "OnTriggerEnter");
+            foreach (var pair in s_touching)
+                if (boxes.Contains(pair.Item1) && boxes.Contains(pair.Item2)) SendTrigger(pair, "OnTriggerExit");
+            s_touching = touching;
+        }
+
+        static void SendTrigger((BoxCollider a, BoxCollider b) pair, string message)
+        {
+            foreach (Component c in pair.a.gameObject._components.ToArray())
+                if (c is MonoBehaviour) Messages.Send(c, message, pair.b);
+            foreach (Component c in pair.b.gameObject._components.ToArray())
+                if (c is MonoBehaviour) Messages.Send(c, message, pair.a);
+        }
+
+        // Separating-axis test of the two boxes in world space, along their faces' normals.
+        static bool Overlap(BoxCollider a, BoxCollider b)
+        {
+            Vector3[] ca = Corners(a), cb = Corners(b);
+            Matrix4x4 ma = a.transform.localToWorldMatrix, mb = b.transform.localToWorldMatrix;
+            Vector3[] axes = { ma.MultiplyVector(Vector3.right), ma.MultiplyVector(Vector3.up), ma.MultiplyVector(Vector3.forward),
+                mb.MultiplyVector(Vector3.right), mb.MultiplyVector(Vector3.up), mb.MultiplyVector(Vector3.forward) };
+            foreach (Vector3 axis in axes)
+            {
+                float minA = float.MaxValue, maxA = float.MinValue, minB = float.MaxValue, maxB = float.MinValue;
+                foreach (Vector3 p in ca) { float d = Vector3.Dot(p, axis); minA = Math.Min(minA, d); maxA = Math.Max(maxA, d); }
+                foreach (Vector3 p in cb) { float d = Vector3.Dot(p, axis); minB = Math.Min(minB, d); maxB = Math.Max(maxB, d); }
+                if (maxA < minB || maxB < minA) return false;
+            }
+            return true;
+        }
+
+        static Vector3[] Corners(BoxCollider box)
+        {
+            Matrix4x4 m = box.transform.localToWorldMatrix;
+            Vector3[] corners = new Vector3[8];
+            for (int i = 0; i < 8; i++)
+                corners[i] = m.MultiplyPoint3x4(box.center + Vector3.Scale(box.size * 0.5f, new Vector3(i % 2 * 2 - 1, i / 2 % 2 * 2 - 1, i / 4 * 2 - 1)));
+            return corners;
         }
     }
 

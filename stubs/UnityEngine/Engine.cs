@@ -54,6 +54,24 @@ namespace UnityEngine
             return s_cache[(type, "OnRenderImage")] = m;
         }
 
+        // A message with one argument of the given type, e.g. OnTriggerEnter(Collider).
+        internal static MethodInfo Find(Type type, string name, Type arg)
+        {
+            if (s_cache.TryGetValue((type, name + "(" + arg.Name + ")"), out MethodInfo m)) return m;
+            for (Type t = type; t != null && m == null; t = t.BaseType)
+                m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, new[] { arg }, null);
+            return s_cache[(type, name + "(" + arg.Name + ")")] = m;
+        }
+
+        // A trigger message, with the other collider.
+        internal static void Send(Component c, string name, Collider other)
+        {
+            MethodInfo m = Find(c.GetType(), name, typeof(Collider));
+            if (m == null) return;
+            try { object r = m.Invoke(c, new object[] { other }); if (r is IEnumerator e && c is MonoBehaviour mb) mb.StartCoroutine(e); }
+            catch (TargetInvocationException ex) { Engine.Report(ex.InnerException); }
+        }
+
         internal static void Send(Component c, string name)
         {
             MethodInfo m = Find(c.GetType(), name);
@@ -92,7 +110,7 @@ namespace UnityEngine
         public static IEnumerable<GameObject> AllObjects() { return s_objects.ToArray(); }
         internal static void AtEndOfStep(Action a) { s_endOfStep.Add(a); }
 
-        /// <summary>Runs one frame of dt seconds: FixedUpdate, Update, coroutines and Invoke,
+        /// <summary>Runs one frame of dt seconds: FixedUpdate, trigger messages, Update, coroutines and Invoke,
         /// LateUpdate, end-of-frame coroutines, then the pending destroys and scene loads.</summary>
         public static void Step(float dt)
         {
@@ -101,6 +119,7 @@ namespace UnityEngine
             foreach (Behaviour b in all)
                 if (b.isActiveAndEnabled && !b._started) { b._started = true; Messages.Send(b, "Start"); }
             Call(all, "FixedUpdate");
+            Physics.SendTriggers();
             Resume(typeof(WaitForFixedUpdate));
             Call(all, "Update");
             Resume(null);

@@ -331,6 +331,19 @@ namespace Race.Tests
             Assert.Contains("Content/TopRankItem/Internal \"180\"", output);
         }
 
+        // Job J37: the player's car drives through the item box past the start (the engine's
+        // trigger messages reach the car), and its pick-ups are counted at the race's end.
+        [Fact]
+        public void TheItemRaceCarPicksUpTheItemBoxItDrivesThrough()
+        {
+            using Game game = new Game();
+            using Server server = new Server(game);
+            Archived(game);
+            string output = game.Run(InHub("click " + Hub + "/ButtomBtns/MatchBtn/Btn", Race, "frames 2000"));
+            Assert.DoesNotContain("Exception", output);
+            Assert.True(int.Parse(Pref(game, "KEY_ItemPickItemBox")) >= 1);
+        }
+
         [Fact]
         public void WithoutAServerTheLadderShowsTheNoNetworkTip()
         {
