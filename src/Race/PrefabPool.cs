@@ -1,7 +1,7 @@
 /*
  * Loads prefabs and other assets through Resources once per path and keeps them. getObject hands
- * out a new instance of a prefab, active or not as the prefab is saved; getPrefab returns the loaded asset itself. Clear forgets
- * the cache.
+ * out a new instance of a prefab, active or not as the prefab is saved; getPrefab returns the
+ * loaded asset itself. Clear forgets the cache.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -13,7 +13,8 @@ namespace Race
         private Dictionary<string, Object> _assets = new Dictionary<string, Object>();
 
         /// <summary>
-        /// A new instance of the prefab at resPath, active or not as the prefab is saved, or null when there is none.
+        /// A new instance of the prefab at resPath, active or not as the prefab is saved, or null
+        /// when there is none.
         /// </summary>
         public GameObject getObject(string resPath)
         {

@@ -55,10 +55,11 @@ namespace Race.Tests
             Assert.Contains(Q("\"_waitMap\":[],\"_waitingArchive\":[]"), prefs);
 
             // Stage 2 open unlocks the parts: the next group talks, opens the garage (a pop-view
-            // step), tips a closer look, points softly at the parts and then waits for a part won.
+            // step), tips a closer look, points softly at the parts and then, on a body-part tab,
+            // waits for a part won.
             File.WriteAllText(game.SaveFile, prefs.Replace(Q("\"_stageId\":2,\"_isUnlock\":false"), Q("\"_stageId\":2,\"_isUnlock\":true")));
             output = game.Run(InCity("frames 100", "show " + G, "click " + G + "/GuideView/Btn", "frames 100", "show " + G,
-                "click GarageView/NearBtn", "frames 100", "show " + G, "click GarageView/ModBtn", "frames 100", "show " + G));
+                "click GarageView/NearBtn", "frames 100", "show " + G, "click GarageView/ModBtn", "frames 100", "show " + G, "click ModNode/EmpennageBtn", "frames 100", "show " + G));
             Assert.DoesNotContain("Exception", output);
             talk = output.IndexOf("GuideView/Dialogue/Text \"Parts");
             int tip = output.IndexOf("GuideView/Info \"Tap t");

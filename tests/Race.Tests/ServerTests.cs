@@ -332,8 +332,8 @@ namespace Race.Tests
             game.Run(InHub());
             server.Stop();
             JsonNode state = server.State();
-            Assert.Equal(0, (int)state["players"]["desktop-vm"]["grading"]);
-            state["players"]["desktop-vm"]["integral"] = 1300;
+            Assert.Equal(0, (int)state["players"][UnityEngine.SystemInfo.deviceUniqueIdentifier]["grading"]);
+            state["players"][UnityEngine.SystemInfo.deviceUniqueIdentifier]["integral"] = 1300;
             File.WriteAllText(server.StatePath, state.ToJsonString());
             server.Start();
             game.Run(InHub(leave));
@@ -345,10 +345,11 @@ namespace Race.Tests
             Assert.Single(server.State()["notices"].AsArray(), n => (int)n["type"] == 1);
         }
 
-        // Job J37 with J49: the item race against the matched opponents runs to its end, its
-        // settlement takes ladder points (a loss to five players of equal points costs half the
-        // K factor 32 for each), RANK_SETTLE and the race log reach the server, and the
-        // leaderboard then shows the new score.
+        // Job J37 with J49: the item race against the matched opponents runs to its end (the
+        // player's car picks up the item box past the start on the way), its settlement takes
+        // ladder points (a loss to five players of equal points costs half the K factor 32 for
+        // each), RANK_SETTLE and the race log reach the server, and the leaderboard then shows
+        // the new score.
         [Fact]
         public void TheItemRaceEndsWithItsSettlementWhoseScoreTheLeaderboardShows()
         {
@@ -357,10 +358,10 @@ namespace Race.Tests
             string name = Archived(game);
             server.Stop();
             JsonNode state = server.State();
-            state["players"]["desktop-vm"]["integral"] = 300;
+            state["players"][UnityEngine.SystemInfo.deviceUniqueIdentifier]["integral"] = 300;
             for (int i = 1; i <= 5; i++)
             {
-                JsonNode rival = state["players"]["desktop-vm"].DeepClone();
+                JsonNode rival = state["players"][UnityEngine.SystemInfo.deviceUniqueIdentifier].DeepClone();
                 rival["machineId"] = "rival" + i;
                 rival["nikeName"] = "rival" + i;
                 state["players"]["rival" + i] = rival;
@@ -370,28 +371,16 @@ namespace Race.Tests
             string output = game.Run(InHub("click " + Hub + "/ButtomBtns/MatchBtn/Btn", Race, "frames 2000", "show ItemSettle"));
             Assert.DoesNotContain("Exception", output);
             Assert.Contains("ItemSettle/intergral \"积分<color=#ffaa00ff>220（-80）</color>\"", output);
+            Assert.True(int.Parse(Pref(game, "KEY_ItemPickItemBox")) >= 1);
             Assert.Contains("ItemSettle/Rank/RankItem6/Player", output);
             Assert.Contains("ItemSettle/Rank/RankItem6/Name \"" + name + "\"", output);
-            JsonNode player = server.State()["players"]["desktop-vm"];
+            JsonNode player = server.State()["players"][UnityEngine.SystemInfo.deviceUniqueIdentifier];
             Assert.Equal(220, (int)player["integral"]);
             JsonNode log = server.State()["userLogs"][0];
             Assert.Equal(6, (int)log["curResult"]);
             Assert.Equal(1, (int)log["tryNum"]);
             output = game.Run(InHub("click " + Hub + "/Top/RankBtn/Btn", Wait, "click RankingList/RefreshBtn", Wait, "show RankingList"));
             Assert.Contains("Content/TopRankItem/Internal \"220\"", output);
-        }
-
-        // Job J37: the player's car drives through the item box past the start (the engine's
-        // trigger messages reach the car), and its pick-ups are counted at the race's end.
-        [Fact]
-        public void TheItemRaceCarPicksUpTheItemBoxItDrivesThrough()
-        {
-            using Game game = new Game();
-            using Server server = new Server(game);
-            Archived(game);
-            string output = game.Run(InHub("click " + Hub + "/ButtomBtns/MatchBtn/Btn", Race, "frames 2000"));
-            Assert.DoesNotContain("Exception", output);
-            Assert.True(int.Parse(Pref(game, "KEY_ItemPickItemBox")) >= 1);
         }
 
         [Fact]
