@@ -46,37 +46,25 @@ namespace UnityEngine
             return s_cache[(type, name)] = m;
         }
 
-        internal static MethodInfo FindRenderImage(Type type)
+        // A message with parameters of the given types, e.g. OnTriggerEnter(Collider).
+        internal static MethodInfo Find(Type type, string name, params Type[] args)
         {
-            if (s_cache.TryGetValue((type, "OnRenderImage"), out MethodInfo m)) return m;
+            string key = name + "(" + string.Join<Type>(",", args) + ")";
+            if (s_cache.TryGetValue((type, key), out MethodInfo m)) return m;
             for (Type t = type; t != null && m == null; t = t.BaseType)
-                m = t.GetMethod("OnRenderImage", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, new[] { typeof(RenderTexture), typeof(RenderTexture) }, null);
-            return s_cache[(type, "OnRenderImage")] = m;
-        }
-
-        // A message with one argument of the given type, e.g. OnTriggerEnter(Collider).
-        internal static MethodInfo Find(Type type, string name, Type arg)
-        {
-            if (s_cache.TryGetValue((type, name + "(" + arg.Name + ")"), out MethodInfo m)) return m;
-            for (Type t = type; t != null && m == null; t = t.BaseType)
-                m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, new[] { arg }, null);
-            return s_cache[(type, name + "(" + arg.Name + ")")] = m;
+                m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, args, null);
+            return s_cache[(type, key)] = m;
         }
 
         // A trigger message, with the other collider.
-        internal static void Send(Component c, string name, Collider other)
-        {
-            MethodInfo m = Find(c.GetType(), name, typeof(Collider));
-            if (m == null) return;
-            try { object r = m.Invoke(c, new object[] { other }); if (r is IEnumerator e && c is MonoBehaviour mb) mb.StartCoroutine(e); }
-            catch (TargetInvocationException ex) { Engine.Report(ex.InnerException); }
-        }
+        internal static void Send(Component c, string name, Collider other) { Invoke(c, Find(c.GetType(), name, typeof(Collider)), new object[] { other }); }
 
-        internal static void Send(Component c, string name)
+        internal static void Send(Component c, string name) { Invoke(c, Find(c.GetType(), name), null); }
+
+        static void Invoke(Component c, MethodInfo m, object[] args)
         {
-            MethodInfo m = Find(c.GetType(), name);
             if (m == null) return;
-            try { object r = m.Invoke(c, null); if (r is IEnumerator e && c is MonoBehaviour mb) mb.StartCoroutine(e); }
+            try { object r = m.Invoke(c, args); if (r is IEnumerator e && c is MonoBehaviour mb) mb.StartCoroutine(e); }
             catch (TargetInvocationException ex) { Engine.Report(ex.InnerException); }
         }
     }
@@ -141,7 +129,7 @@ namespace UnityEngine
             foreach (Camera cam in Camera.allCameras)
                 foreach (Component c in cam.gameObject._components.ToArray())
                 {
-                    MethodInfo m = c is Behaviour b && b.isActiveAndEnabled ? Messages.FindRenderImage(c.GetType()) : null;
+                    MethodInfo m = c is Behaviour b && b.isActiveAndEnabled ? Messages.Find(c.GetType(), "OnRenderImage", typeof(RenderTexture), typeof(RenderTexture)) : null;
                     if (m == null) continue;
                     RenderTexture src = new RenderTexture(cam.pixelWidth, cam.pixelHeight, 24), dst = new RenderTexture(cam.pixelWidth, cam.pixelHeight, 24);
                     try { m.Invoke(c, new object[] { src, dst }); }

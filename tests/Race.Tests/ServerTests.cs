@@ -97,10 +97,7 @@ namespace Race.Tests
         static string[] InHub(params string[] then)
         {
             string[] open = { "click MainView/BottonBtn/RankingBtn", Wait };
-            string[] all = new string[open.Length + then.Length];
-            open.CopyTo(all, 0);
-            then.CopyTo(all, open.Length);
-            return InCity(all);
+            return InCity(Game.Then(open, then));
         }
 
 
