@@ -21,8 +21,9 @@ namespace Race
         protected Transform _target_follow;
 
         /// <summary>
-        /// Rows line up with _itemTypeList (ids 2..11) and columns with rank 1..8. Column 1 sums to
-        /// 128, so with weight 60 item 2 comes up 60/128 of the time for the leader.
+        /// Rows line up with _itemTypeList (ids 2..11) and columns with rank 1..8; the roll reads
+        /// only the rows that have an item. Column 1 of those sums to 98, so item 2 comes up 60/98
+        /// of the time for the leader.
         /// </summary>
         public static int[][] s_PROB_LIST = new int[][] {
             new int[] { 60, 50, 30, 10, 10, 1, 1, 1 }, new int[] { 1, 10, 40, 40, 20, 1, 1, 1 }, new int[] { 1, 1, 20, 50, 60, 30, 1, 1 }, new int[] { 1, 1, 10, 20, 40, 60, 1, 1 },
@@ -113,7 +114,7 @@ namespace Race
             return 0;
           int index1 = rank - 1;
           int num1 = 0;
-          int length = ItemBox.s_PROB_LIST.Length;
+          int length = this._itemTypeList.Count;
           for (int index2 = 0; index2 < length; ++index2)
             num1 += ItemBox.s_PROB_LIST[index2][index1];
           int num2 = UnityEngine.Random.Range(1, num1 + 1);
