@@ -47,11 +47,11 @@ namespace UnityEngine
         // Pixels per unit: at distance 1 for a pinhole, anywhere for an orthographic camera.
         float pixelsPerUnit { get { return pixelHeight * 0.5f / (orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad)); } }
 
-        // A pinhole projection through the camera's transform, with the screen's pixel size; an
-        // orthographic camera shows orthographicSize units above and below its centre.
+        // A pinhole projection through the camera's position and rotation (not its scale), with the
+        // screen's pixel size; an orthographic camera shows orthographicSize units above and below its centre.
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
-            Vector3 v = transform.InverseTransformPoint(p);
+            Vector3 v = Quaternion.Inverse(transform.rotation) * (p - transform.position);
             float f = pixelsPerUnit;
             float z = orthographic ? 1f : Mathf.Abs(v.z) < 1e-6f ? 1e-6f : v.z;
             return new Vector3(pixelWidth * 0.5f + v.x * f / z, pixelHeight * 0.5f + v.y * f / z, v.z);
@@ -60,7 +60,7 @@ namespace UnityEngine
         {
             float f = pixelsPerUnit;
             float z = orthographic ? 1f : p.z;
-            return transform.TransformPoint(new Vector3((p.x - pixelWidth * 0.5f) * z / f, (p.y - pixelHeight * 0.5f) * z / f, p.z));
+            return transform.position + transform.rotation * new Vector3((p.x - pixelWidth * 0.5f) * z / f, (p.y - pixelHeight * 0.5f) * z / f, p.z);
         }
         public Ray ScreenPointToRay(Vector3 p)
         {

@@ -56,6 +56,15 @@ namespace Race.Tests
         }
 
         [Fact]
+        public void ADragInTheCloseUpTurnsTheCameraWithoutAnError()
+        {
+            using Game game = new Game();
+            string output = game.Run(Game.Then(FreshToGarage, "click GarageView/NearBtn", "frames 100", "touch 900 300", "frames 2", "touch 950 300",
+                "frames 2", "untouch", "frames 2"));
+            Assert.DoesNotContain("Exception", output);
+        }
+
+        [Fact]
         public void BuyingACarWithTooLittleGoldOpensTheStoreAndWithEnoughOwnsAndDrivesIt()
         {
             using Game game = new Game();
@@ -156,7 +165,7 @@ namespace Race.Tests
         }
 
         [Fact]
-        public void TurningTheTuningDialUpTradesAccelerationForTopSpeedFor175Gold()
+        public void TurningTheTuningDialTradesAccelerationForTopSpeedAndTheNitroSliderStrengthForTime175GoldEach()
         {
             using Game game = new Game();
             string locked = game.Run(Game.Then(FreshToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/ModBtn", "show TipView",
@@ -164,17 +173,23 @@ namespace Race.Tests
             int parts = locked.IndexOf("TipView/Bg/Text \"Parts locked\"");
             Assert.True(parts > 0 && locked.IndexOf("TipView/Bg/Text \"Tuning locked\"") > parts);
             OpenAll(game);
-            SetProp(game, "GOLD", 200);
-            string needle = "DebugView/bg/watch/needle/needle/Button";
+            SetProp(game, "GOLD", 375);
+            string needle = "DebugView/bg/watch/needle/needle/Button", nos = "DebugView/bg/nos/Index/Button";
             string output = game.Run(Game.Then(AgainToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/DebugBtn", "frames 10",
                 "show DebugView/bg/maxSpeed", "touch 540 360", "down " + needle, "frames 2", "touch 640 460", "frames 2", "untouch", "up " + needle,
-                "frames 2", "show DebugView/bg", "click DebugView/bg/debugBtn", "frames 5", "show ResourceBarView/GoldBg"));
+                "frames 2", "show DebugView/bg", "click DebugView/bg/debugBtn", "frames 5", "show ResourceBarView/GoldBg",
+                "click DebugView/bg/nosBtn", "touch 640 360", "down " + nos, "touch 1150 360", "frames 2", "untouch", "up " + nos,
+                "show DebugView/bg/nosd", "click DebugView/bg/debugBtn", "frames 5", "show ResourceBarView/GoldBg"));
             Assert.DoesNotContain("Exception", output);
             Assert.Contains("maxSpeed/value \"180\"", output);
             Assert.Contains("maxSpeed/value \"184\"", output);
             Assert.Contains("acc/value \"19.6\"", output);
-            Assert.Contains("GoldBg/num \"25\"", output);
+            Assert.Contains("GoldBg/num \"200\"", output);
             Assert.Contains("_speedDebug\\u0022:0.02142", game.Prefs);
+            // The nitro slider dragged 510 px right: step 68 of 69, strength down by 68 × 0.05/69.
+            Assert.Contains("nosd/value \"47536\"", output);
+            Assert.Contains("GoldBg/num \"25\"", output);
+            Assert.Contains("_nosDebug\\u0022:-0.04927", game.Prefs);
         }
 
         [Fact]

@@ -147,7 +147,8 @@ namespace Race.Tests
             string output = game.Run(tier2);
             Assert.Contains("TipView/Bg/Text \"Cannot take this test yet\"", output);
             Assert.DoesNotContain("驾照幽灵赛", output);
-            File.WriteAllText(game.SaveFile, game.Prefs.Replace("\"LicenseLevel\":0", "\"LicenseLevel\":1").Replace("\\u0022_roleLevel\\u0022:3", "\\u0022_roleLevel\\u0022:7"));
+            // Passed licence 1 and levelled to its driver cap, LV5, which is what tier 2 needs.
+            File.WriteAllText(game.SaveFile, game.Prefs.Replace("\"LicenseLevel\":0", "\"LicenseLevel\":1").Replace("\\u0022_roleLevel\\u0022:3", "\\u0022_roleLevel\\u0022:5"));
             output = game.Run(tier2);
             Assert.DoesNotContain("TipView/Bg/Text", output);
             Assert.Contains("驾照幽灵赛", output);
