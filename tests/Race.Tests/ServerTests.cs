@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text.Json.Nodes;
@@ -342,20 +343,13 @@ namespace Race.Tests
             Assert.Single(server.State()["notices"].AsArray(), n => (int)n["type"] == 1);
         }
 
-        // Job J37 with J49: the item race against the matched opponents runs to its end (the
-        // player's car picks up the item box past the start on the way), its settlement takes
-        // ladder points (a loss to five players of equal points costs half the K factor 32 for
-        // each), RANK_SETTLE and the race log reach the server, and the leaderboard then shows
-        // the new score.
-        [Fact]
-        public void TheItemRaceEndsWithItsSettlementWhoseScoreTheLeaderboardShows()
+        // An archived ladder player at `integral` points and five more players of the same points and car.
+        static string WithFiveRivals(Game game, Server server, int integral)
         {
-            using Game game = new Game();
-            using Server server = new Server(game);
             string name = Archived(game);
             server.Stop();
             JsonNode state = server.State();
-            state["players"][UnityEngine.SystemInfo.deviceUniqueIdentifier]["integral"] = 300;
+            state["players"][UnityEngine.SystemInfo.deviceUniqueIdentifier]["integral"] = integral;
             for (int i = 1; i <= 5; i++)
             {
                 JsonNode rival = state["players"][UnityEngine.SystemInfo.deviceUniqueIdentifier].DeepClone();
@@ -365,7 +359,23 @@ namespace Race.Tests
             }
             File.WriteAllText(server.StatePath, state.ToJsonString());
             server.Start();
-            string output = game.Run(InHub("click " + Hub + "/ButtomBtns/MatchBtn/Btn", Race, "frames 2000", "show ItemSettle"));
+            return name;
+        }
+
+        // Job J37 with J49: the item race against the matched opponents runs to its end (the
+        // player's car picks up the item box past the start on the way, then is held into a spin
+        // for 5 s, so it comes in last), its settlement takes
+        // ladder points (a loss to five players of equal points costs half the K factor 32 for
+        // each), RANK_SETTLE and the race log reach the server, and the leaderboard then shows
+        // the new score.
+        [Fact]
+        public void TheItemRaceEndsWithItsSettlementWhoseScoreTheLeaderboardShows()
+        {
+            using Game game = new Game();
+            using Server server = new Server(game);
+            string name = WithFiveRivals(game, server, 300);
+            string output = game.Run(InHub("click " + Hub + "/ButtomBtns/MatchBtn/Btn", Race, "frames 380", "key LeftArrow", "frames 250", "unkey LeftArrow",
+                "frames 1370", "show ItemSettle"));
             Assert.DoesNotContain("Exception", output);
             Assert.Contains("ItemSettle/intergral \"积分<color=#ffaa00ff>220（-80）</color>\"", output);
             Assert.True(int.Parse(Pref(game, "KEY_ItemPickItemBox")) >= 1);
@@ -378,6 +388,25 @@ namespace Race.Tests
             Assert.Equal(1, (int)log["tryNum"]);
             output = game.Run(InHub("click " + Hub + "/Top/RankBtn/Btn", Wait, "click RankingList/RefreshBtn", Wait, "show RankingList"));
             Assert.Contains("Content/TopRankItem/Internal \"220\"", output);
+        }
+
+        // Job J42 with J37: driven well (straight through the item box past the start, then short right
+        // taps round the track's one bend), the item race is won; five wins over players of equal
+        // points earn half the K factor 32 each, and first place the full gold and refit points.
+        [Fact]
+        public void AnItemRaceDrivenWellIsWonAndRaisesTheLadderPoints()
+        {
+            using Game game = new Game();
+            using Server server = new Server(game);
+            string name = WithFiveRivals(game, server, 520);
+            string[] taps = Enumerable.Range(0, 170).SelectMany(i => new[] { "key RightArrow", "frames 4", "unkey RightArrow", "frames 2" }).ToArray();
+            string output = game.Run(InHub(Game.Then(new[] { "click " + Hub + "/ButtomBtns/MatchBtn/Btn", Race, "frames 360" }, Game.Then(taps, "frames 600", "show ItemSettle"))));
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("ItemSettle/Rank/RankItem1/Name \"" + name + "\"", output);
+            Assert.Contains("ItemSettle/intergral \"积分<color=#ffaa00ff>600（+80）</color>\"", output);
+            Assert.Contains("ItemSettle/Glod/Num \"x60(0)\"", output);
+            Assert.Contains("ItemSettle/Refit/Num \"x10\"", output);
+            Assert.Equal(600, (int)server.State()["players"][UnityEngine.SystemInfo.deviceUniqueIdentifier]["integral"]);
         }
 
         [Fact]
