@@ -364,10 +364,9 @@ namespace Race.Tests
 
         // Job J37 with J49: the item race against the matched opponents runs to its end (the
         // player's car picks up the item box past the start on the way, then is held into a spin
-        // for 5 s, so it comes in last), its settlement takes
-        // ladder points (a loss to five players of equal points costs half the K factor 32 for
-        // each), RANK_SETTLE and the race log reach the server, and the leaderboard then shows
-        // the new score.
+        // for 5 s, so it comes in last), its settlement takes ladder points (a loss to five players
+        // of equal points costs half the K factor 32 for each), RANK_SETTLE and the race log reach
+        // the server, and the leaderboard then shows the new score.
         [Fact]
         public void TheItemRaceEndsWithItsSettlementWhoseScoreTheLeaderboardShows()
         {
