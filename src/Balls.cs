@@ -48,7 +48,7 @@ public class Balls : MonoBehaviour
 
 	void BounceRandom()
 	{
-		GameObject b = balls[UnityEngine.Random.Range(0,balls.Count-1)];
+		GameObject b = balls[UnityEngine.Random.Range(0,balls.Count)];
 		postRender.startShockWave(b.transform.position);
 	}
 }
