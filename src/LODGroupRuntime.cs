@@ -94,6 +94,8 @@ public class LODGroupRuntime : MonoBehaviour, Race.ILODGroupRuntime
         for (int l = 0; l < _count; l++)
         {
             Renderer[] renderers = _lods[l]._renderers;
+            if (renderers == null)
+                continue;
             bool enabled = enabledIndex == l ? true : false;
             for (int h = 0; h < renderers.Length; h++)
             {
