@@ -53,6 +53,7 @@ public class NosWindLine : ArtBase
             stopDelay = 0.5f;
             return false;
         }
+        stopDelay = 0f;
         return base.playParticleNormal(isPlay);
     }
 
