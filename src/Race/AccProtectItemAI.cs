@@ -1,7 +1,7 @@
 /*
  * Decides when a computer racer uses item 11. On start it draws a random delay between the AI
  * data's minimum and maximum times, and it moves from check straight to prepare. It uses the item
- * once the delay falls below zero.
+ * once the delay reaches zero or falls below it.
  */
 using UnityEngine;
 
@@ -35,12 +35,12 @@ namespace Race
         {
             base.prepare(dt);
             // The timer is counted down only while it is positive, and use is retried each frame
-            // after it drops below zero until the car accepts the item.
+            // once it reaches zero or below until the car accepts the item.
             if (_timer > 0.0)
             {
                 _timer -= dt;
             }
-            if (_timer < 0.0)
+            if (_timer <= 0.0)
             {
                 use();
             }
