@@ -317,7 +317,7 @@ namespace Race
                     {
                         finishData._isFinish = true;
                     }
-                    finishData._rate = BusinessManager.Instance._roleBiz.getRoleUpdateOneLevel(10);
+                    finishData._rate = BusinessManager.Instance._roleBiz.getRoleUpdateOneLevel(data._complete[1]);
                     break;
                 case AchievementConstant.TaskType.KEY_ModNum:
                     if (data._complete[1] <= BusinessManager.Instance._modBiz.getModCount())
@@ -335,13 +335,13 @@ namespace Race
                     break;
                 case AchievementConstant.TaskType.KEY_ModShell:
                     // The target is compared with the owned shell count minus the number of
-                    // entries in _carOwnDic, while _rate below reports the full shell count.
-                    // Example: 8 shells and 3 owned cars give 5 for the test but 8 for _rate.
+                    // entries in _carOwnDic, and _rate below reports the same adjusted count.
+                    // Example: 8 shells and 3 owned cars give 5 for both the test and _rate.
                     if (data._complete[1] <= EntityManager.Instance._modEntity._ownMod[ModConstant.ModType.SHELL].Count - EntityManager.Instance._mountEntity._carOwnDic.Count)
                     {
                         finishData._isFinish = true;
                     }
-                    finishData._rate = EntityManager.Instance._modEntity._ownMod[ModConstant.ModType.SHELL].Count;
+                    finishData._rate = EntityManager.Instance._modEntity._ownMod[ModConstant.ModType.SHELL].Count - EntityManager.Instance._mountEntity._carOwnDic.Count;
                     break;
 
                 case AchievementConstant.TaskType.KEY_Gold:
