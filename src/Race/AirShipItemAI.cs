@@ -1,8 +1,9 @@
 /*
  * Times the use of item 9 by race rank. When the car is not first, a random delay is drawn from
- * the has-car range, and when it leads a fixed delay is used. During check, the delay running out
- * moves the behaviour to prepare. Losing first place also moves it to prepare, with a delay
- * redrawn from the later range. Prepare counts down again and uses the item below zero.
+ * the has-car range and it goes straight to prepare; when it leads a fixed delay is used. During
+ * check, the delay running out moves the behaviour to prepare. Losing first place also moves it to
+ * prepare, with a delay redrawn from the later range. Prepare counts down and uses the item below
+ * zero.
  */
 using UnityEngine;
 
@@ -27,6 +28,7 @@ namespace Race
             if (_car.getRank() != 1)
             {
                 _timer = Random.Range(_data._hasCarMinTime, _data._hasCarMaxTime);
+                changePrepare();
             }
             else
             {
