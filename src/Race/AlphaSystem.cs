@@ -133,11 +133,11 @@ namespace Race
                 }
             }
 
-            // A combined value at or below -0.9 is replaced by 0.1.
+            // A combined value at or below -0.9 is clamped to -0.9.
             if (alpha <= -0.9f)
-                alpha = 0.1f;
+                alpha = -0.9f;
             if (acc <= -0.9f)
-                acc = 0.1f;
+                acc = -0.9f;
 
             //最后加效果
             r.setSpeedAddition(SpeedType.SPEED_TYPE_ALPHA, alpha);
