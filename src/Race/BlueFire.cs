@@ -160,7 +160,7 @@ namespace Race
         /// </summary>
         public override void checkRecycle()
         {
-            for (int i = 0; i < _destroypool.Count; i++)
+            for (int i = _destroypool.Count - 1; i >= 0; i--)
             {
                 if (!_destroypool[i].activeInHierarchy)
                 {
