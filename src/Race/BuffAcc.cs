@@ -100,8 +100,8 @@ namespace Race
         }
 
         /// <summary>
-        /// Only _alpha gets the new duration, and _alpha is never assigned in this class, so boosts
-        /// already in _alphaList keep their old timers.
+        /// Only _alpha, the boost most recently added by enterAcc, gets the new duration; other
+        /// boosts already in _alphaList keep their old timers.
         /// </summary>
         public override void setDuring(float dt)
         {
@@ -147,7 +147,7 @@ namespace Race
         /// </summary>
         public void enterAcc()
         {
-            AlphaSystem.AlphaAddition _alpha = _car.getAlphaSystem().addSpeedAddtition(_alphaSpeed, _acc, _during, _id);
+            _alpha = _car.getAlphaSystem().addSpeedAddtition(_alphaSpeed, _acc, _during, _id);
             _alphaList.Add(_alpha);
             _car.playEffect(CarArt.SINGLE_NOS_EFFECT);
             _car.playEffect(CarArt.NOS_EFFECT);
