@@ -19,9 +19,9 @@ namespace Race
                 {
                     _during -= dt;
 
-                    // Uses less than zero rather than less than or equal, so reaching exactly zero
-                    // waits one more frame.
-                    if (_during < 0f || !_car.hasBuff(this))
+                    // Uses less than or equal to zero, so reaching exactly zero
+                    // ends the shield on the same frame.
+                    if (_during <= 0f || !_car.hasBuff(this))
                     {
                         disable();
                     }
