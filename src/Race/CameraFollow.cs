@@ -513,6 +513,10 @@ namespace Race
 			}
 
 			float lerpspeed = _WPTrack.getCurWP()._lerpSpeed;
+			if (lerpspeed > 0)
+			{
+				speed = lerpspeed;
+			}
 
 			// A positive public _lerpSpeed overrides both turning speeds.
 			if (_lerpSpeed > 0)
@@ -573,7 +577,7 @@ namespace Race
 		{
 			// Fixed step so the shake frequency does not depend on the frame time.
 			dt = 0.02f;
-			shakeSize = Mathf.Clamp((m_average_speed / _car_max_speed), 0, 1);
+			shakeSize = Mathf.Clamp((m_average_speed / _car_max_speed), _shakeTimer > 0 ? 0.4f : 0, 1);
 
 			float shakeX;
 			float shakeY;
