@@ -454,7 +454,7 @@ namespace Race {
                 }
             }
             if(itemId >= 0) {
-                useItem(itemId);
+                isSuccess = useItem(itemId);
             }
             return isSuccess;
         }
@@ -783,7 +783,7 @@ namespace Race {
         }
         public virtual void onTurn(WP wp, bool isRev) {
             if(_wpListener != null) {
-                _wpListener.onReverse(wp);
+                _wpListener.onTurn(wp, isRev);
             }
         }
         protected virtual void onHitItem(Collider c) {
@@ -1191,10 +1191,16 @@ namespace Race {
                 float minLengthToEndTarget = other._track._minLengthToEnd;
                 float sub = minLengthToEndTarget - minLengthToEnd;
 
-                // Once this car has finished, it ranks ahead of any car on the same relative lap,
-                // whatever the distances say.
-                if(_finishTime != -1) {
-                    return -1;
+                // Once this car has finished, it ranks ahead of any unfinished car on the same
+                // relative lap, whatever the distances say. Finished cars rank by finish time.
+                if(_finishTime != -1 || other._finishTime != -1) {
+                    if(_finishTime == -1) {
+                        return 1;
+                    }
+                    if(other._finishTime == -1) {
+                        return -1;
+                    }
+                    return _finishTime.CompareTo(other._finishTime);
                 }
                 if(sub > 0) {
                     return -1;
