@@ -134,6 +134,8 @@ namespace Race {
         /// 更新车灯光面Alpha列表（无需每帧调用，当车子结构改变时调用）
         /// </summary>
         public void updateLightAlphaList() {
+            restoreLightAlpha(_lightAlphaForwardMap);
+            restoreLightAlpha(_lightAlphaBackMap);
             _lightAlphaForwardMap.Clear();
             _lightAlphaBackMap.Clear();
 
@@ -148,9 +150,9 @@ namespace Race {
                             // Materials are keyed by sharedMaterial, so renderers that share one
                             // material are stored once and are not scaled twice.
                             if (renderer.sharedMaterial.HasProperty("_TintColor") && !_lightAlphaForwardMap.ContainsKey(renderer.sharedMaterial)) {
-                                // The base alpha is read before any fading. Calling this again
-                                // after fading has started would record an already-scaled alpha as
-                                // the new base.
+                                // The base alpha is read before any fading; previously faded
+                                // materials are put back to their base alpha before the lists are
+                                // rebuilt.
                                 _lightAlphaForwardMap.Add(renderer.sharedMaterial, renderer.sharedMaterial.GetColor("_TintColor").a);
                             }
                         }
@@ -176,6 +178,14 @@ namespace Race {
 
             updateForwardLightAlpha();
             updateBackLightAlpha();
+        }
+
+        private void restoreLightAlpha(Dictionary<Material, float> map) {
+            foreach (KeyValuePair<Material, float> kvp in map) {
+                Color color = kvp.Key.GetColor("_TintColor");
+                color.a = kvp.Value;
+                kvp.Key.SetColor("_TintColor", color);
+            }
         }
 
         /// <summary>
