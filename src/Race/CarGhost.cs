@@ -104,20 +104,20 @@ namespace Race
             ulong state = ((GhostBaseMove)_move).returnCurrentState();
             if (_preState != state)
             {
-                // Newly set bits start effects. The effect is then only stopped if no bit was
-                // cleared in the same change, and _playState remembers only the last started set.
+                // A cleared bit first stops the running effect, then newly set bits start effects;
+                // _playState remembers only the last started set.
+                ulong stateEnd = ~state & _preState;
+                if (stateEnd != 0 && _playState != 0)
+                {
+
+                    _art.stop((int)_playState);
+                    _playState = 0;
+                }
                 ulong stateBegin = ~_preState & state;
                 if (stateBegin != 0)
                 {
                     _art.play((int)stateBegin);
                     _playState = stateBegin;
-                }
-                ulong stateEnd = ~state & _preState;
-                if (stateEnd == 0 && _playState != 0)
-                {
-
-                    _art.stop((int)_playState);
-                    _playState = 0;
                 }
             }
             _preState = state;
