@@ -117,7 +117,10 @@ public static class CarHelper
 	{
 		_prefabPath = prefab;
 		GameObject car = createCarBase(info, true);
-        setLOD(car, info);
+        if (car != null)
+        {
+            setLOD(car, info);
+        }
 		return car;
 	}
 
