@@ -39,6 +39,9 @@ namespace Race {
 		public bool TryToGetImage (CarInfo info,ref Texture2D view,ref Texture2D carage) {	
 			GameObject o = CarHelper.createCarForCarage(info._carModInfo,DaoManager.Instance._mountDao._playerls[info._carID]._prefab);
 
+			if (o == null) {
+				return false;
+			}
 			CarHelper.addCarShadow(info,o);
 			// The car is scaled evenly by info._scale before it is posed.
 			o.transform.localScale = new Vector3(info._scale,info._scale,info._scale);
