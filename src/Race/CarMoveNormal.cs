@@ -48,7 +48,7 @@ namespace Race
             // The stall check comes after the floor of 1, so a stalled car gets a limit of zero
             // and always takes the braking branch below.
             if (_stall) maxSpeed = 0f;
-            if (_cur_speed > maxSpeed)
+            if (_cur_speed > maxSpeed || maxSpeed <= 0f)
             {
                 // Above the limit the car brakes in proportion to its speed: 10% of the speed is
                 // lost per 0.25 s step.
@@ -419,7 +419,7 @@ namespace Race
             if (_nos > 0)
                 _nos -= 1 / _car.getCarInfo()._nosDuringRatio;
             // When the bar empties, nitro ends and the 2-second timer in updateBlueFire starts.
-            if (_nos < 0)
+            if (_nos <= 0)
             {
                 _nos = 0;
                 _car.removeNosBuff();
