@@ -37,7 +37,7 @@ namespace Race
             {
                 int t = UnityEngine.Random.Range(1, sum+1);
                 sum-=smallMapData._rage;
-                if(t >= sum)
+                if(t > sum)
                 {
                     _specialItem = ItemPool.Instance.pickEmptyItem(103);
                     _specialItem.pick(this, _race);
@@ -45,7 +45,7 @@ namespace Race
                     return;
                 }
                 sum-=smallMapData._ghost;
-                if (t >= sum)
+                if (t > sum)
                 {
                     _specialItem = ItemPool.Instance.pickEmptyItem(101);
                     _specialItem.pick(this, _race);
@@ -53,7 +53,7 @@ namespace Race
                     return;
                 }
                 sum-=smallMapData._bossy;
-                if (t >= sum)
+                if (t > sum)
                 {
                     _specialItem = ItemPool.Instance.pickEmptyItem(102);
                     _specialItem.pick(this, _race);
@@ -88,7 +88,8 @@ namespace Race
             Transform light = null;
             if (ishadow != null)
             {
-                light = GameObject.Find("Light_Location").transform;
+                GameObject lightObj = GameObject.Find("Light_Location");
+                light = lightObj != null ? lightObj.transform : null;
                 if (light != null)
                 {
                     ishadow.setLight(light);
