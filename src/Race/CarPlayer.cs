@@ -501,8 +501,8 @@ namespace Race {
 			_alphaSys.loop(dt);
 			if(_stat != null) _stat.update(dt);
 			checkReverseState(dt);
-			// A stalled car cannot stay in a drift; onExitDrift runs every loop while stalled.
-			if (getMoveComp()._stall) {
+			// A stalled car cannot stay in a drift; onExitDrift runs while stalled only if a drift is active.
+			if (getMoveComp()._stall && _driftFlag) {
 				onExitDrift(0);
 			}
 		}
