@@ -285,7 +285,7 @@ namespace Race
                     _isTouch = false;
                 }
             }
-            if(Application.isEditor==false)
+            if(Application.isEditor==false && Input.touchCount > 0)
             {
                 Touch touch = Input.GetTouch(0);
                 if (touch.phase == TouchPhase.Began)
@@ -306,7 +306,7 @@ namespace Race
                 {
                     _pos = Input.mousePosition;
                 }
-                else
+                else if (Input.touchCount > 0)
                 {
                     _pos = Input.GetTouch(0).position;
                 }
@@ -384,7 +384,7 @@ namespace Race
 
             setnosText(_mountData._nosPerformance * (1 + _num));
 
-            setTimeText(5f / (3 * (1 + _mountData._nosPerformance)) * (1 + _num));
+            setTimeText(5f / (3 * (1 + _mountData._nosPerformance)) * (1 - _num));
 
             _nosDebugValue = _num;
 
