@@ -155,7 +155,12 @@ namespace Race
                                     _view._rankInfoEspecialList[i].gameObject.SetActive(true);
                                     // When the racer's row changes, the marker at the old row is
                                     // hidden and the stored row is moved to the new one.
-                                    _view._rankInfoEspecialList[_lastRankOfEspecialItem[_view._carInfoList[i]._nickName]].gameObject.SetActive(false);
+                                    int lastRow = _lastRankOfEspecialItem[_view._carInfoList[i]._nickName];
+                                    int rowRank;
+                                    if (lastRow >= _view._carInfoList.Count || !_curRankOfEspecialItem.TryGetValue(_view._carInfoList[lastRow]._nickName, out rowRank) || rowRank != lastRow)
+                                    {
+                                        _view._rankInfoEspecialList[lastRow].gameObject.SetActive(false);
+                                    }
                                     _lastRankOfEspecialItem[_view._carInfoList[i]._nickName] = _curRankOfEspecialItem[_view._carInfoList[i]._nickName];
                                 }
                             }
@@ -223,6 +228,7 @@ namespace Race
                     {
                         _specialBuffDataList[i].isEnableBuff = _secialBuffData.isEnableBuff;
                     }
+                    _specialBuffDataList[i].itemId = _secialBuffData.itemId;
                     found = true;
                 }
             }
