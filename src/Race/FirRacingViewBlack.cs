@@ -93,7 +93,7 @@ namespace Race
                 }
                 else
                 {
-                    return Mathf.Lerp(1f, 0f, (5f - _view._startTimer) / _blackTime);
+                    return Mathf.Lerp(1f, 0f, (4f - _view._startTimer) / _blackTime);
                 }
             }
             else
@@ -123,6 +123,11 @@ namespace Race
         // @Override
         public void destroyObj()
         {
+            if (_transform != null)
+            {
+                GameObject.Destroy(_transform.gameObject);
+                _transform = null;
+            }
         }
         // @Override
         public void destroyEvent()
