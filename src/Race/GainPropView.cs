@@ -47,8 +47,8 @@ namespace Race
             _sureBtn
                 = _viewObj.Find("Bg/SureBtn/Button")
                 .GetComponent<Button>();
-            // closeView stays attached even when a car voucher or garage listener is added below,
-            // so a click runs both handlers.
+            // closeView is attached first; the car voucher and garage branches below replace it
+            // with their own handler.
             UIHelper.addListener(_sureBtn, closeView);
 
             Dictionary<UserConstant.PropType, int> awardPropDict
@@ -115,6 +115,7 @@ namespace Race
 
             if (isCarScroll)
             {
+                _sureBtn.onClick.RemoveAllListeners();
                 UIHelper.addListener(_sureBtn, lotteryCar);
                 _sureBtn.transform.Find("Text").GetComponent<Text>().text = "领取";
             }
@@ -124,6 +125,7 @@ namespace Race
                 // already in the garage.
                 if (isGhostCarAvaliable && Singleton<ViewManager>.Instance._firstViewManager._curView._viewID != ViewConstant.ViewId.GARAGE)
                 {
+                    _sureBtn.onClick.RemoveAllListeners();
                     UIHelper.addListener(_sureBtn, gotoGarage);
                     // The won car id goes out as a boxed short under message 61.
                     NotificationCenter.getInstance().postMessage(61, (object)tgCarId);
@@ -390,15 +392,15 @@ namespace Race
 
                 rect.transform.parent = awardTrans;
                 float offset = 0.0f;
-                // Even count with space 140 and four items: indexes 0 and 1 get -280 and -140,
-                // indexes 2 and 3 get 280 and 420.
+                // Even count with space 140 and four items: indexes 0 and 1 get -210 and -70,
+                // indexes 2 and 3 get 70 and 210.
                 if (_idx < _totalCount / 2)
                 {
-                    offset = space * (_idx - _totalCount / 2);
+                    offset = space * (_idx - _totalCount / 2 + 0.5f);
                 }
                 else if (_idx >= _totalCount / 2)
                 {
-                    offset = space * _idx;
+                    offset = space * (_idx - _totalCount / 2 + 0.5f);
                 }
                 rect.GetComponent<RectTransform>().localPosition = new Vector3(
                     centerTrans.localRotation.x + offset, centerTrans.localRotation.y, centerTrans.localRotation.z);
