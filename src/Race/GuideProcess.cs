@@ -51,6 +51,7 @@ namespace Race
         ///  //当前对话UI
         /// </summary>
         private List<UnityEngine.UI.Button> _btnObj = new List<Button>();
+        private List<Component> _addedComp = new List<Component>();
         /// <summary>
         ///  //当前重置UI
         /// </summary>
@@ -304,7 +305,10 @@ namespace Race
                 // not call finishCur or closeType.
                 remuse();
                 _isFinish = true;
-                _guideView.showMask(false);
+                if (_guideView != null)
+                {
+                    _guideView.showMask(false);
+                }
                 Singleton<EntityManager>.Instance._guideEnity._curGuide = null;
             }
             isBreak = false;
@@ -686,7 +690,13 @@ namespace Race
             {
                 if (!string.IsNullOrEmpty(enunble[i]))
                 {
-                    Image[] imgs = GameObject.Find(enunble[i]).GetComponentsInChildren<Image>();
+                    GameObject unGo = GameObject.Find(enunble[i]);
+                    if (unGo == null)
+                    {
+                        find = false;
+                        break;
+                    }
+                    Image[] imgs = unGo.GetComponentsInChildren<Image>();
                     for (int j = 0; j < imgs.Length; j++)
                     {
                         _isUnble.Add(imgs[j].raycastTarget);
@@ -697,6 +707,10 @@ namespace Race
             }
             if (!find)
             {
+                for (int i = 0; i < _unenble.Count && i < _isUnble.Count; i++)
+                {
+                    _unenble[i].raycastTarget = _isUnble[i];
+                }
                 _unenble.Clear();
                 _isUnble.Clear();
                 return find;
@@ -718,10 +732,14 @@ namespace Race
                 if (cache == null)
                 {
                     cache = _curHigh[i].AddComponent<Canvas>();
+                    _addedComp.Add(cache);
                 }
                 cache.sortingOrder = 5;
                 cache.overrideSorting = true;
-                _curHigh[i].AddComponent<GraphicRaycaster>();
+                if (_curHigh[i].GetComponent<GraphicRaycaster>() == null)
+                {
+                    _addedComp.Add(_curHigh[i].AddComponent<GraphicRaycaster>());
+                }
                 CoroutineTool.startCoroutine(setTrue(cache));
             }
             for (int i = 0; i < _btnObj.Count; i++)
@@ -764,13 +782,13 @@ namespace Race
         public void callOffHightAndAddEvent(UnityAction call)
         {
             // The GraphicRaycaster is removed before the Canvas because Unity's GraphicRaycaster
-            // requires a Canvas. The Canvas is removed even if the object already had one before
-            // it was highlighted.
-            for (int i = 0; i < _curHigh.Count; i++)
+            // requires a Canvas. Only the components added when highlighting are removed, newest
+            // first.
+            for (int i = _addedComp.Count - 1; i >= 0; i--)
             {
-                GameObject.DestroyImmediate(_curHigh[i].GetComponent<GraphicRaycaster>());
-                GameObject.DestroyImmediate(_curHigh[i].GetComponent<Canvas>());
+                GameObject.DestroyImmediate(_addedComp[i]);
             }
+            _addedComp.Clear();
             for (int i = 0; i < _btnObj.Count; i++)
             {
                 // Removing a listener works here because a new UnityAction for the same member
