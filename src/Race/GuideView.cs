@@ -150,6 +150,7 @@ namespace Race
             _finger.gameObject.SetActive(false);
             _hardDialogueObj.SetActive(false);
             _guideTopBtn.gameObject.SetActive(false);
+            closeType();
             _dialogueText.text = string.Empty;
             _tipText.text = string.Empty;
             _hardDialogueText.text = string.Empty;
@@ -230,7 +231,7 @@ namespace Race
             {
                 list1.Add(cu);
             }
-            MatchCollection mc = Regex.Matches(cont, @"<[^<>]+>[^<>]+</[^<>]+>");
+            MatchCollection mc = Regex.Matches(cont, @"<[^<>]+>[^<>]*</[^<>]+>");
             foreach (var cu in mc)
             {
                 list2.Add(cu.ToString());
@@ -258,6 +259,7 @@ namespace Race
             }
             // Starting the clock here makes update measure elapsed time from this call.
             lastTime = Time.realtimeSinceStartup;
+            lastPlaySound = 0;
         }
 
         public void click()
