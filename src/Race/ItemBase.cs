@@ -208,6 +208,10 @@ namespace Race
             {
                 _camera = UnityEngine.Camera.main.transform;
             }
+            if (_camera == null)
+            {
+                return;
+            }
             float sqrDist = (_trans.position - _camera.position).sqrMagnitude;
             bool visable = sqrDist < m_sqrDistMax ? true : false;
             // Renderers are toggled only when visibility flips, not every frame.
