@@ -127,6 +127,10 @@ namespace Race
                             {
                                 _view._effectOfEspecialItemLeft.gameObject.SetActive(true);
                             }
+                            else
+                            {
+                                _view._effectOfEspecialItemLeft.gameObject.SetActive(false);
+                            }
                         }
                         else
                         {
@@ -177,6 +181,10 @@ namespace Race
                                    _view.itemMap[1] == (int)ItemColliderType.ListItem.ANTI_MISSILE)
                                 {
                                     _view._effectOfEspecialItemRight.gameObject.SetActive(true);
+                                }
+                                else
+                                {
+                                    _view._effectOfEspecialItemRight.gameObject.SetActive(false);
                                 }
                             }
                             else
