@@ -25,9 +25,9 @@ namespace Race
 
         public override bool use()
         {
-            // The rage buff is applied only from STATE_PREPARE; the constructor sets
-            // STATE_PREPARED.
-            if (_state == STATE_PREPARE)
+            // The rage buff is applied only from STATE_PREPARED, which the constructor
+            // sets.
+            if (_state == STATE_PREPARED)
             {
                 _state = STATE_DEATH;
                 _userCar.addBuff(new BuffRage());
