@@ -26,6 +26,7 @@ namespace Race
                     ItemData data = ItemData.createOld(sreader);
                     list.Add(data);
                 }
+                sreader.Close();
             }
             return list;
         }
