@@ -85,9 +85,11 @@ namespace Race
               this._target.position = point1 + new Vector3(0.0f, 0.1f, 0.0f);
               RaycastHit hitInfo1;
               if (CarHelper.rayCastRoad(this._target.position, out hitInfo1, startWp.getGravity(), false, false))
+              {
                 this._target.up = hitInfo1.normal;
-              // Lifted 0.1 above the hit road surface to avoid z-fighting.
-              this._target.position = hitInfo1.point + hitInfo1.normal.normalized * 0.1f;
+                // Lifted 0.1 above the hit road surface to avoid z-fighting.
+                this._target.position = hitInfo1.point + hitInfo1.normal.normalized * 0.1f;
+              }
             }
             else if (this._id == (short) 50)
             {
