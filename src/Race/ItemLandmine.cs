@@ -150,7 +150,7 @@ namespace Race
 				this._target.up = hitInfo.normal;
 				this._target.position = hitInfo.point + hitInfo.normal.normalized * 0.1f;
 			}
-			this._explodeObj.transform.position = hitInfo.point + hitInfo.normal.normalized * 0.1f;
+			this._explodeObj.transform.position = this._target.position;
 			this._state = 4;
 			// Per-placement reset of the protection window and hit list, followed by binding so
 			// cars can find the mine.
