@@ -114,6 +114,7 @@ namespace Race
 			if (!flag)
 			{
 				D.e("发现未在缓存列表中的道具对象");
+				return;
 			}
 			// The item goes into the queue for its current getID, so that id decides which queue
 			// it rejoins.
