@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Race
@@ -111,7 +112,7 @@ namespace Race
         {
             if (Singleton<EntityManager>.Instance._ladderEntity._fastRecord.ContainsKey(stageId))
             {
-                if (time > 0 && time < Singleton<EntityManager>.Instance._ladderEntity._fastRecord[stageId])
+                if (time > 0 && (Singleton<EntityManager>.Instance._ladderEntity._fastRecord[stageId] <= 0 || time < Singleton<EntityManager>.Instance._ladderEntity._fastRecord[stageId]))
                 {
                     Singleton<EntityManager>.Instance._ladderEntity._fastRecord[stageId] = time;
                     Singleton<DaoManager>.Instance._ladderDao.saveData();
@@ -140,7 +141,7 @@ namespace Race
             // Common entry 9 holds comma-separated values. Index 0 scales the rating gap, index 2
             // scales the case where only the opponent finished, and index 3 scales the case where
             // neither finished.
-            k1 = Convert.ToSingle(paramStr[0]);
+            k1 = Convert.ToSingle(paramStr[0], CultureInfo.InvariantCulture);
 
             float elo = (playerScore - otherScore) * k1;
             int rank;
@@ -160,11 +161,11 @@ namespace Race
             {
                 if(otherIsFinish)
                 {
-                    score *= 1 - Convert.ToSingle(paramStr[2]);
+                    score *= 1 - Convert.ToSingle(paramStr[2], CultureInfo.InvariantCulture);
                 }
                 else
                 {
-                    score = score > 0 ? score * (1 - Convert.ToSingle(paramStr[3])) : score;
+                    score = score > 0 ? score * (1 - Convert.ToSingle(paramStr[3], CultureInfo.InvariantCulture)) : score;
                 }
             }
             return UnityEngine.Mathf.RoundToInt(score);
