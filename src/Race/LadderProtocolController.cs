@@ -568,9 +568,9 @@ namespace Race
                 childResponse.licence = 0;
                 childResponse.machineId = string.Empty;
                 childResponse.nikeName = Singleton<BusinessManager>.Instance._ladderBiz.getRandomName();
-                // Unity's integer Random.Range excludes its upper bound, so with Count - 1 as the
-                // bound the last head is never picked.
-                childResponse.portrait = Singleton<DaoManager>.Instance._userDao._head[UnityEngine.Random.Range(0, Singleton<DaoManager>.Instance._userDao._head.Count - 1)]._id;
+                // Unity's integer Random.Range excludes its upper bound, so Count is used as the
+                // bound and every head can be picked.
+                childResponse.portrait = Singleton<DaoManager>.Instance._userDao._head[UnityEngine.Random.Range(0, Singleton<DaoManager>.Instance._userDao._head.Count)]._id;
                 childResponse.prValue = UnityEngine.Random.Range(0, 1500);
                 childResponse.rank = 1;
                 childResponse.status = 0;
@@ -672,9 +672,9 @@ namespace Race
                 childResponse.licence = UnityEngine.Random.Range(0,2);
                 childResponse.machineId = "111";
                 childResponse.nikeName =Singleton<BusinessManager>.Instance._ladderBiz.getRandomName(); ;
-                // The bounds of RandomUtil.getRandomInteger are not shown, so whether the last
-                // head can be picked here may differ from ladderTopTest.
-                childResponse.portrait= Singleton<DaoManager>.Instance._userDao._head[RandomUtil.getRandomInteger(0, Singleton<DaoManager>.Instance._userDao._head.Count - 1)]._id;
+                // RandomUtil.getRandomInteger excludes its upper bound too, so Count is used as the
+                // bound and every head can be picked.
+                childResponse.portrait= Singleton<DaoManager>.Instance._userDao._head[RandomUtil.getRandomInteger(0, Singleton<DaoManager>.Instance._userDao._head.Count)]._id;
                 childResponse.prValue = 20;
                 childResponse.rank = UnityEngine.Random.Range(0, 5);
                 response.selectLists.Add(childResponse);
