@@ -220,8 +220,10 @@ namespace Race
             {
 
                 _icon.gameObject.SetActive(false);
-                // Nothing is left to win, so no draw type is set here. The button itself is
-                // disabled in lotteryfuc.
+                // Nothing is left to win, so no draw type is set here. The button is greyed and
+                // disabled so no draw can start.
+                _lotteryBtn.gameObject.transform.GetComponent<Image>().material = MonoSingleton<PrefabPool>.Instance.getPrefab<Material>("UI/Material/UI_Gray");
+                _lotteryBtn.enabled = false;
                 _price.text = "抽奖次数已经用完";
                 _price.gameObject.transform.localPosition = new Vector3(0, 47.7f, 0);
             }
@@ -480,7 +482,7 @@ namespace Race
                 {
                     if (_times > _cycle + _cycleAdd)
                     {
-                        if (_prize == 0 && _index == 7 || _prize == _index + 1)
+                        if (_prize == 0 && _index == _count - 1 || _prize == _index + 1)
                         {
                             _speed += _endLapAcc;
                         }
