@@ -184,7 +184,9 @@ namespace Race
         /// </summary>
         public void start()
         {
+            this._raceDataPVE = null;
             this.getBlur();
+            if (UnityEngine.Application.internetReachability == NetworkReachability.NotReachable) return;
             this._isStartCountDown = true;
             this._timer = 0;
             AudioManager.Instance.play(24);
@@ -406,8 +408,8 @@ namespace Race
                 if (_timer > 3)
                 {
                     Singleton<CommonViewManager>.Instance.showWaitView(false);
-                    // The countdown is not disarmed here, so startGame runs again on every frame
-                    // until the scene unloads or the 10-second cutoff resets everything.
+                    // The countdown is disarmed here, so startGame runs only once per match.
+                    _isStartCountDown = false;
                     startGame(_raceDataPVE);
                 }
             }
