@@ -24,7 +24,7 @@ namespace Race
             else
             if (value1 == 0 || value2 == 0 || difference < Single.Epsilon)
             {
-                return difference < (unitsInLastPlace * Single.Epsilon);
+                return difference < unitsInLastPlace;
             }
 
             return ((difference / (absValue1 + absValue2)) < unitsInLastPlace);
