@@ -98,7 +98,7 @@ namespace Race
 		//保存最后一次选中的坐骑
 		public void saveLastCar (short carId)
 		{
-			CarInfo info = new CarInfo ();
+			CarInfo info = this.getCarInfoByID (carId);
 			Singleton<EntityManager>.Instance._mountEntity._lastUseCar = info;
 			Singleton<DaoManager>.Instance._mountDao.saveLastCar ();
 		}
@@ -251,7 +251,7 @@ namespace Race
 			Dictionary<short, MountData> carDics = Singleton<DaoManager>.Instance._mountDao._playerls;
 			// The random index is used both as the car id and as the key in every part's prefab
 			// dictionaries. Each chosen part must therefore have prefabs for that car.
-			int index = RandomUtil.getRandomInteger (0, carDics.Count - 1);
+			int index = RandomUtil.getRandomInteger (0, carDics.Count);
 			MountData data = this.getCarDataById ((short)index);
 			// Each part slot picks a random entry from the car's own list for that slot, so every
 			// list must be non-empty.
