@@ -34,8 +34,8 @@ namespace Race
 
 	    /// <summary>
 	    /// Returns the nearest car within dis ahead of the NPC, or null. Ahead means less remaining
-	    /// distance, so temp is positive for leading cars; cars behind give negative temp and also
-	    /// pass the test.
+	    /// distance, so temp is positive for leading cars; cars behind give negative temp and are
+	    /// skipped.
 	    /// </summary>
 	    protected CarBase getForwardMinDisCar(float dis)
 	    {
@@ -50,7 +50,7 @@ namespace Race
 	            }
 	            //距离比较.
 	            float temp = _npc.getRemainDistance() - targetCar.getRemainDistance();
-	            if (temp <= dis && temp < minDistance)
+	            if (temp >= 0 && temp <= dis && temp < minDistance)
 	            {
 	                minDistance = temp;
 	                retCar = targetCar;
@@ -81,7 +81,7 @@ namespace Race
 		        }
 		        //距离比较.
 		        float temp = targetCar.getRemainDistance() - _npc.getRemainDistance();
-		        if (temp <= dis && temp < minDistance)
+		        if (temp >= 0 && temp <= dis && temp < minDistance)
 		        {
 		            minDistance = temp;
 		            retCar = targetCar;
