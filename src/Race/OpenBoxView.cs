@@ -374,14 +374,14 @@ namespace Race
                         _isOpen = false;
                     }
                 }
-                if (Application.isEditor == false)
+                if (Application.isEditor == false && Input.touchCount > 0)
                 {
                     if (Input.GetTouch(0).phase == TouchPhase.Began)
                     {
                         _pos = (Vector3)Input.GetTouch(0).position;
                         _isTouch = true;
                     }
-                    if (Input.GetTouch(0).phase == TouchPhase.Ended)
+                    if (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled)
                     {
                         _isOpen = false;
                         _isTouch = false;
@@ -395,7 +395,7 @@ namespace Race
                     {
                         pos = (Vector3)Input.mousePosition;
                     }
-                    else
+                    else if (Input.touchCount > 0)
                     {
                         pos = (Vector3)Input.GetTouch(0).position;
                     }
