@@ -426,12 +426,12 @@ namespace Race
                 }
             }
 
-            int endStar = Singleton<BusinessManager>.Instance._ladderBiz.getStar(_settleEndInfo.beforIntergal);
-            _endLevel.sprite = MonoSingleton<PrefabPool>.Instance.getPrefab<Sprite>("UI/Texture/MainScene/Ladder/" + Singleton<BusinessManager>.Instance._ladderBiz.getLevelData(_settleEndInfo.beforIntergal)._tex);
+            int endStar = Singleton<BusinessManager>.Instance._ladderBiz.getStar(Singleton<EntityManager>.Instance._ladderEntity._integral);
+            _endLevel.sprite = MonoSingleton<PrefabPool>.Instance.getPrefab<Sprite>("UI/Texture/MainScene/Ladder/" + Singleton<BusinessManager>.Instance._ladderBiz.getLevelData(Singleton<EntityManager>.Instance._ladderEntity._integral)._tex);
             star = null;
-            if (starCount == 0)
+            if (endStar == 0)
             {
-                star = _viewObj.Find($"End/{starCount}/{starCount}");
+                star = _viewObj.Find($"End/{endStar}/{endStar}");
                 if (star != null)
                 {
                     star.gameObject.SetActive(true);
@@ -439,7 +439,7 @@ namespace Race
             }
             else
             {
-                for (int i = 1; i <= starCount; i++)
+                for (int i = 1; i <= endStar; i++)
                 {
                     star = _viewObj.Find($"End/{i}/{i}");
                     if (star != null)
