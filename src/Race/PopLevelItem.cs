@@ -42,6 +42,12 @@ namespace Race
                 {
                     Text scorePoint = obj.transform.Find("Num" + (i + 1) + "/Intergral").GetComponent<Text>();
                     scorePoint.text = Convert.ToString(currentInfor._smallMap[i]._min) + " — " + Convert.ToString(currentInfor._smallMap[i]._max);
+                    obj.transform.Find("Num" + (i + 1) + "/Star").gameObject.SetActive(true);
+                    if (i == 1)
+                    {
+                        obj.transform.Find("Num2/Star/2").gameObject.SetActive(true);
+                        obj.transform.Find("Num2/Star/4").gameObject.SetActive(false);
+                    }
                     Transform singleBg = obj.transform.Find("Num" + (i + 1) + "/BG");
                     // Cell shading is offset by the row index, so adjacent rows and cells
                     // alternate like a checkerboard.
