@@ -126,6 +126,7 @@ namespace Race
 				if ((int)item.Key>=0)
 				{
                     _iconMap[index].transform.parent.gameObject.SetActive(true);
+                    _iconMap[index].GetComponent<RectTransform>().rotation = Quaternion.identity;
 					if (item.Key == UserConstant.PropType.ROLE_LZX || item.Key == UserConstant.PropType.ROLE_SHL || item.Key == UserConstant.PropType.ROLE_ZYX)
 					{
                         // SingleOrDefault throws if more than one role matches, and the member
@@ -175,7 +176,10 @@ namespace Race
                 // Set once for each entry, but the values do not change within the loop.
                 _info.text = string.Format(s, Singleton<EntityManager>.Instance._userEntity._name);
 				_infoDown.text = _awardInfo.des;
-                index++;
+                if ((int)item.Key >= 0)
+                {
+                    index++;
+                }
 			}
         }
     }
