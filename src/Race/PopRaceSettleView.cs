@@ -231,9 +231,8 @@ namespace Race
 					_resourceBarAm.Play(_start3Am, 0, 0);
 				}
 
-				// Assumes the star array holds at least three entries, whatever the stage's
-				// condition count.
-				for (int i = 0; i < 3; i++)
+				// Only the stars bound in init are set, one per pass condition.
+				for (int i = 0; i < _stageData._passCondition.Count; i++)
 				{
 					_starRight[i].gameObject.SetActive(winArr[i]);
 				}
