@@ -54,10 +54,14 @@ namespace Race
                     _mountData=Singleton<DaoManager>.Instance._mountDao._cars[i];
                 }
             }
-            // With no match the car name is left as it was, so a reused row can keep a stale name.
+            // With no match the car name is cleared, so a reused row shows no name.
             if (_mountData!=null)
             {
                 _carName.text = _mountData._text;
+            }
+            else
+            {
+                _carName.text = string.Empty;
             }
             _timeNum.text = currentInfor._date;
             if (listId % 2 == 0)
