@@ -87,8 +87,8 @@ namespace Race
                     NpcCarData npcCarData = Singleton<DaoManager>.Instance._stageDao._npcCarList[npcCarID];
                     CarInfo npcCarInfo = Singleton<BusinessManager>.Instance._mountBiz.randGetCar();
 
-                    // valueOfRandom records each pick, so NPCs in one race never share a portrait
-                    // index and never take the player's icon id.
+                    // valueOfRandom records each pick, so NPCs in one race share a portrait index
+                    // only once every index is used, and never take the player's icon id.
                     npcCarInfo._headId = Singleton<DaoManager>.Instance._userDao._head[valueOfRandom()]._id;
                     npcCarInfo._nickName = Singleton<BusinessManager>.Instance._ladderBiz.getRandomName();
                     npcCarInfo._aiGroupId = npcCarData._aiGroupId;
@@ -251,9 +251,9 @@ namespace Race
             rdp._mapName = _map._mapName;
             rdp._eventTable = _map._sceneEvent;
             rdp._mapId = _map._mapID;
-            // Range with int bounds excludes the upper bound, so subtracting one more means the
-            // last portrait is never picked.
-            rdp._playerInfo._headId = Singleton<DaoManager>.Instance._userDao._head[UnityEngine.Random.Range(0, Singleton<DaoManager>.Instance._userDao._head.Count - 1)]._id;
+            // Range with int bounds excludes the upper bound, so passing the count lets every
+            // portrait be picked.
+            rdp._playerInfo._headId = Singleton<DaoManager>.Instance._userDao._head[UnityEngine.Random.Range(0, Singleton<DaoManager>.Instance._userDao._head.Count)]._id;
             testData = new TestData();
             testData._maxSpeed = carEntityBase._maxSpeed;
             testData._maxAcc = carEntityBase._maxAcc;
@@ -289,6 +289,7 @@ namespace Race
             {
                 return rdp;
             }
+            clear();
             MapData _map = Singleton<DaoManager>.Instance._stageDao._mapDataList[competition._mapId];
             _competitionData = competition;
             _mapId = _map._mapID;
@@ -371,8 +372,8 @@ namespace Race
         private int value = -1;
         private int valueOfLast = -3;
         /// <summary>
-        /// The player's icon is read once when this object is built; a later icon change is not
-        /// seen when excluding portraits.
+        /// The player's icon is read when this object is built and again before each draw, so a
+        /// later icon change is seen when excluding portraits.
         /// </summary>
         private int valueOfPlayer = Singleton<EntityManager>.Instance._userEntity._iconId;
         private List<int> valueOfHeads = new List<int>();
@@ -381,17 +382,23 @@ namespace Race
 
         private int valueOfRandom()
         {
-            // Draws until an index is neither already used nor the player's icon; if every
-            // drawable index is taken this loop never ends.
+            this.valueOfPlayer = Singleton<EntityManager>.Instance._userEntity._iconId;
+            if (this.valueOfHeads.Count >= Singleton<DaoManager>.Instance._userDao._head.Count)
+            {
+                this.valueOfHeads.Clear();
+                this.valueOfHeads.Add(valueOfLast);
+            }
+            // Draws until an index is neither already used nor the player's icon; once every
+            // drawable index is taken the used list starts over.
             do
             {
-                // As above, the top index is excluded twice, so the last portrait is never drawn.
-                value = UnityEngine.Random.Range(0, Singleton<DaoManager>.Instance._userDao._head.Count - 1);
+                // As above, the count is the exclusive upper bound, so every portrait can be drawn.
+                value = UnityEngine.Random.Range(0, Singleton<DaoManager>.Instance._userDao._head.Count);
                 if (compareValue(value))
                 {
                     this.isSame = true;
                 }
-                else if (value == this.valueOfPlayer)
+                else if (Singleton<DaoManager>.Instance._userDao._head[value]._id == this.valueOfPlayer)
                 {
                     this.isSame = true;
                 }
