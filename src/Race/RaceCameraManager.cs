@@ -162,6 +162,7 @@ namespace Race
             if (_camera_base != null)
             {
                 _camera_base.destroy();
+                _camera_base = null;
             }
 
             if (_camera_root != null)
