@@ -534,6 +534,9 @@ namespace Race {
                 wpt.setWP(wp, wp._position);
                 float t;
                 WP nextWp = wpt.getWP(itemList[i]._distance, out t);
+                if(nextWp == null) {
+                    continue;
+                }
                 Debug.Log("WP:" + nextWp._uniqueID);
                 height = itemList[i]._height;
                 interval = itemList[i]._interval;
