@@ -73,9 +73,9 @@ namespace Race {
             _player._enableGhostRecord = true;
 
             CarInfo info = Singleton<BusinessManager>.Instance._mountBiz.getCarInfoByID(_raceData._playerInfo._carID);
-            // Random.Range with ints excludes the upper bound, so with Count - 1 as the bound the
-            // last head entry is never picked.
-            info._headId = Singleton<DaoManager>.Instance._userDao._head[UnityEngine.Random.Range(0, Singleton<DaoManager>.Instance._userDao._head.Count - 1)]._id;
+            // Random.Range with ints excludes the upper bound, so with Count as the bound every
+            // head entry can be picked.
+            info._headId = Singleton<DaoManager>.Instance._userDao._head[UnityEngine.Random.Range(0, Singleton<DaoManager>.Instance._userDao._head.Count)]._id;
             info._nickName = Singleton<BusinessManager>.Instance._ladderBiz.getRandomName();
 
             info._carType = CarInfo.CarType.GHOST;
