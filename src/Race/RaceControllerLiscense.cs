@@ -66,7 +66,8 @@ namespace Race {
             _cars.Insert(0, _player);
             // The ghost goes at index 1 after the player; initGhost leaves _ghost unset when the
             // record file cannot be opened.
-            _cars.Insert(1, _ghost);
+            if (_ghost != null)
+                _cars.Insert(1, _ghost);
 
             WP w = _ways[0][0];
             Vector3 vec3Left = w._left;
@@ -78,7 +79,8 @@ namespace Race {
             int carCount = _cars.Count;
             _player.locate(w, 0, 0);
             // The ghost starts _ghostPos ahead of the player, who starts at 0.
-            _ghost.locate(w, _ghostPos, 0);
+            if (_ghost != null)
+                _ghost.locate(w, _ghostPos, 0);
 
             long span = DateTimeUtil.GetTimestampMS() - time;
             D.c("加载步骤:" + _step + "耗时" + span + "毫秒");
@@ -101,10 +103,10 @@ namespace Race {
             _player._enableGhostRecord = true;
             XDReader reader = XDReader.Create(_ghostPath);
             // Returns without creating a ghost, leaving recording on; later code that reads _ghost
-            // assumes it exists.
+            // skips it when it is missing.
             if (reader == null) return;
             CarInfo info = getPlayerCar().getCarInfo().cloneSelf();
-            info._headId = Singleton<DaoManager>.Instance._userDao._head[Random.Range(0, Singleton<DaoManager>.Instance._userDao._head.Count - 1)]._id;
+            info._headId = Singleton<DaoManager>.Instance._userDao._head[Random.Range(0, Singleton<DaoManager>.Instance._userDao._head.Count)]._id;
             info._nickName = Singleton<BusinessManager>.Instance._ladderBiz.getRandomName();
 
             info._carType = CarInfo.CarType.GHOST;
@@ -136,7 +138,7 @@ namespace Race {
                 _view.setFastestap(_lapTime);
             }
             _view.setRemainTime(_raceTime - _eclipseTime);
-            if (_isGameEnd == 0)
+            if (_isGameEnd == 0 && _ghost != null)
             {
                 // Positive when the player has more distance left, that is, when the player is
                 // behind the ghost.
@@ -154,6 +156,8 @@ namespace Race {
 
             if (_isGameEnd != 0)
                 return false;
+            if (_ghost == null)
+                return base.checkGameEnd();
             bool isCompelte = false;
             bool isWin = false;
             bool isFail = false;
