@@ -208,7 +208,7 @@ namespace Race
 				RaycastHit hit = new RaycastHit();
 				string strIndex = (i+1).ToString();
 				Transform transform = _sceneLoader._carPosition.transform.Find(strIndex).transform;
-				bool isHit = Physics.Raycast(transform.position, -transform.up, out hit, LayerManager.MASK_ALL_ROAD);
+				bool isHit = Physics.Raycast(transform.position, -transform.up, out hit, Mathf.Infinity, LayerManager.MASK_ALL_ROAD);
 				if(isHit)
 				{
 					// Each grid slot is snapped onto the road surface, 0.1 above the hit point and
