@@ -39,7 +39,7 @@ namespace Race
 
 			// Once a car was seen behind in start, _isHas stays true, so check moves to prepare on
 			// the first tick.
-			if (_isHas || getMinBehind () < _maxDistance || _timer < 0) {
+			if (_isHas) {
 				changePrepare ();
 			} else if (getMinBehind () < _maxDistance || _timer < 0) {
 				_timer = 0;
