@@ -141,11 +141,8 @@ namespace Race
 			// gradeBtnState and upGrade.
 			_curLv.text = "<color=#FDEA4AFF>"+_roleEntity._roleLevel + "</color>/20";
 			_unlockSkillLevel.text = _roleData._unlockSkillLevel;
-			// This tip depends on the currently selected role's level, not on roleId, so viewing
-			// another racer shows the selected racer's state.
-			if(Singleton<EntityManager>.Instance._roleEntity._roleMap[
-				Singleton<EntityManager>.Instance._roleEntity._curRoleId
-				]._roleLevel >= 11)
+			// This tip depends on the displayed role's level, so each racer shows its own state.
+			if(_roleEntity._roleLevel >= 11)
 			{
 				_skillUnlockTip.gameObject.SetActive(false);
 			}else{
