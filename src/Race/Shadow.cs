@@ -24,7 +24,7 @@ namespace Race
                 return; 
             }
             GameObject go = _shadow.GetChild(0).gameObject;
-            go.transform.parent = _shadow.GetChild(0);
+            go.transform.parent = _shadow;
             go.transform.localPosition = Vector3.zero;
             go.transform.localEulerAngles = Vector3.zero;
             go.transform.localScale = Vector3.one;
