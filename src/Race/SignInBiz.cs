@@ -15,7 +15,7 @@ namespace Race
         public bool isCanSignInToady()
         {
             // After seven sign-ins no further sign-in is allowed, whatever the date.
-            if (Singleton<EntityManager>.Instance._signInEntity._signInTimes > 7)
+            if (Singleton<EntityManager>.Instance._signInEntity._signInTimes >= 7)
             {
                 return false;
             }
