@@ -111,8 +111,8 @@ namespace Race
         /// </summary>
         private float _maxAngleX;
         /// <summary>
-        /// Pitch captured at the moment of a front collision, used as the starting point of the
-        /// collision ramp.
+        /// Pitch captured at the moment of a front collision or of a lean start, used as the
+        /// starting point of the collision ramp or of the lean ramp.
         /// </summary>
         private float _curAnglex;
 
@@ -232,6 +232,7 @@ namespace Race
                 case EventIDDefine.EVENT_COL_START:
                     _isCollisionState = true;
                     _isAccState = false;
+                    _accTime = 2f;
 
                     // Only the first contact point decides whether the hit came from the front or
                     // the rear.
@@ -247,7 +248,7 @@ namespace Race
                         _isCollisionFront = true;
 
                         //保存碰撞时的angle
-                        _curAnglex = _suspTransExceptWheel.localEulerAngles.x;
+                        _curAnglex = Mathf.DeltaAngle(0f, _suspTransExceptWheel.localEulerAngles.x);
                     }
                     else
                     {
@@ -274,6 +275,9 @@ namespace Race
                 case EventIDDefine.EVENT_PROP_TORNADO_START:
                     _isAccState = true;
                     _isCollisionState = false;
+                    _collisionTime = 1f;
+                    _collisionPower = 0;
+                    _curAnglex = _angleX;
                     break;
             }
 
