@@ -51,9 +51,9 @@ namespace Race
             if (dir < 0)
             {
                 _backWheelTime = 0;
-                // This branch and the return branch use Time.deltaTime, not the deltaTime
+                // This branch and the return branch use the deltaTime
                 // argument.
-                _angleZ -= Time.deltaTime * 12f;
+                _angleZ -= deltaTime * 12f;
                 if (_angleZ < -_maxAcceleration)
                 {
                     _angleZ = -_maxAcceleration;
@@ -62,7 +62,7 @@ namespace Race
             //自动回正1.3秒
             if (dir == 0)
             {
-                _backWheelTime += Time.deltaTime;
+                _backWheelTime += deltaTime;
                 // The lerp starts from the current angle each frame, so the return is faster than
                 // linear and ends at 0 once 1.3 s have passed.
                 _angleZ = Mathf.Lerp(_angleZ, 0f, _backWheelTime / 1.3f);
