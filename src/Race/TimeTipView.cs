@@ -36,9 +36,9 @@ namespace Race
                 _colisionTimes++;
                 _view._colisionTime = _colisionTimes * (Singleton<BusinessManager>.Instance._raceBiz._competitionData as TimeCompetitionData)._reduceTime;
                 fadeIn();
-                // The fade-out and the hide are scheduled with the same delay argument, 2.
+                // The fade-out is scheduled after 2, waits 2 more and fades for 1, so the hide is at 5.
                 XTool.DelayCall(2, fadeOut);
-                XTool.DelayCall( 2,hideView);
+                XTool.DelayCall( 5,hideView);
                 // Clearing the flag stops the next update from counting the same collision again.
                 _view.setIsCollision(false);
             }
