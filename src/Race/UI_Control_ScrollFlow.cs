@@ -276,7 +276,13 @@ namespace Race {
       // that its v reaches 0.5.
       if (add_vect.sqrMagnitude <= 1) {
         Debug.Log("============OnPointerClickOK============");
-        ScrollerFollowItem item = eventData.pointerPressRaycast.gameObject.GetComponent<ScrollerFollowItem>();
+        GarageCarItem item = null;
+        Transform pressed = eventData.pointerPressRaycast.gameObject.transform;
+        for (int i = 0; i < Items.Count && item == null; i++) {
+          if (pressed.IsChildOf(Items[i]._itemPrefab)) {
+            item = Items[i];
+          }
+        }
         if (item != null) {
           float _v1 = item.v;
           _v1 = 0.5f - _v1;
