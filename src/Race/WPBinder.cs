@@ -62,6 +62,7 @@ namespace Race
 			// Placed once at bind time; only looping objects are tracked again in update.
 			bd._wpTrack.update(gameObj.getTarget().position, gameObj.getTarget().forward, 0.02f); //计算位置
 
+			bd._isLoop = isLoop;
 			_binderList.Add(bd);
 		}
 
