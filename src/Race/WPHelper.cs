@@ -98,6 +98,8 @@ namespace Race
 						}
 					}
 				}
+
+				r.close();
 			}
 		}
 	}
