@@ -250,7 +250,7 @@ namespace Race
 								id = wayIDs[i];
 							}
 						}
-						_cur_wp = _ways[id][0];
+						_cur_wp = _ways[id][_ways[id].Length - 1];
 					}
 					else
 					{
