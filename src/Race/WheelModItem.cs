@@ -96,9 +96,9 @@ namespace Race
             }
 
             // Shifts the icon left by half the width of the price text at font size 25 so the icon
-            // and text sit centred together. The width is measured from the numeric price even
-            // when "x1" is shown.
-            _icon.gameObject.transform.localPosition = new Vector3(-UIHelper.getTextWidth(currentInfor._price.ToString(), 25, _price.font) / 2f, 0, 0);
+            // and text sit centred together. The width is measured from the text as it is
+            // displayed.
+            _icon.gameObject.transform.localPosition = new Vector3(-UIHelper.getTextWidth(_price.text, 25, _price.font) / 2f, 0, 0);
         }
         public void useBtnOnClick()
         {
