@@ -26,7 +26,8 @@ public class RadialBlurMobile : MonoBehaviour,IRadialBlur
 	{
 		findShader();
 		// Must follow findShader, since the support check reads isSupported on the shader. On
-		// failure the component disables itself, but Start still goes on to create the material.
+		// failure the component disables itself, but Start still goes on to create the material
+		// when the shader was found.
 		checkSupport();
 		createMaterial();
     }
@@ -40,7 +41,7 @@ public class RadialBlurMobile : MonoBehaviour,IRadialBlur
     }
 	private void createMaterial()
 	{
-		if (!_radialBlurMaterial)
+		if (!_radialBlurMaterial && _radialBlurShader)
 		{
 			_radialBlurMaterial = new Material(_radialBlurShader);
 			_radialBlurMaterial.hideFlags = HideFlags.HideAndDontSave;
@@ -48,7 +49,7 @@ public class RadialBlurMobile : MonoBehaviour,IRadialBlur
 	}	
 	private bool supported()
 	{
-		return SystemInfo.supportsImageEffects && SystemInfo.supportsRenderTextures && _radialBlurShader.isSupported;
+		return SystemInfo.supportsImageEffects && SystemInfo.supportsRenderTextures && _radialBlurShader != null && _radialBlurShader.isSupported;
 	}
 	
     private bool checkSupport() 
@@ -85,6 +86,7 @@ public class RadialBlurMobile : MonoBehaviour,IRadialBlur
 		RenderTexture rt2 = RenderTexture.GetTemporary(rtW, rtH, 0, RenderTextureFormat.Default);
 		rt2.filterMode = FilterMode.Bilinear;
 		Graphics.Blit(rt1, rt2, _radialBlurMaterial, 0);
+		Graphics.Blit(rt2, destTexture);
 
 		RenderTexture.ReleaseTemporary(rt1);
 		RenderTexture.ReleaseTemporary(rt2);
