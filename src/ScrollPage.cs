@@ -48,13 +48,15 @@ public class ScrollPage{
 	}
 	private void pageTimer(){
 		if(Time.time > _starTime){
-			// The index cycles 0, 1, 2 and back to 0; halving maps these to normalized positions
-			// 0, 0.5 and 1.
-			if(_pageScale>2){
+			// The index cycles through every page and back to 0; each index maps to its normalized
+			// position in _pages.
+			if(_pageScale>=_pages.Count){
 				_pageScale = 0;
 			}
-			_onPageChanged(_pages.Count,(int)_pageScale);
-			_targetHorizontal = _pageScale/2;
+			if(_pages.Count>0){
+				_onPageChanged(_pages.Count,(int)_pageScale);
+				_targetHorizontal = _pages[(int)_pageScale];
+			}
 			_pageScale++;
 			_starTime = Time.time + _delay;
 		}
