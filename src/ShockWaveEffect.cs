@@ -77,8 +77,9 @@ public class ShockWaveEffect : ImageEffectBase
 
     void OnDisable()
     {
-        // Only the timer is dropped, so m_isActive keeps whatever value it had.
+        // The timer is dropped and the wave ends with it.
         CancelInvoke("StopShockWave");
+        m_isActive = false;
     }
 
     void StopShockWave()
