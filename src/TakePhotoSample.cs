@@ -76,6 +76,8 @@ public class TakePhotoSample : MonoBehaviour {
 		RenderTexture previousRTActiveBackup = RenderTexture.active;
 		RenderTexture.active = photoCamera.targetTexture;
 		photoCamera.Render();
+		if (image != null)
+			Destroy(image);
 
 		image = new Texture2D(photoCamera.targetTexture.width ,photoCamera.targetTexture.height);        
 		// The copy must happen while the photo texture is still active, before the restore below.
@@ -83,11 +85,11 @@ public class TakePhotoSample : MonoBehaviour {
 		image.Apply();
 		RenderTexture.active = previousRTActiveBackup;
 		photoCamera.enabled = false;
+		// The temporary texture is released once the pixels have been read, before the write to
+		// disk, so a failed write cannot leave it allocated.
+		RenderTexture.ReleaseTemporary(previousRT);
         byte[] bytes = image.EncodeToPNG();
 		File.WriteAllBytes(Application.dataPath +"/001.png" , bytes);
-		// The temporary texture is released only after the pixels have been read and written to
-		// disk.
-		RenderTexture.ReleaseTemporary(previousRT);
 
 
 	}
