@@ -1,7 +1,7 @@
 /*
  * Applies a radial blur to the camera image each frame by passing sample distance and strength to
- * a material and blitting through it. setEnable must run before rendering, since it creates the
- * material from blurShader and switches the component on or off.
+ * a material and blitting through it. setEnable creates the material from blurShader and switches
+ * the component on or off; until it has run, frames are copied unchanged.
  */
 using UnityEngine;
 using Race;
@@ -34,8 +34,21 @@ public class RadialBlur : MonoBehaviour,Race.IRadialBlur
     }
    
 
+    void OnDestroy()
+    {
+        if (mat != null)
+        {
+            DestroyImmediate(mat);
+        }
+    }
+
     void OnRenderImage(RenderTexture source, RenderTexture destination)
     {
+        if (mat == null)
+        {
+            Graphics.Blit(source, destination);
+            return;
+        }
         mat.SetFloat("fSampleDist", fSampleDist);
         mat.SetFloat("fSampleStrength", fSampleStrength);
         Graphics.Blit(source, destination, mat);
