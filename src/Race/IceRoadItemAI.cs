@@ -1,9 +1,9 @@
 /*
  * Times the use of item 8 by distance to the nearest car ahead. If a car ahead is within the
- * maximum distance, a random has-car delay is drawn; otherwise a fixed delay is used. In check,
- * the delay running out moves the behaviour to prepare. A car coming into range also moves it to
- * prepare, with a delay redrawn from the later range. Prepare uses the item once the delay is
- * below zero.
+ * maximum distance, a random has-car delay is drawn and it goes straight to prepare; otherwise a
+ * fixed delay is used. In check, the delay running out moves the behaviour to prepare. A car
+ * coming into range also moves it to prepare, with a delay redrawn from the later range. Prepare
+ * uses the item once the delay is below zero.
  */
 using UnityEngine;
 
@@ -29,6 +29,7 @@ namespace Race
             if (getMinForward() < _maxDistance)
             {
                 _timer = Random.Range(_data._hasCarMinTime, _data._hasCarMaxTime);
+                changePrepare();
             }
             else
             {
