@@ -190,9 +190,7 @@ public class TireMask : ArtBase
     public override void checkRecycle()
     {
 
-        // Removing an item while counting upward skips the element that moves into slot i. It gets
-        // handled on a later call instead.
-        for (int i = 0; i < _destroypool.Count; i++)
+        for (int i = _destroypool.Count - 1; i >= 0; i--)
         {
             if (!_destroypool[i].activeInHierarchy)
             {
