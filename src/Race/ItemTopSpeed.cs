@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Race {
     /// <summary>
-    /// Instant item that gives BuffAccLv4 when used in state 2; in any other state, use only calls
+    /// Instant item that gives BuffAccLv4 when used in state 3; in any other state, use only calls
     /// the base.
     /// </summary>
     public class ItemTopSpeed:ItemBase {
@@ -10,7 +10,7 @@ namespace Race {
 
         public ItemTopSpeed()   
         {
-            // It is built in state 3, so reaching state 2 depends on the base pick or use.
+            // It is built in state 3, the state that use needs.
             _state = 3;
             _id = 1001;
         }
@@ -21,7 +21,7 @@ namespace Race {
         }
 
         public override bool use() {        
-            if(_state == 2) {
+            if(_state == 3) {
                 _userCar.addBuff((Race.BuffBase)new Race.BuffAccLv4());
                 _state = 5;
             }
