@@ -48,7 +48,7 @@ namespace Race
             _scoreNum.text = ladderRecord._time.ToString();
             MountData car = null;
             // A linear search with no break, so if ids repeat the last match wins. If nothing
-            // matches, the car name keeps its old text.
+            // matches, the car name is cleared.
             for (int i = 0; i < Singleton<DaoManager>.Instance._mountDao._cars.Count; i++)
             {
 				if (Singleton<DaoManager>.Instance._mountDao._cars[i]._mountID==ladderRecord._carId)
@@ -59,6 +59,10 @@ namespace Race
             if (car != null)
             {
                 _carName.text = car._text;
+            }
+            else
+            {
+                _carName.text = string.Empty;
             }
             _timeNum.text = ladderRecord._date;
 
