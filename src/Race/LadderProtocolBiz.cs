@@ -39,7 +39,7 @@ namespace Race
                    Singleton<DaoManager>.Instance._commonDao._commonDic[49].Split(',')[0]))
             {
                 float decrea = System.Convert.ToSingle(
-                    Singleton<DaoManager>.Instance._commonDao._commonDic[49].Split(',')[1]);
+                    Singleton<DaoManager>.Instance._commonDao._commonDic[49].Split(',')[1], System.Globalization.CultureInfo.InvariantCulture);
                 for (int i = 0; i < raceData._NPCList.Count; i++)
                 {
                     raceData._NPCList[i]._maxSpeed *= decrea;

@@ -439,9 +439,9 @@ namespace Race
 			// and its parts count. The upgrade values are stored as strings, and a non-numeric one
 			// makes float.Parse throw.
 			if (roleData != null) {
-				A_B_speed = float.Parse (roleData._maxSpeed);
-				A_B_acc = float.Parse (roleData._maxAcc);
-				A_B_nos = float.Parse (roleData._nosPerformance);
+				A_B_speed = float.Parse (roleData._maxSpeed, System.Globalization.CultureInfo.InvariantCulture);
+				A_B_acc = float.Parse (roleData._maxAcc, System.Globalization.CultureInfo.InvariantCulture);
+				A_B_nos = float.Parse (roleData._nosPerformance, System.Globalization.CultureInfo.InvariantCulture);
 				A_B_op = roleData._operationPerformance;
 			}
 
@@ -564,9 +564,9 @@ namespace Race
 
 			// The speed and acceleration factors work as in getCarPerformanceByMod, except that
 			// the debug values come from info itself and not from _mountInfoDic.
-			info._maxSpeed = max_speed * (1 + speed_A + float.Parse (roleData._maxSpeed) + speedCompLimitAdd) * (1 + info._maxSpeedDebug);
-			info._maxAcc = max_acc * (1 + acc_A + float.Parse (roleData._maxAcc) + accCompLimitAdd)* (1 - info._maxSpeedDebug);
-			info._nosPerformance = (1 + nos_A + float.Parse (roleData._nosPerformance) + nosCompLimitAdd)* (1 + info._nosPerformanceDebug);
+			info._maxSpeed = max_speed * (1 + speed_A + float.Parse (roleData._maxSpeed, System.Globalization.CultureInfo.InvariantCulture) + speedCompLimitAdd) * (1 + info._maxSpeedDebug);
+			info._maxAcc = max_acc * (1 + acc_A + float.Parse (roleData._maxAcc, System.Globalization.CultureInfo.InvariantCulture) + accCompLimitAdd)* (1 - info._maxSpeedDebug);
+			info._nosPerformance = (1 + nos_A + float.Parse (roleData._nosPerformance, System.Globalization.CultureInfo.InvariantCulture) + nosCompLimitAdd)* (1 + info._nosPerformanceDebug);
 			info._operationPerformance = op_A + operation_per + roleData._operationPerformance + opCompLimitAdd;
 			info._accRatio = mountData._accRatio;
 			info._turnRatio = mountData._turnRatio;

@@ -273,7 +273,7 @@ namespace Race
                 && Singleton<EntityManager>.Instance._roleEntity._roleMap[1]._isUnLock
                 && Singleton<EntityManager>.Instance._roleEntity._roleMap[1]._roleLevel >= 11)
             {
-                return System.Convert.ToSingle(Singleton<DaoManager>.Instance._commonDao._commonDic[16]);
+                return System.Convert.ToSingle(Singleton<DaoManager>.Instance._commonDao._commonDic[16], System.Globalization.CultureInfo.InvariantCulture);
             }
             return 1.0f;
         }
@@ -407,7 +407,7 @@ namespace Race
                 && Singleton<EntityManager>.Instance._roleEntity._roleMap[2]._isUnLock
                 && Singleton<EntityManager>.Instance._roleEntity._roleMap[2]._roleLevel >= 11)
             {
-                return System.Convert.ToSingle(Singleton<DaoManager>.Instance._commonDao._commonDic[17]);
+                return System.Convert.ToSingle(Singleton<DaoManager>.Instance._commonDao._commonDic[17], System.Globalization.CultureInfo.InvariantCulture);
             }
             return 1.0f;
         }

@@ -406,13 +406,13 @@ namespace Race{
 		}
 		public int getMonthCardAddGold(byte stageId,int rank,StageConstant.CompetitionType type){
 			int gainGold=getResultAwardGold(stageId,rank,type);
-			float ratio=Convert.ToSingle(Singleton<DaoManager>.Instance._commonDao._commonDic[(short)22]); 
+			float ratio=Convert.ToSingle(Singleton<DaoManager>.Instance._commonDao._commonDic[(short)22], System.Globalization.CultureInfo.InvariantCulture); 
 			gainGold=Convert.ToInt32(ratio*gainGold);
 			return gainGold;
 		}
 		public int getWeekCardAddGold(byte stageId,int rank,StageConstant.CompetitionType type){
 			int gainGold=getResultAwardGold(stageId,rank,type);
-			float ratio=Convert.ToSingle(Singleton<DaoManager>.Instance._commonDao._commonDic[(short)21]); 
+			float ratio=Convert.ToSingle(Singleton<DaoManager>.Instance._commonDao._commonDic[(short)21], System.Globalization.CultureInfo.InvariantCulture); 
 			gainGold=Convert.ToInt32(ratio*gainGold);
 			return gainGold;
 		}
@@ -424,7 +424,7 @@ namespace Race{
 			if(Singleton<EntityManager>.Instance._roleEntity._curRoleId==0&&
 			   Singleton<EntityManager>.Instance._roleEntity._roleMap[(byte)0]._isUnLock&&
 			   Singleton<EntityManager>.Instance._roleEntity._roleMap[(byte)0]._roleLevel>=11){
-				ratio=Convert.ToSingle(Singleton<DaoManager>.Instance._commonDao._commonDic[(short)15]); 
+				ratio=Convert.ToSingle(Singleton<DaoManager>.Instance._commonDao._commonDic[(short)15], System.Globalization.CultureInfo.InvariantCulture); 
 			}
 			gainGold=Convert.ToInt32(ratio*gainGold);
 			return gainGold;

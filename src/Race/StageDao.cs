@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Race
@@ -601,48 +602,48 @@ namespace Race
         private void split(ItemNosAIData itemNosAIData)
         {
             string[] arr = itemNosAIData._randomTime.Split(',');
-            itemNosAIData._minTime = Convert.ToSingle(arr[0]);
-            itemNosAIData._maxTime = Convert.ToSingle(arr[1]);
+            itemNosAIData._minTime = Convert.ToSingle(arr[0], CultureInfo.InvariantCulture);
+            itemNosAIData._maxTime = Convert.ToSingle(arr[1], CultureInfo.InvariantCulture);
         }
 
 
         private void split(ItemMissileAIData itemMissileAIData)
         {
             string[] arr = itemMissileAIData._hasCarTime.Split(',');
-            itemMissileAIData._hasCarMinTime = Convert.ToSingle(arr[0]);
-            itemMissileAIData._hasCarMaxTime = Convert.ToSingle(arr[1]);
+            itemMissileAIData._hasCarMinTime = Convert.ToSingle(arr[0], CultureInfo.InvariantCulture);
+            itemMissileAIData._hasCarMaxTime = Convert.ToSingle(arr[1], CultureInfo.InvariantCulture);
 
             // The second range field uses the same "min,max" format as the first.
             arr = itemMissileAIData._laterHasCarTime.Split(',');
-            itemMissileAIData._laterHasCarMinTime = Convert.ToSingle(arr[0]);
-            itemMissileAIData._laterHasCarMaxTime = Convert.ToSingle(arr[1]);
+            itemMissileAIData._laterHasCarMinTime = Convert.ToSingle(arr[0], CultureInfo.InvariantCulture);
+            itemMissileAIData._laterHasCarMaxTime = Convert.ToSingle(arr[1], CultureInfo.InvariantCulture);
         }
 
 
         private void split(ItemPotectAIData itemPotectAIData)
         {
             string[] arr = itemPotectAIData._hasMissileTime.Split(',');
-            itemPotectAIData._hasMissileMinTime = Convert.ToSingle(arr[0]);
-            itemPotectAIData._hasMissileMaxTime = Convert.ToSingle(arr[1]);
+            itemPotectAIData._hasMissileMinTime = Convert.ToSingle(arr[0], CultureInfo.InvariantCulture);
+            itemPotectAIData._hasMissileMaxTime = Convert.ToSingle(arr[1], CultureInfo.InvariantCulture);
         }
 
 
         private void split(ItemImprisonAIData itemImprisonAIData)
         {
             string[] arr = itemImprisonAIData._hasCarTime.Split(',');
-            itemImprisonAIData._hasCarMinTime = Convert.ToSingle(arr[0]);
-            itemImprisonAIData._hasCarMaxTime = Convert.ToSingle(arr[1]);
+            itemImprisonAIData._hasCarMinTime = Convert.ToSingle(arr[0], CultureInfo.InvariantCulture);
+            itemImprisonAIData._hasCarMaxTime = Convert.ToSingle(arr[1], CultureInfo.InvariantCulture);
 
             arr = itemImprisonAIData._laterHasCarTime.Split(',');
-            itemImprisonAIData._laterHasCarMinTime = Convert.ToSingle(arr[0]);
-            itemImprisonAIData._laterHasCarMaxTime = Convert.ToSingle(arr[1]);
+            itemImprisonAIData._laterHasCarMinTime = Convert.ToSingle(arr[0], CultureInfo.InvariantCulture);
+            itemImprisonAIData._laterHasCarMaxTime = Convert.ToSingle(arr[1], CultureInfo.InvariantCulture);
         }
 
         private void split(ItemLandmineAIData itemLandmineAIData)
         {
             string[] arr = itemLandmineAIData._hasCarTime.Split(',');
-            itemLandmineAIData._hasCarMinTime = Convert.ToSingle(arr[0]);
-            itemLandmineAIData._hasCarMaxTime = Convert.ToSingle(arr[1]);
+            itemLandmineAIData._hasCarMinTime = Convert.ToSingle(arr[0], CultureInfo.InvariantCulture);
+            itemLandmineAIData._hasCarMaxTime = Convert.ToSingle(arr[1], CultureInfo.InvariantCulture);
 
         }
 
@@ -650,20 +651,20 @@ namespace Race
         private void split(ItemAirshipAIData itemAirshipAIData)
         {
             string[] arr = itemAirshipAIData._hasCarTime.Split(',');
-            itemAirshipAIData._hasCarMinTime = Convert.ToSingle(arr[0]);
-            itemAirshipAIData._hasCarMaxTime = Convert.ToSingle(arr[1]);
+            itemAirshipAIData._hasCarMinTime = Convert.ToSingle(arr[0], CultureInfo.InvariantCulture);
+            itemAirshipAIData._hasCarMaxTime = Convert.ToSingle(arr[1], CultureInfo.InvariantCulture);
 
             arr = itemAirshipAIData._laterHasCarTime.Split(',');
-            itemAirshipAIData._laterHasCarMinTime = Convert.ToSingle(arr[0]);
-            itemAirshipAIData._laterHasCarMaxTime = Convert.ToSingle(arr[1]);
+            itemAirshipAIData._laterHasCarMinTime = Convert.ToSingle(arr[0], CultureInfo.InvariantCulture);
+            itemAirshipAIData._laterHasCarMaxTime = Convert.ToSingle(arr[1], CultureInfo.InvariantCulture);
         }
 
 
         private void split(ItemRandomMitemboxAIData itemRandomMitemboxAIData)
         {
             string[] arr = itemRandomMitemboxAIData._hasCarTime.Split(',');
-            itemRandomMitemboxAIData._hasCarMinTime = Convert.ToSingle(arr[0]);
-            itemRandomMitemboxAIData._hasCarMaxTime = Convert.ToSingle(arr[1]);
+            itemRandomMitemboxAIData._hasCarMinTime = Convert.ToSingle(arr[0], CultureInfo.InvariantCulture);
+            itemRandomMitemboxAIData._hasCarMaxTime = Convert.ToSingle(arr[1], CultureInfo.InvariantCulture);
 
         }
 
@@ -671,20 +672,20 @@ namespace Race
         private void split(ItemAccProtectAIData itemAccProtectAIData)
         {
             string[] arr = itemAccProtectAIData._time.Split(',');
-            itemAccProtectAIData._minTime = Convert.ToSingle(arr[0]);
-            itemAccProtectAIData._maxTime = Convert.ToSingle(arr[1]);
+            itemAccProtectAIData._minTime = Convert.ToSingle(arr[0], CultureInfo.InvariantCulture);
+            itemAccProtectAIData._maxTime = Convert.ToSingle(arr[1], CultureInfo.InvariantCulture);
         }
 
 
         private void split(ItemIceAIData itemIceAIData)
         {
             string[] arr = itemIceAIData._hasCarTime.Split(',');
-            itemIceAIData._hasCarMinTime = Convert.ToSingle(arr[0]);
-            itemIceAIData._hasCarMaxTime = Convert.ToSingle(arr[1]);
+            itemIceAIData._hasCarMinTime = Convert.ToSingle(arr[0], CultureInfo.InvariantCulture);
+            itemIceAIData._hasCarMaxTime = Convert.ToSingle(arr[1], CultureInfo.InvariantCulture);
 
             arr = itemIceAIData._laterHasCarTime.Split(',');
-            itemIceAIData._laterHasCarMinTime = Convert.ToSingle(arr[0]);
-            itemIceAIData._laterHasCarMaxTime = Convert.ToSingle(arr[1]);
+            itemIceAIData._laterHasCarMinTime = Convert.ToSingle(arr[0], CultureInfo.InvariantCulture);
+            itemIceAIData._laterHasCarMaxTime = Convert.ToSingle(arr[1], CultureInfo.InvariantCulture);
         }
     }
 }

@@ -262,16 +262,16 @@ namespace Race {
             // role bonus is 0.1, the ratio is 1.3.
             float ratio = 1f;
             if (Singleton<EntityManager>.Instance._payEntity._monthCardEntity._isBuy){
-                ratio += Convert.ToSingle(Singleton<DaoManager>.Instance._commonDao._commonDic[22]);
+                ratio += Convert.ToSingle(Singleton<DaoManager>.Instance._commonDao._commonDic[22], System.Globalization.CultureInfo.InvariantCulture);
             }
             else if (Singleton<EntityManager>.Instance._payEntity._weekCardEntity._isBuy){
-                ratio += Convert.ToSingle(Singleton<DaoManager>.Instance._commonDao._commonDic[21]);
+                ratio += Convert.ToSingle(Singleton<DaoManager>.Instance._commonDao._commonDic[21], System.Globalization.CultureInfo.InvariantCulture);
             }
             //加金币比例
             if ( 0 == Singleton<EntityManager>.Instance._roleEntity._curRoleId
                 && Singleton<EntityManager>.Instance._roleEntity._roleMap[0]._isUnLock 
                 && Singleton<EntityManager>.Instance._roleEntity._roleMap[0]._roleLevel>=11) {
-                var cur = Convert.ToSingle(Singleton<DaoManager>.Instance._commonDao._commonDic[15]);
+                var cur = Convert.ToSingle(Singleton<DaoManager>.Instance._commonDao._commonDic[15], System.Globalization.CultureInfo.InvariantCulture);
                 ratio += cur;
             }
             return ratio;
