@@ -193,6 +193,20 @@ namespace Race.Tests
         }
 
         [Fact]
+        public void TheNitroSliderOutlivesAFrameWithNoFingerBeforeItsPointerUp()
+        {
+            using Game game = new Game();
+            game.Run(FreshToGarage);
+            OpenAll(game);
+            string nos = "DebugView/bg/nos/Index/Button";
+            string output = game.Run(Game.Then(AgainToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/DebugBtn", "frames 10",
+                "click DebugView/bg/nosBtn", "touch 640 360", "down " + nos, "touch 1150 360", "frames 2", "untouch", "frames 2", "up " + nos,
+                "show DebugView/bg/nosd"));
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains("nosd/value \"47536\"", output);
+        }
+
+        [Fact]
         public void AnotherSkinIsBoughtWithModPointsAndFitted()
         {
             using Game game = new Game();
