@@ -164,6 +164,20 @@ namespace Race.Tests
             Assert.Contains("Object017/ParticleSystem7", output);
         }
 
+        // A press on the box from a pointer that is no touch (the desktop player's mouse) arms the swipe
+        // with no touch present: the box view reads no touch that is not there.
+        [Fact]
+        public void APressOnTheLotteryBoxWithoutATouchKeepsTheViewRunning()
+        {
+            using Game game = new Game();
+            game.Run(FreshToGarage);
+            OpenAll(game);
+            SetProp(game, "EXTRACT_SCROLL", 1);
+            string output = game.Run(Game.Then(AgainToGarage, "click GarageView/NearBtn", "frames 50", "click GarageView/ModBtn", "frames 100",
+                "click ModNode/EmpennageBtn", "frames 5", "click ViewNode/ModNode/LotteryBtn", "frames 20", "down OpenBoxView/BG/RawImage/lotteryBtn", "frames 10"));
+            Assert.DoesNotContain("Exception", output);
+        }
+
         [Fact]
         public void TurningTheTuningDialTradesAccelerationForTopSpeedAndTheNitroSliderStrengthForTime175GoldEach()
         {

@@ -362,6 +362,20 @@ namespace Race.Tests
             return name;
         }
 
+        // A ladder race left on a device whose locale writes decimals with a comma still costs half
+        // the loss of the K factor 32 against each of five players of equal points (table factor 0.5).
+        [Fact]
+        public void ALadderRaceLeftUnderACommaLocaleCostsTheUsualPoints()
+        {
+            using Game game = new Game();
+            using Server server = new Server(game);
+            WithFiveRivals(game, server, 300);
+            game.Settings["LC_ALL"] = "de_DE.UTF-8";
+            game.Run(InHub("click " + Hub + "/ButtomBtns/MatchBtn/Btn", Race));
+            string output = game.Run(InHub("show " + Hub + "/LeftAbout/Score"));
+            Assert.Contains(Hub + "/LeftAbout/Score \"260\"", output);
+        }
+
         // Job J37 with J49: the item race against the matched opponents runs to its end (the
         // player's car picks up the item box past the start on the way, then is held into a spin
         // for 5 s, so it comes in last), its settlement takes ladder points (a loss to five players
