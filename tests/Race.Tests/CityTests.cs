@@ -148,6 +148,18 @@ namespace Race.Tests
         }
 
         [Fact]
+        public void AfterTheSeventhSignInANewDayOpensNoSignIn()
+        {
+            using Game game = new Game();
+            game.Run(InCity());
+            EditPrefs(game, "\\u0022_signInTimes\\u0022:0", "\\u0022_signInTimes\\u0022:7");
+            string output = game.Run(InCity("show UIRoot/UIRoot2D"));
+            Assert.DoesNotContain("Exception", output);
+            Assert.DoesNotContain("SignInView", output);
+            Assert.DoesNotContain("ResourceBarView/Reward/Tip", output);
+        }
+
+        [Fact]
         public void AFinishedAchievementIsClaimedOnce()
         {
             using Game game = new Game();
