@@ -167,5 +167,21 @@ namespace Race.Tests
             Assert.Contains("LicenseView/Top/LicenseGradeBtn/LicenseGrade_1/LicenseName \"Licence 1\"", output);
             Assert.Contains("\"LicenseLevel\":0", game.Prefs);
         }
+
+        // The failed test's flag is cleared when the textbook race is set up, so the city after that
+        // race does not open the licence view again.
+        [Fact]
+        public void ATextbookRaceAfterAFailedLicenceTestReturnsToTheCityWithoutTheLicenceView()
+        {
+            using Game game = SaveWithStagesUnlocked(3, "\\u0022_roleId\\u0022:0,\\u0022_roleLevel\\u0022:1,\\u0022_isUnLock\\u0022:false",
+                "\\u0022_roleId\\u0022:0,\\u0022_roleLevel\\u0022:3,\\u0022_isUnLock\\u0022:true");
+            string output = game.Run("frames 1200", "click AuditView/Bg/SureBtn", "frames 100", "click SignInView/Bg/CloseBtn", "frames 20",
+                "click LicenseBtn", "frames 100", "click LicenseView/Bottom/GoBtn", "frames 250", "key LeftArrow", "frames 450", "unkey LeftArrow",
+                "frames 400", "show LicenseView/Top", "click GuideChoose/Info/1/CellBtn", "click GuideChoose/Btn/Btn", "frames 1300", "show UIRoot/UIRoot2D");
+            int city = output.LastIndexOf("UIRoot/UIRoot2D\n");
+            Assert.Contains("LicenseView/Top/LicenseGradeBtn", output.Substring(0, city));
+            Assert.Contains("UIRoot/UIRoot2D/MainView/BottonBtn/CompeteBtn", output.Substring(city));
+            Assert.DoesNotContain("LicenseView", output.Substring(city));
+        }
     }
 }
