@@ -47,6 +47,7 @@ namespace Race
             list = new List<ItemData>(recordCount);
             for (int idx = 0; idx < recordCount; ++idx)
               list.Add(ItemData.create(sreader));
+            sreader.close();
           }
           return list;
         }

@@ -156,6 +156,7 @@ namespace Race
 						}
 					}
 				}
+				r.close();
 			}
 			else
 			{

@@ -459,6 +459,7 @@ namespace Race
                 sr.readShort();
                 _firstName.Add(sr.readString());
             }
+            sr.close();
         }
 
         /// <summary>
@@ -474,6 +475,7 @@ namespace Race
                 sr.readShort();
                 _secondtName.Add(sr.readString());
             }
+            sr.close();
         }
 
         /// <summary>
@@ -494,6 +496,7 @@ namespace Race
                 data._racePictureName = sr.readString();
                 _head.Add(data);
             }
+            sr.close();
         }
     }
 }
