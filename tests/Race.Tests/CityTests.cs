@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Race.Tests
 {
-    // Jobs J6-J14: the main city hub (main view buttons, product strip, resource bar, settings,
+    // The main city hub (main view buttons, product strip, resource bar, settings,
     // avatar) and its rewards (sign-in, achievements, the reward pop-up and its garage prompt).
     public class CityTests
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Race.Tests
 {
-    // Jobs J21-J26: the garage (browse, buy, parts, lottery, tuning) and the drivers.
+    // The garage (browse, buy, parts, lottery, tuning) and the drivers.
     public class GarageTests
     {
         // A fresh save: past the audit notice, the guide choice and the sign-in popup, into the garage.

@@ -3,8 +3,8 @@ using Xunit;
 
 namespace Race.Tests
 {
-    // Jobs J47 (choosing the tutorial type), J48 (guided steps and feature unlocks) and J38 (the
-    // textbook race that the guide script ends).
+    // Choosing the tutorial type, the guided steps and feature unlocks, and the
+    // textbook race that the guide script ends.
     public class GuideTests
     {
         static string[] InCity(params string[] then)

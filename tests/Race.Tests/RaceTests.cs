@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Race.Tests
 {
-    // Jobs J27-J31, J35: choose a career stage, load the race with its countdown, drive with the HUD,
+    // Choose a career stage, load the race with its countdown, drive with the HUD,
     // pause and give up, finish the laps and see the result and awards.
     public class RaceTests
     {

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Race.Tests
 {
-    // Jobs J15, J16, J40-J46: the online ladder and the server's mail and notices, played against
+    // The online ladder and the server's mail and notices, played against
     // the game-server stand-in (stubs/GameServer) on a free loopback port; without a server the
     // views show the game's no-network tip.
     public class ServerTests
@@ -316,7 +316,7 @@ namespace Race.Tests
             Assert.Matches("Marquee/BG/Text \".*" + name + ".*玩家登录\"", output);
         }
 
-        // J16: a ladder race left at 0 points keeps the player Bronze and posts no promotion; one
+        // A ladder race left at 0 points keeps the player Bronze and posts no promotion; one
         // left at 1300 points makes the player Silver, and the ticker tells the Bronze player's
         // login, then the promotion to Silver.
         [Fact]
@@ -376,7 +376,7 @@ namespace Race.Tests
             Assert.Contains(Hub + "/LeftAbout/Score \"260\"", output);
         }
 
-        // Job J37 with J49: the item race against the matched opponents runs to its end (the
+        // The item race against the matched opponents runs to its end (the
         // player's car picks up the item box past the start on the way, then is held into a spin
         // for 5 s, so it comes in last), its settlement takes ladder points (a loss to five players
         // of equal points costs half the K factor 32 for each), RANK_SETTLE and the race log reach
@@ -403,7 +403,7 @@ namespace Race.Tests
             Assert.Contains("Content/TopRankItem/Internal \"220\"", output);
         }
 
-        // Job J42 with J37: driven well (straight through the item box past the start, then short right
+        // Driven well (straight through the item box past the start, then short right
         // taps round the track's one bend), the item race is won; five wins over players of equal
         // points earn half the K factor 32 each, and first place the full gold and refit points.
         [Fact]

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Race.Tests
 {
-    // Jobs J1-J4: from Launcher through the intro, the loading screen and the audit notice to the
+    // From Launcher through the intro, the loading screen and the audit notice to the
     // main view with the resource bar; a second start restores the save.
     public class StartTests
     {

@@ -1,4 +1,4 @@
-// The store and payments (jobs J17–J19): packs and cards are paid through the
+// The store and payments: packs and cards are paid through the
 // platform's pay SDK, whose desktop stand-in answers "unpaid" and grants nothing; the paid path is
 // checked with the game in the test process, where the test sets the stand-in bridge to "paid".
 using System;

@@ -1,4 +1,4 @@
-// J50: car pictures are rendered once through PhotoTool, saved as PNG files under the data path,
+// Car pictures are rendered once through PhotoTool, saved as PNG files under the data path,
 // and read back from those files on later starts.
 using System;
 using System.IO;
