@@ -109,7 +109,7 @@ namespace Race.Tests
             File.WriteAllText(game.SaveFile, prefs.Replace(from, to));
         }
 
-        static string Pref(Game game, string key) { return (string)JsonNode.Parse(game.Prefs)[key]?.ToString(); }
+        static string Pref(Game game, string key) { return JsonNode.Parse(game.Prefs)[key]?.ToString(); }
 
         static string Q(string s) { return s.Replace("\"", "\\u0022"); }
 
