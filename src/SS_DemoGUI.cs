@@ -46,7 +46,7 @@ public abstract class SS_DemoGUI : MonoBehaviour
 
     // Ensure that the screen doesn't turn off due to inactivity while we're
     // at it. You usually don't want this for games either.
-    Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+    Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
     // This component will exist during all demos.
 
@@ -61,7 +61,7 @@ public abstract class SS_DemoGUI : MonoBehaviour
   {
     // Don't permanently change the sleep timeout from within a demo scene,
     // set it back to the standard value.
-    Screen.sleepTimeout = (int)SleepTimeout.SystemSetting;
+    Screen.sleepTimeout = SleepTimeout.SystemSetting;
   }
 
   /// <summary>

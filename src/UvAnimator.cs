@@ -22,7 +22,7 @@ public class UvAnimator : MonoBehaviour {
 		index =(int) (Time.time * fps);
 
 		// e.g. with 24x1 tiles, frame 30 wraps to 6.
-		index =(int)( index % (int)(tileX*tileY));
+		index = index % (int)(tileX*tileY);
 
 		//Size of every tile
 		size = new Vector2 ( 1.0f/tileX ,1.0f/tileY);

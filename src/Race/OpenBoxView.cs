@@ -393,7 +393,7 @@ namespace Race
                     Vector3 pos = new Vector3(0, 0, 0);
                     if (Application.isEditor == true)
                     {
-                        pos = (Vector3)Input.mousePosition;
+                        pos = Input.mousePosition;
                     }
                     else if (Input.touchCount > 0)
                     {

@@ -47,7 +47,7 @@ namespace Race
 			// index-aligned with each other but not with _cars.
 			for (int i = 0; i < _cars.Count; i++) {
 				if (!_cars [i].isPlayer ()) {
-					Transform t = _cars [i].getStaticPart ().Find ("body/model/Anim/Base/Effect/Headicon") as Transform;
+					Transform t = _cars [i].getStaticPart ().Find ("body/model/Anim/Base/Effect/Headicon");
 					listTrans.Add (t);
 					carInfoList.Add (_cars [i].getCarInfo());
 				}

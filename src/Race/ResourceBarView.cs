@@ -353,7 +353,7 @@ namespace Race
             _prValue.text = Singleton<EntityManager>.Instance._mountEntity._lastUseCar.getPRValue() + "";
             // Right-aligns the icon to the text: x = 135 - width - 10. For example, a width of 40
             // gives x = 85.
-            _prIcon.rectTransform.localPosition = new Vector3(135 - UIHelper.getTextWidth(_prValue.text, (int)_prValue.fontSize, _prValue.font) - 10,
+            _prIcon.rectTransform.localPosition = new Vector3(135 - UIHelper.getTextWidth(_prValue.text, _prValue.fontSize, _prValue.font) - 10,
                 0, 0);
         }
 

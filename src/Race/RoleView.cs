@@ -188,8 +188,8 @@ namespace Race{
 			// 2.
 			scaleRolePhotoSize((int)_curChooseId);
 			_bigBgList[(int)_curChooseId].gameObject.SetActive(true);
-			_roleInfoView.refreshData((byte)_curChooseId);
-			_roleInfoView.refreshView((byte)_curChooseId);
+			_roleInfoView.refreshData(_curChooseId);
+			_roleInfoView.refreshView(_curChooseId);
 		}
 
 		/// <summary>

@@ -207,7 +207,7 @@ namespace Race{
             for (int i = 0; i < trans.Length; i++)
             {
                 // Every child gets this layer so that only the finish camera renders this copy.
-                trans[i].gameObject.layer = (int)LayerManager.LAYER_FINISH_CAR;
+                trans[i].gameObject.layer = LayerManager.LAYER_FINISH_CAR;
                 if (trans[i].name.Equals("AlphaForward"))
                 {
                     trans[i].gameObject.SetActive(false);

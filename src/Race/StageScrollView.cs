@@ -87,8 +87,8 @@ namespace Race
 				tempObj = MonoSingleton<PrefabPool>.Instance.getObject ("UI/Prefab/MainScene/Garage/Drag");
 			}
 			ICurve commonCurve = tempObj.GetComponentInChildren<ICurve> ();
-			this._scaleCurve = (commonCurve as ICurve).returnScaleCurve ();
-			this._apaCurve = (commonCurve as ICurve).returnScaleCurve ();
+			this._scaleCurve = commonCurve.returnScaleCurve ();
+			this._apaCurve = commonCurve.returnScaleCurve ();
 
 			for (int i = 0; i < _stageList.Count; i++) {
 				StageBtnInfo itemDef = new StageBtnInfo ();
