@@ -125,7 +125,6 @@ public class Nos : Race.ArtBase
     /// </summary>
     private Color colorlerp(Color a,Color b,float t)
     {
-        Color rslt = new Color(Mathf.Lerp(a.r,b.r,t), Mathf.Lerp(a.g, b.g, t), Mathf.Lerp(a.b, b.b, t), Mathf.Lerp(a.a, b.a, t));
-        return rslt;
+        return new Color(Mathf.Lerp(a.r,b.r,t), Mathf.Lerp(a.g, b.g, t), Mathf.Lerp(a.b, b.b, t), Mathf.Lerp(a.a, b.a, t));
     }
 }

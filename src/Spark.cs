@@ -47,7 +47,6 @@ public class Spark : Race.ArtBase
     }
     public override bool playParticleNormal(bool isPlay)
     {
-        bool flag = base.playParticleNormal(isPlay);
-        return flag;
+        return base.playParticleNormal(isPlay);
     }
 }

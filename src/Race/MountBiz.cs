@@ -75,8 +75,7 @@ namespace Race
 		{
 			// This looks the car up by position in _cars, so carId must be a valid list index.
 			// Some other methods here search by _mountID instead.
-			MountData data = Singleton<DaoManager>.Instance._mountDao._cars [carId];
-			return data;
+			return Singleton<DaoManager>.Instance._mountDao._cars [carId];
 		}
 
 		//根据ID获取坐骑品质

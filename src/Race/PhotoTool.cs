@@ -228,8 +228,7 @@ namespace Race
         public Sprite getSprite(Texture2D tex)
         {
             // The sprite covers the whole texture and has its pivot at the center.
-            Sprite s = Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
-            return s;
+            return Sprite.Create(tex, new Rect(0f, 0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
         }
 
 

@@ -13,8 +13,7 @@ namespace Race
         {
             int seed = getRandomSeed();
             Random rand = new Random(seed);
-            int randnum = rand.Next(min, max);
-            return randnum;
+            return rand.Next(min, max);
         }
 
         private static int getRandomSeed()

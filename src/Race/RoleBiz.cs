@@ -228,8 +228,7 @@ namespace Race
         /// <returns></returns>
         public int getCurRoleLevel()
         {
-            int roleLevel = Singleton<EntityManager>.Instance._roleEntity._roleMap[Singleton<EntityManager>.Instance._roleEntity._curRoleId]._roleLevel;
-            return roleLevel;
+            return Singleton<EntityManager>.Instance._roleEntity._roleMap[Singleton<EntityManager>.Instance._roleEntity._curRoleId]._roleLevel;
         }
 
         public RoleUpgradeData getCurrentRolePerformance()
@@ -239,8 +238,7 @@ namespace Race
             {
                 //[因等级是从1开始的%拉百分比性能升级数据是从0开始的为获取对应等级数据_roleLevel-1]
                 string key = role._roleId + "_" + (role._roleLevel - 1);
-                RoleUpgradeData roleData = Singleton<DaoManager>.Instance._roleDao._roleUpgradeMap[key];
-                return roleData;
+                return Singleton<DaoManager>.Instance._roleDao._roleUpgradeMap[key];
             }
             // A locked current role has no performance row, so callers get null.
             return null;
@@ -250,15 +248,13 @@ namespace Race
         {
             RoleInfoEntity role = Singleton<EntityManager>.Instance._roleEntity._roleMap[roleId];
             string key = role._roleId + "_" + (role._roleLevel - 1);
-            RoleUpgradeData roleData = Singleton<DaoManager>.Instance._roleDao._roleUpgradeMap[key];
-            return roleData;
+            return Singleton<DaoManager>.Instance._roleDao._roleUpgradeMap[key];
         }
 
         public RoleUpgradeData getRolePerformance(byte roleId, int roleLevel)
         {
             string key = roleId + "_" + (roleLevel - 1);
-            RoleUpgradeData roleData = Singleton<DaoManager>.Instance._roleDao._roleUpgradeMap[key];
-            return roleData;
+            return Singleton<DaoManager>.Instance._roleDao._roleUpgradeMap[key];
         }
 
         /// <summary>

@@ -8,8 +8,7 @@ namespace Race
 
         public int getSignInDay()
         {
-            int day = 0;
-            return day;
+            return 0;
         }
 
         public bool isCanSignInToady()

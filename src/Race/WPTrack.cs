@@ -314,27 +314,23 @@ namespace Race
 		public float getOffset(Vector3 pos, WP wp)
 		{
 			Vector3 d = pos - wp._position;
-			float c = Vector3.Dot(d, wp._right.normalized);
-			return c;
+			return Vector3.Dot(d, wp._right.normalized);
 		}
 		public float getOffsetByLeft(Vector3 pos)
 		{
 			Vector3 d = pos - (_cur_wp._position + _cur_wp._left);
-			float c = Vector3.Dot(d, _cur_wp._right.normalized);
-			return c;
+			return Vector3.Dot(d, _cur_wp._right.normalized);
 		}
 		public float getOffsetByRight(Vector3 pos)
 		{
 			Vector3 d = pos - (_cur_wp._position + _cur_wp._right);
-			float c = Vector3.Dot(d, _cur_wp._left.normalized);
-			return c;
+			return Vector3.Dot(d, _cur_wp._left.normalized);
 		}
 
 		public float getOffsetByCenter(Vector3 pos)
 		{
 			Vector3 d = pos - _cur_wp._position;
-			float c = Vector3.Dot(d + _cur_wp._right + _cur_wp._left, _cur_wp._right.normalized);
-			return c;
+			return Vector3.Dot(d + _cur_wp._right + _cur_wp._left, _cur_wp._right.normalized);
 		}
 
 		/// <summary>
@@ -344,8 +340,7 @@ namespace Race
 		public float getForward(Vector3 pos, WP wp)
 		{
 			Vector3 d = pos - wp._position;
-			float f = Vector3.Dot(d, wp._forward);
-			return f;
+			return Vector3.Dot(d, wp._forward);
 		}
 
 		public float getOffset(Vector3 pos)
