@@ -63,10 +63,10 @@ namespace Race
 			{
 				switch (_gravityType)
 				{
-					case 1:
+					case WPHelper.GRAVITY_DEFINED:
 						_gravity = _up * -1;
 						break;
-					case 2:
+					case WPHelper.GRAVITY_FOLLOW:
 						if (_pre == null)
 							_gravity = Vector3.down;
 						else
@@ -82,7 +82,7 @@ namespace Race
 
         public bool clingWay()
         {
-            return _WPType == 1;
+            return _WPType == WPHelper.WP_GRAVITY;
         }
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace Race
         {
             WP wp = new WP();
             wp._position = br.readVec3();
-            if (ver == 102)
+            if (ver == WPHelper.WP_VER_102)
             {
                 wp._gravityType = br.readByte();
                 wp._WPType = br.readByte();
