@@ -9,7 +9,7 @@ namespace Race
 	{
 		private List<StageData> _stageDataList = Singleton<DaoManager>.Instance._stageDao._stageList;
 		private StageData _stageData;
-		private int _isZ = 1;
+		private int _twinkleDir = 1;
 
 		private Image[] _starLeft = new Image[3];
 
@@ -265,13 +265,13 @@ namespace Race
 		{
 			// The alpha moves a third of a unit per second, so a full fade from 0 to 1 takes about
 			// 3 seconds.
-			_twinkleValue     += _isZ * Time.deltaTime / 3;
+			_twinkleValue     += _twinkleDir * Time.deltaTime / 3;
 			_twinkleValue      = Mathf.Clamp(_twinkleValue, 0, 1);
 			// Direction flips at either end once the value has been clamped, so the tip pulses
 			// between transparent and opaque.
 			if (_twinkleValue >= 1 || _twinkleValue <= 0)
 			{
-				_isZ          *= -1;
+				_twinkleDir   *= -1;
 			}
 			_tip.color         = new Color(1, 1, 1, _twinkleValue);
 		}

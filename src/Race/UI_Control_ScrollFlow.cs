@@ -160,8 +160,8 @@ namespace Race {
       } else {
         VMax = StartValue + (_scrollView.childCount - 1) * AddValue;
       }
-      if (oh != null) {
-        oh(Current);
+      if (_moveEnd != null) {
+        _moveEnd(Current);
       }
     }
     public GarageCarItem Current = null;
@@ -170,16 +170,16 @@ namespace Race {
     /// Backing delegate for MoveEnd, guarded by lock on add and remove, and called with Current
     /// after Refresh and after each snap animation.
     /// </summary>
-    private StageScrollView.CallBack<GarageCarItem> oh;
+    private StageScrollView.CallBack<GarageCarItem> _moveEnd;
     public event StageScrollView.CallBack<GarageCarItem> MoveEnd {
       add {
         lock (this) {
-          oh += value;
+          _moveEnd += value;
         }
       }
       remove {
         lock (this) {
-          oh -= value;
+          _moveEnd -= value;
         }
       }
     }
@@ -384,8 +384,8 @@ namespace Race {
         Check(CurrentV);
         Vtotal = VT;
         if ((_anim == false)) {
-          if (oh != null) {
-            oh(Current);
+          if (_moveEnd != null) {
+            _moveEnd(Current);
           }
         }
       }
