@@ -155,10 +155,10 @@ public class SetDropDown
         
         if (_isSoundOpen)
         {
-            AudioManager.Instance.play(9);
+            AudioManager.Instance.play(AudioManager.SOUND_BUTTON);
             _soundOn.gameObject.SetActive(true);
             _soundOff.gameObject.SetActive(false);
-            AudioManager.Instance.playBG(2);
+            AudioManager.Instance.playBG(AudioConstant.CITYBG);
         }
 
         else

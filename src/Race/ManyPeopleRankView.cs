@@ -189,7 +189,7 @@ namespace Race
             if (UnityEngine.Application.internetReachability == NetworkReachability.NotReachable) return;
             this._isStartCountDown = true;
             this._timer = 0;
-            AudioManager.Instance.play(24);
+            AudioManager.Instance.play(AudioManager.SOUND_CAR_START);
         }
 
 

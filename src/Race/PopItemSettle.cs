@@ -479,11 +479,11 @@ namespace Race
             AudioManager.Instance.stopBG();
             if (_settleEndInfo.addIntergal > 0)
             {
-                AudioManager.Instance.play(15);
+                AudioManager.Instance.play(AudioManager.SOUND_WIN_SETTLE);
             }
             else
             {
-                AudioManager.Instance.play(16);
+                AudioManager.Instance.play(AudioManager.SOUND_FAIL_SETTLE);
             }
         }
 

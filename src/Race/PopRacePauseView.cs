@@ -311,11 +311,11 @@ namespace Race
             {
                 // Sound 9 plays only when sound is turned back on; turning sound off stops all
                 // audio.
-                AudioManager.Instance.play(9);
+                AudioManager.Instance.play(AudioManager.SOUND_BUTTON);
                 _soundBg0.sprite = Singleton<TextureAtlasManager>.Instance.loadAtlasSprite("UI/Texture/RaceScene/RaceUI/raceUI", _soundBgName[1]);
                 _soundBg1.sprite = Singleton<TextureAtlasManager>.Instance.loadAtlasSprite("UI/Texture/RaceScene/RaceUI/raceUI", _soundBgName[1]);
                 _soundIcon.sprite = Singleton<TextureAtlasManager>.Instance.loadAtlasSprite("UI/Texture/RaceScene/RaceUI/raceUI", _soundIconName[1]);
-                AudioManager.Instance.playBG(1); // BGM统一一个
+                AudioManager.Instance.playBG(AudioConstant.RACESCENE_BGM1); // BGM统一一个
             }
             else
             {

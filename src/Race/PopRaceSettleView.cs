@@ -205,13 +205,13 @@ namespace Race
 		private void changeStarState()
 		{
 			#region ArrDataOfCombinationOfStars
-			AudioManager.Instance.stop(1);
+			AudioManager.Instance.stop(AudioConstant.RACESCENE_BGM1);
 			var winArr                   = _stageBiz.getCurStarArr(_raceStatistics, _stageId);
 
 			if (winArr[0])
 			{
 				
-				AudioManager.Instance.play(15);
+				AudioManager.Instance.play(AudioManager.SOUND_WIN_SETTLE);
 
 				_playerResultPass.gameObject.SetActive(true);
 				_playerResultUnPass.gameObject.SetActive(false);
@@ -239,7 +239,7 @@ namespace Race
 			}
 			else
 			{
-				AudioManager.Instance.play(16);
+				AudioManager.Instance.play(AudioManager.SOUND_FAIL_SETTLE);
 
 				_playerResultUnPass.gameObject.SetActive(true);
 				_playerResultPass.gameObject.SetActive(false);

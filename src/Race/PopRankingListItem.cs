@@ -42,7 +42,7 @@ namespace Race
                 Singleton<EventCenter>.Instance.send(_viewEvent);
                 currentView._current = listId;
                 ScrollViewBase.RefreshList();
-                AudioManager.Instance.play(9);
+                AudioManager.Instance.play(AudioManager.SOUND_BUTTON);
             });
         }
 

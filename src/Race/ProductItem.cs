@@ -235,7 +235,7 @@ namespace Race
             // opens the STORE view.
             if (this._view._isResponse)
             {
-                AudioManager.Instance.play(9);
+                AudioManager.Instance.play(AudioManager.SOUND_BUTTON);
                 Singleton<ViewManager>.Instance.getView(ViewConstant.ViewId.STORE);
             }
         }
@@ -247,7 +247,7 @@ namespace Race
         {
             if (this._view._isResponse)
             {
-                AudioManager.Instance.play(9);
+                AudioManager.Instance.play(AudioManager.SOUND_BUTTON);
                 // When the car lottery check passes, payment for CAR_ROLL starts through the pay
                 // protocol controller; otherwise the tip shown is entry 34 of the common
                 // dictionary.

@@ -241,10 +241,10 @@ namespace Race {
 
                     NotificationCenter.getInstance().notify(13, 3); // 关闭loading画面
                     NotificationCenter.getInstance().notify(13, 0); // 开始倒数
-                    AudioManager.Instance.play(27);
+                    AudioManager.Instance.play(AudioManager.SOUND_TYRESLIP);
                     if(Singleton<BusinessManager>.Instance._raceBiz._competitionType == StageConstant.CompetitionType.LICENSE)
                     {
-                        AudioManager.Instance.playBG(1);
+                        AudioManager.Instance.playBG(AudioConstant.RACESCENE_BGM1);
                     }
                     
                     _isFirst = false;
@@ -265,8 +265,8 @@ namespace Race {
 
                     switch(cur) {
                         case 0:
-                            AudioManager.Instance.stop(25);
-                            AudioManager.Instance.play(27);
+                            AudioManager.Instance.stop(AudioManager.SOUND_MOTOR);
+                            AudioManager.Instance.play(AudioManager.SOUND_TYRESLIP);
 
                             int num = _cars.Count;
                             for(int i = 0; i < num; ++i) {
@@ -280,14 +280,14 @@ namespace Race {
                             
                             break;
                         case 1:
-                            AudioManager.Instance.play(6);
+                            AudioManager.Instance.play(AudioManager.SOUND_COUNTDOWN_1);
                             break;
                         case 2:
-                            AudioManager.Instance.play(7);
+                            AudioManager.Instance.play(AudioManager.SOUND_COUNTDOWN_2);
                             break;
                         case 3:
-                            AudioManager.Instance.play(8);
-                            AudioManager.Instance.play(25);
+                            AudioManager.Instance.play(AudioManager.SOUND_COUNTDOWN_3);
+                            AudioManager.Instance.play(AudioManager.SOUND_MOTOR);
                             break;
                     }
 
@@ -299,7 +299,7 @@ namespace Race {
                     }
 
                     if(cur == 3) {
-                        AudioManager.Instance.playBG(1);
+                        AudioManager.Instance.playBG(AudioConstant.RACESCENE_BGM1);
                         _raceState = RaceControllerBase.GAMESTATE.START;
                         NotificationCenter.getInstance().notify(601, _raceState);
                     }
@@ -512,7 +512,7 @@ namespace Race {
             _carinsIdDic = null;
             _ways = null;
 
-            AudioManager.Instance.stop(1);
+            AudioManager.Instance.stop(AudioConstant.RACESCENE_BGM1);
             MonoSingleton<PrefabPool>.Instance.Clear();
 
         }

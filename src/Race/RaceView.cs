@@ -107,7 +107,7 @@ namespace Race
 				int temp = e._bundleData.GetInt("cutdown");
 				m_view.knockOutCountDownNum(temp);
 
-				AudioManager.Instance.play(6);
+				AudioManager.Instance.play(AudioManager.SOUND_COUNTDOWN_1);
 
 				// A countdown of -1 also goes to the rank display, marking the end of the knockout
 				// countdown.
@@ -133,7 +133,7 @@ namespace Race
 					{
 						int dick = e._bundleData.GetInt("cutdown_normal");
 						m_view.itemCountDownNum(dick);
-						AudioManager.Instance.play(6);
+						AudioManager.Instance.play(AudioManager.SOUND_COUNTDOWN_1);
 					}
 					else if (Singleton<BusinessManager>.Instance._raceBiz._competitionType == StageConstant.CompetitionType.TIME)
 					{
@@ -141,7 +141,7 @@ namespace Race
 						int dick = e._bundleData.GetInt("cutdown_normal");
 						D.c(dick);
 						m_view.timeCountDownNum(dick);
-						AudioManager.Instance.play(6);
+						AudioManager.Instance.play(AudioManager.SOUND_COUNTDOWN_1);
 					}
 
 				}

@@ -102,8 +102,8 @@ namespace Race
         {
             if (_stageInfoEntity._isUnlock)
             {
-                AudioManager.Instance.stop(2);
-                AudioManager.Instance.play(24);
+                AudioManager.Instance.stop(AudioConstant.CITYBG);
+                AudioManager.Instance.play(AudioManager.SOUND_CAR_START);
                 startGameBtnOnClick();
 
             }

@@ -190,7 +190,7 @@ namespace Race
             }
             this._addVect = Vector3.zero;
             animToEnd(addV);
-            AudioManager.Instance.play(9);
+            AudioManager.Instance.play(AudioManager.SOUND_BUTTON);
         }
 
         //开始移动
@@ -219,7 +219,7 @@ namespace Race
                     addV = -1 * _addValue;
                 }
                 animToEnd(addV);
-                AudioManager.Instance.play(9);
+                AudioManager.Instance.play(AudioManager.SOUND_BUTTON);
             }            
         }
 
