@@ -131,24 +131,24 @@ namespace Race
 				{
 					if (Singleton<BusinessManager>.Instance._raceBiz._competitionType == StageConstant.CompetitionType.ITEM)
 					{
-						int dick = e._bundleData.GetInt("cutdown_normal");
-						m_view.itemCountDownNum(dick);
+						int countDownNum = e._bundleData.GetInt("cutdown_normal");
+						m_view.itemCountDownNum(countDownNum);
 						AudioManager.Instance.play(AudioManager.SOUND_COUNTDOWN_1);
 					}
 					else if (Singleton<BusinessManager>.Instance._raceBiz._competitionType == StageConstant.CompetitionType.TIME)
 					{
 
-						int dick = e._bundleData.GetInt("cutdown_normal");
-						D.c(dick);
-						m_view.timeCountDownNum(dick);
+						int countDownNum = e._bundleData.GetInt("cutdown_normal");
+						D.c(countDownNum);
+						m_view.timeCountDownNum(countDownNum);
 						AudioManager.Instance.play(AudioManager.SOUND_COUNTDOWN_1);
 					}
 
 				}
 				else if (e._eventType == 10403)
 				{
-					int dick = e._bundleData.GetInt("RACECOMPETE");
-					m_view.itemResult(dick);
+					int result = e._bundleData.GetInt("RACECOMPETE");
+					m_view.itemResult(result);
 				}
 				else if (e._eventType == 10404)
 				{
