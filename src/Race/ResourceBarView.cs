@@ -403,11 +403,9 @@ namespace Race
 
         private string formatValue(int value)
         {
-            string str = string.Empty;
             // "N0" adds group separators and no decimals, so 1234567 becomes "1,234,567" with a
             // comma separator.
-            str = string.Format("{0:N0}", value);
-            return str;
+            return string.Format("{0:N0}", value);
         }
 
         private void onClickGoldBtnOrModBtn()

@@ -301,12 +301,10 @@ namespace Race {
 
         public UnityEngine.Sprite getSprite(UserConstant.PropType type)
         {
-            Sprite sp;
             // The type must be a key in the prop DAO's map, or this indexer throws before any
             // sprite is loaded.
             string spPath =  Singleton<DaoManager>.Instance._propDao._propMap[type]._icon;
-            sp = Singleton<TextureAtlasManager>.Instance.loadAtlasSprite("UI/Texture/Icon/Icon", spPath);
-            return sp;
+            return Singleton<TextureAtlasManager>.Instance.loadAtlasSprite("UI/Texture/Icon/Icon", spPath);
         }
     }
 }
