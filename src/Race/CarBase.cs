@@ -1005,7 +1005,7 @@ namespace Race {
                             _stat.beginAcc();
                         }
                         // Jump board boosts reuse the level 1 boost buff, ID 11, and cancel nitro.
-                        BuffAccBase buff = (BuffAccBase)findBuff(11);
+                        BuffAccBase buff = (BuffAccBase)findBuff(BuffBase.BUFF_ACCLV1);
                         if(buff == null) {
                             addBuff(createAccBuff("acclv1"));
                             _sus.onStart(108);
@@ -1039,7 +1039,7 @@ namespace Race {
                         BuffJumpBoard buffBoard = new BuffJumpBoard();
                         buffBoard._gravityRate = item.getGravityRate();
                         addBuff(buffBoard);
-                        BuffAccBase buff = (BuffAccBase)findBuff(11);
+                        BuffAccBase buff = (BuffAccBase)findBuff(BuffBase.BUFF_ACCLV1);
                         if(buff != null) {
                             buff.leaveAcc();
                         }
@@ -1110,7 +1110,7 @@ namespace Race {
                 // Leaving a pad whose buff is missing creates the buff first, so that leaveAcc
                 // still starts its timed phase.
                 if(c.gameObject.CompareTag("acclv1")) {
-                    BuffAccBase t_acc = (BuffAccBase)findBuff(11);
+                    BuffAccBase t_acc = (BuffAccBase)findBuff(BuffBase.BUFF_ACCLV1);
                     if(t_acc == null) {
                         t_acc = new BuffAccLv1();
                         addBuff(t_acc);
@@ -1118,7 +1118,7 @@ namespace Race {
                     t_acc.leaveAcc();
                 }
                 if(c.gameObject.CompareTag("acclv2")) {
-                    BuffAccBase t_acc = (BuffAccBase)findBuff(15);
+                    BuffAccBase t_acc = (BuffAccBase)findBuff(BuffBase.BUFF_ACCLV2);
                     if(t_acc == null) {
                         t_acc = new BuffAccLv2();
                         addBuff(t_acc);
@@ -1126,7 +1126,7 @@ namespace Race {
                     t_acc.leaveAcc();
                 }
                 if(c.gameObject.CompareTag("acclv3")) {
-                    BuffAccBase t_acc = (BuffAccBase)findBuff(16);
+                    BuffAccBase t_acc = (BuffAccBase)findBuff(BuffBase.BUFF_ACCLV3);
                     if(t_acc == null) {
                         t_acc = new BuffAccLv3();
                         addBuff(t_acc);
@@ -1155,7 +1155,7 @@ namespace Race {
                 if(isPlayer())
                     _stat.endNos();
             }
-            BuffBase buff = findBuff(8);
+            BuffBase buff = findBuff(BuffBase.BUFF_NOSADDSPEED);
             if(buff != null) {
                 if(hasBuff(buff)) {
                     buff.disable();
@@ -1164,7 +1164,7 @@ namespace Race {
         }
 
         public void removeDirAccBuff() {
-            BuffBase buff = findBuff(26);
+            BuffBase buff = findBuff(BuffBase.BUFF_DIR_ACC);
             if(buff != null) {
                 if(hasBuff(buff)) {
                     ((BuffDirAcc)buff).disable();
@@ -1274,10 +1274,10 @@ namespace Race {
 
         public bool hasAccBuff() {
             if(isPlayer()) {
-                if(hasBuff(BuffBase.GetMask(8)) ||
-                    hasBuff(BuffBase.GetMask(15)) ||
-                    hasBuff(BuffBase.GetMask(11)) ||
-                    hasBuff(BuffBase.GetMask(16)) || hasBuff(BuffBase.GetMask(2))) {
+                if(hasBuff(BuffBase.GetMask(BuffBase.BUFF_NOSADDSPEED)) ||
+                    hasBuff(BuffBase.GetMask(BuffBase.BUFF_ACCLV2)) ||
+                    hasBuff(BuffBase.GetMask(BuffBase.BUFF_ACCLV1)) ||
+                    hasBuff(BuffBase.GetMask(BuffBase.BUFF_ACCLV3)) || hasBuff(BuffBase.GetMask(BuffBase.BUFF_ADDSPEED))) {
                     return true;
                 }
             }

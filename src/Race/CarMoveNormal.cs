@@ -21,7 +21,7 @@ namespace Race
         {
             // While any of these buffs is active, moveForward divides out the road, slope and
             // other rate factors, and radiusUpdate skips the road turn modifiers.
-            _void_speed_mask = BuffBase.GetMask(2) | BuffBase.GetMask(10) | BuffBase.GetMask(11) | BuffBase.GetMask(8);
+            _void_speed_mask = BuffBase.GetMask(BuffBase.BUFF_ADDSPEED) | BuffBase.GetMask(10) | BuffBase.GetMask(BuffBase.BUFF_ACCLV1) | BuffBase.GetMask(BuffBase.BUFF_NOSADDSPEED);
         }
 
         protected override void moveForward(float dt)
@@ -161,9 +161,9 @@ namespace Race
 
             float driftRatio = _drift_radio;
             float turnRatio = _turn_radio;
-            if (_car.hasBuff(BuffBase.GetMask(18)))
+            if (_car.hasBuff(BuffBase.GetMask(BuffBase.BUFF_ICE_ROAD)))
             {
-                var b = _car.findBuff(18) as BuffIceRoad;
+                var b = _car.findBuff(BuffBase.BUFF_ICE_ROAD) as BuffIceRoad;
                 driftRatio *= b._driftRate;
             }
             if (!_car.hasBuff(_void_speed_mask))
@@ -271,8 +271,8 @@ namespace Race
                 _hitRoadCache = hit;
 
             _currentRoadLayer = hit.collider.gameObject.layer;
-            var isJumpBoard = _car.hasBuff(BuffBase.GetMask(24));
-            var board = _car.findBuff(24) as BuffJumpBoard;
+            var isJumpBoard = _car.hasBuff(BuffBase.GetMask(BuffBase.BUFF_JUMP_BOARD));
+            var board = _car.findBuff(BuffBase.BUFF_JUMP_BOARD) as BuffJumpBoard;
 
             Vector3 v3 = hit.point - p;
             // Only the part of the gap to the road that lies along gravity counts, clamped to one

@@ -192,7 +192,7 @@ namespace Race
                 bool fq = false;
                 // On an ice road the car drifts for as long as the buff lasts, and stops drifting
                 // once the buff ends.
-                if (hasBuff(BuffBase.GetMask(18)))
+                if (hasBuff(BuffBase.GetMask(BuffBase.BUFF_ICE_ROAD)))
                 {
                     fq = true;
                 }
@@ -261,7 +261,7 @@ namespace Race
                     return;
                 }
                 // The first call adds the nitro bar buff; later calls only raise its visual alpha.
-                var bf = findBuff(8) as BuffNOSBar;
+                var bf = findBuff(BuffBase.BUFF_NOSADDSPEED) as BuffNOSBar;
                 if (null == bf)
                 {
                     bf = new BuffNOSBar();

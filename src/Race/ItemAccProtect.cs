@@ -66,14 +66,14 @@ namespace Race
           // (mask 2) gets 3 more seconds instead.
           if (!this._userCar.addBuff((BuffBase) new BuffAddSpeed()))
           {
-            if (this._userCar.hasBuff(BuffBase.GetMask(2)))
-              this._userCar.findBuff(2).addDuring(3f);
+            if (this._userCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_ADDSPEED)))
+              this._userCar.findBuff(BuffBase.BUFF_ADDSPEED).addDuring(3f);
           }
           // Same rule for the shield buff (mask 20), which is extended by 4 seconds.
           if (!this._userCar.addBuff((BuffBase) new BuffProtect()))
           {
-            if (this._userCar.hasBuff(BuffBase.GetMask(20)))
-              this._userCar.findBuff(20).addDuring(4f);
+            if (this._userCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_PROTECT)))
+              this._userCar.findBuff(BuffBase.BUFF_PROTECT).addDuring(4f);
           }
           this._userCar.playEffect(8388608, "Ani_Effect_dun_kaishi");
           this._userCar.playEffect(1);

@@ -52,9 +52,9 @@ namespace Race
               }
               else
               {
-                if (list[index].hasBuff(BuffBase.GetMask(21)))
+                if (list[index].hasBuff(BuffBase.GetMask(BuffBase.BUFF_SLOW)))
                 {
-                  list[index].findBuff(21).setDuring(4f);
+                  list[index].findBuff(BuffBase.BUFF_SLOW).setDuring(4f);
                   this.tip(list[index]);
                 }
               }

@@ -12,7 +12,7 @@ namespace Race
         /// <summary>
         /// By default a shield (3) or buff 10 on the target counts as a clash.
         /// </summary>
-        protected uint _clash_buff_mask = BuffBase.GetMask(3) | BuffBase.GetMask(10);
+        protected uint _clash_buff_mask = BuffBase.GetMask(BuffBase.BUFF_SHIELD) | BuffBase.GetMask(10);
 
         public ItemAttack()
           : base()
@@ -31,9 +31,9 @@ namespace Race
         protected bool hasClashBuff(CarBase target_car)
         {
             bool r = target_car.hasBuff(this._clash_buff_mask);
-            if ((this._clash_buff_mask & BuffBase.GetMask(3)) > 0)
+            if ((this._clash_buff_mask & BuffBase.GetMask(BuffBase.BUFF_SHIELD)) > 0)
             {
-                BuffShield buff = target_car.findBuff(3) as BuffShield;
+                BuffShield buff = target_car.findBuff(BuffBase.BUFF_SHIELD) as BuffShield;
                 if (buff != null)
                     buff.disable();
             }

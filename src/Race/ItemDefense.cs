@@ -8,7 +8,7 @@ namespace Race
     public class ItemDefense : ItemBase
     {
         protected CarBase _userCar;
-        protected uint _clash_buff_mask = BuffBase.GetMask(3) | BuffBase.GetMask(10);
+        protected uint _clash_buff_mask = BuffBase.GetMask(BuffBase.BUFF_SHIELD) | BuffBase.GetMask(10);
 
         public ItemDefense()
             : base()
@@ -26,9 +26,9 @@ namespace Race
         protected bool hasClashBuff(CarBase target_car)
         {
             bool r = target_car.hasBuff(this._clash_buff_mask);
-            if ((this._clash_buff_mask & BuffBase.GetMask(3)) > 0)
+            if ((this._clash_buff_mask & BuffBase.GetMask(BuffBase.BUFF_SHIELD)) > 0)
             {
-                BuffShield buff = target_car.findBuff(3) as BuffShield;
+                BuffShield buff = target_car.findBuff(BuffBase.BUFF_SHIELD) as BuffShield;
                 if (buff != null)
                     buff.disable();
             }

@@ -162,8 +162,8 @@ namespace Race
           }
           else
           {
-            if (c.hasBuff(BuffBase.GetMask(18)))
-              c.findBuff(18).resetTime();
+            if (c.hasBuff(BuffBase.GetMask(BuffBase.BUFF_ICE_ROAD)))
+              c.findBuff(BuffBase.BUFF_ICE_ROAD).resetTime();
           }
           return true;
         }

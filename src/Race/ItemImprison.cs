@@ -73,7 +73,7 @@ namespace Race
 						// Counts as a hit if the new buff was accepted or the car already holds a
 						// mask-17 buff; in the second case the existing buff's duration is set to
 						// 2 seconds instead.
-						if (flag || this._targetCar.hasBuff(BuffBase.GetMask(17)))
+						if (flag || this._targetCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_IMPRISON)))
 						{
 							if (this._targetCar.isPlayer())
 							{
@@ -83,7 +83,7 @@ namespace Race
 							}
 							if (!flag)
 							{
-								this._targetCar.findBuff(17).setDuring(2f);
+								this._targetCar.findBuff(BuffBase.BUFF_IMPRISON).setDuring(2f);
 							}
 							buffImprison.SetCenterPos(this._targetCar.getTarget().position + this._targetCar.getTarget().forward);
 							if (this._userCar.isPlayer() && flag)
@@ -113,7 +113,7 @@ namespace Race
 					}
 					// Once the delay has passed, the item ends at once if the target holds no
 					// mask-17 buff, without waiting for the duration timer.
-					if (this._delayTimer <= 0f && !this._targetCar.hasBuff(BuffBase.GetMask(17)))
+					if (this._delayTimer <= 0f && !this._targetCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_IMPRISON)))
 					{
 						this._state = 5;
 					}

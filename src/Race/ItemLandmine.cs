@@ -102,7 +102,7 @@ namespace Race
 			{
 				this._target.position = this._userCar.getTarget().position + new Vector3(0f, 1f, 0f);
 				this._target.rotation = this._userCar.getTarget().rotation;
-				if (this._userCar.hasBuff(BuffBase.GetMask(28)))
+				if (this._userCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_RAGE)))
 				{
 					ItemLandmineRage itemLandmineRage = (ItemLandmineRage)ItemPool.Instance.pickEmptyItem(55);
 					itemLandmineRage.pick(this._userCar, this._ctrl);
@@ -194,7 +194,7 @@ namespace Race
 					}
 					else if (c.hasBuff(5u))
 					{
-						c.findBuff(5).addDuring(0f);
+						c.findBuff(BuffBase.BUFF_EXPLODE).addDuring(0f);
 						this.tip(c);
 					}
 				}

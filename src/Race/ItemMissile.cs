@@ -153,7 +153,7 @@ namespace Race
 					this._track.setWP(this._userCar.getCurrentWP(), this._target.position);
 					// With a mask-28 buff the user fires an extra ItemMissileRage at once, and
 					// this missile launches slower, at 100.
-					if (this._userCar.hasBuff(BuffBase.GetMask(28)) && this._id == 3)
+					if (this._userCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_RAGE)) && this._id == 3)
 					{
 						ItemBase itemBase = ItemPool.Instance.pickEmptyItem(54);
 						this._speed = 100f;

@@ -72,20 +72,20 @@ namespace Race
 					Singleton<EntityManager>.Instance._statisticsEntity._itemAcc++;
 					(this._userCar as CarPlayer).getStatistics().beginAcc();
 				}
-				if (this._userCar.hasBuff(BuffBase.GetMask(2)))
+				if (this._userCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_ADDSPEED)))
 				{
 					this._state = 4;
 					// Extension scales with the car's ratio: a ratio of 1.5 gives 4.5 extra
 					// seconds.
 					this._duration = 3f * this._userCar.getCarInfo()._nosDuringRatio;
-					BuffBase buffBase = this._userCar.findBuff(2);
+					BuffBase buffBase = this._userCar.findBuff(BuffBase.BUFF_ADDSPEED);
 					buffBase.addDuring(this._duration);
 				}
 				// Without a clashing buff a new BuffAddSpeed is tried; if it is refused while a
 				// mask-2 buff exists, that buff gets 3 more seconds.
-				if (!base.hasClashBuff(this._userCar) && !this._userCar.addBuff(new BuffAddSpeed()) && this._userCar.hasBuff(BuffBase.GetMask(2)))
+				if (!base.hasClashBuff(this._userCar) && !this._userCar.addBuff(new BuffAddSpeed()) && this._userCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_ADDSPEED)))
 				{
-					this._userCar.findBuff(2).addDuring(3f);
+					this._userCar.findBuff(BuffBase.BUFF_ADDSPEED).addDuring(3f);
 				}
 			}
 			return true;

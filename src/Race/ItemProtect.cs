@@ -25,7 +25,7 @@ namespace Race {
             // holds buff 22, so an early-cleared buff ends it too.
             if(_state == 4) {
                 _duration_time -= dt;
-                if(_duration_time <= 0f || !_userCar.hasBuff(BuffBase.GetMask(22))) {
+                if(_duration_time <= 0f || !_userCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_PROTECT_2LVL))) {
                     _state = 5;
                 }
             }
@@ -49,8 +49,8 @@ namespace Race {
                 // If the buff cannot be added and buff 22 is already there, that buff's duration
                 // is set to zero; the item still becomes active and plays its effect.
                 if(!_userCar.addBuff(new BuffProtect_2LVL())) {
-                    if(_userCar.hasBuff(BuffBase.GetMask(22))) {
-                        BuffBase buff = _userCar.findBuff(22);
+                    if(_userCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_PROTECT_2LVL))) {
+                        BuffBase buff = _userCar.findBuff(BuffBase.BUFF_PROTECT_2LVL);
                         buff.setDuring(0f);
                     }
                 }

@@ -233,7 +233,7 @@ namespace Race
         private bool landminEffect() {
             // Buff 1 gives immunity: the car gets no pause or explosion, and the method returns
             // false.
-            bool imm = _targetCar.hasBuff(BuffBase.GetMask(1));
+            bool imm = _targetCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_PAUSE));
             if(!hasClashBuff(_targetCar) && !imm && !_carsHited.Contains(_targetCar)) {
 
                 BuffPause pause_buff = new BuffPause();
@@ -261,11 +261,11 @@ namespace Race
             _duration = 3f;
 
             // An existing buff 2 is extended by _duration (3 seconds) instead of being stacked.
-            if(_targetCar.hasBuff(BuffBase.GetMask(2))) {
+            if(_targetCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_ADDSPEED))) {
 
                 _state = 4;
 
-                BuffBase nos = _targetCar.findBuff(2);
+                BuffBase nos = _targetCar.findBuff(BuffBase.BUFF_ADDSPEED);
                 nos.addDuring(_duration);
 
                 if(_userCar.isPlayer() == true) {
@@ -290,7 +290,7 @@ namespace Race
 
         private bool imprisonEffect() {
             
-            bool imm = _targetCar.hasBuff(BuffBase.GetMask(17));
+            bool imm = _targetCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_IMPRISON));
 
             if(!hasClashBuff(_targetCar) && !imm) {
                 _isLocked = true;

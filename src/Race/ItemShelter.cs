@@ -23,7 +23,7 @@ namespace Race {
             base.fixedUpdate(dt); if(_state == 4) {
                 _duration_time -= dt;
                 // The item ends after 4 seconds or as soon as buff 19 is gone from the car.
-                if(_duration_time <= 0f || !_userCar.hasBuff(BuffBase.GetMask(19))) {
+                if(_duration_time <= 0f || !_userCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_SHELTER))) {
                     _state = 5;
                 }
             }
@@ -48,8 +48,8 @@ namespace Race {
                 // If the buff cannot be added and buff 19 exists, it is refreshed to 4 seconds; if
                 // no buff 19 exists, only the animation plays.
                 if(!_userCar.addBuff(new BuffShelter())) {
-                    if(_userCar.hasBuff(BuffBase.GetMask(19))) {
-                        BuffBase buff = _userCar.findBuff(19);
+                    if(_userCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_SHELTER))) {
+                        BuffBase buff = _userCar.findBuff(BuffBase.BUFF_SHELTER);
                         buff.setDuring(4f);
                     } else {
                         _userCar._art.play(1048576, "Ani_Effect_bihushouji");
