@@ -386,7 +386,7 @@ namespace Race {
             }
             // Only items in state 1 can be picked. pick may return a different item object, and
             // that returned object is the one stored.
-            if(item.getState() == 1) {
+            if(item.getState() == ItemBase.STATE_IDLE) {
                 item = item.pick(this, _race);
                 addItem(item);
                 isSuccess = true;

@@ -24,14 +24,14 @@ namespace Race
         public override void fixedUpdate(float dt)
         {
           base.fixedUpdate(dt);
-          if (this._state != 4)
+          if (this._state != STATE_ACTIVE)
             return;
           // Counts down the active window set in use(); reaching zero moves to STATE_DEATH so the
           // owner can retire it.
           this._duration_time -= dt;
           if ((double) this._duration_time > 0.0)
             return;
-          this._state = 5;
+          this._state = STATE_DEATH;
         }
 
         public override ItemBase pick(CarBase c, RaceControllerBase ctrl)
@@ -48,12 +48,12 @@ namespace Race
         public override void alive()
         {
           base.alive();
-          this._state = 1;
+          this._state = STATE_IDLE;
         }
 
         public override bool use()
         {
-          if (this._state != 3)
+          if (this._state != STATE_PREPARED)
             return false;
           // Counted only for the player, and only when no speed buff is already running, so a
           // stacked use is not recorded as a new boost.
@@ -77,7 +77,7 @@ namespace Race
           }
           this._userCar.playEffect(8388608, "Ani_Effect_dun_kaishi");
           this._userCar.playEffect(1);
-          this._state = 4;
+          this._state = STATE_ACTIVE;
           this._duration_time = 4f;
           return true;
         }
@@ -93,12 +93,12 @@ namespace Race
 
         public override bool canBePicked()
         {
-          return this._state == 1;
+          return this._state == STATE_IDLE;
         }
 
         public override bool canBeUsed()
         {
-          return this._state == 3;
+          return this._state == STATE_PREPARED;
         }
 
         public override bool onHit(CarBase c)

@@ -36,7 +36,7 @@ namespace Race
         public override bool use()
         {
           bool flag = false;
-          if (this._state == 3)
+          if (this._state == STATE_PREPARED)
           {
             List<CarBase> list = this.getList();
             this._carbase.playSound(18);
@@ -68,7 +68,7 @@ namespace Race
             // Active time is 3 seconds scaled by the role's debuff ratio; with a ratio of 0.5 it
             // lasts 1.5 seconds.
             this._duration_time = 3f * Singleton<BusinessManager>.Instance._roleBiz.getItemDebuffSubRatio();
-            this._state = 4;
+            this._state = STATE_ACTIVE;
           }
           return flag;
         }
@@ -105,22 +105,22 @@ namespace Race
         public override void fixedUpdate(float dt)
         {
           base.fixedUpdate(dt);
-          if (this._state != 4)
+          if (this._state != STATE_ACTIVE)
             return;
           this._duration_time -= dt;
           if ((double) this._duration_time > 0.0)
             return;
-          this._state = 5;
+          this._state = STATE_DEATH;
         }
 
         public override bool canBePicked()
         {
-          return this._state == 1;
+          return this._state == STATE_IDLE;
         }
 
         public override bool canBeUsed()
         {
-          return this._state == 3;
+          return this._state == STATE_PREPARED;
         }
 
         /// <summary>

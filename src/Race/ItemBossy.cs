@@ -20,7 +20,7 @@ namespace Race
         public ItemBossy(RaceControllerBase ctrl)
             : base(ctrl)
         {
-          this._state = 3;
+          this._state = STATE_PREPARED;
           this._id = (short) 102;
           this.bindTarget(GameObject.CreatePrimitive(PrimitiveType.Sphere).transform);
           this._target.gameObject.SetActive(false);
@@ -51,10 +51,10 @@ namespace Race
 
         public override bool use()
         {
-          this._state = 2;
-          if (this._state == 2)
+          this._state = STATE_PREPARE;
+          if (this._state == STATE_PREPARE)
           {
-            this._state = 4;
+            this._state = STATE_ACTIVE;
             ViewEvent viewEvent = new ViewEvent(ViewConstant.ViewId.RACE, 10409);
             SpecialBuffData specialBuffData = new SpecialBuffData();
             specialBuffData.itemId = (short) 102;
@@ -70,7 +70,7 @@ namespace Race
         public override void fixedUpdate(float dt)
         {
           base.fixedUpdate(dt);
-          if (this._state != 4)
+          if (this._state != STATE_ACTIVE)
             return;
           // The timer only runs while racing, so pauses and countdowns do not advance it.
           if (this._ctrl._raceState == RaceControllerBase.GAMESTATE.RACING)

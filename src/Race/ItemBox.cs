@@ -92,7 +92,7 @@ namespace Race
           this._collectEffectGameObj.transform.localEulerAngles = Vector3.zero;
           this._restBoxTime = 2f;
           this._boxGameObj.SetActive(false);
-          this._state = 3;
+          this._state = STATE_PREPARED;
           // Unbound from the waypoint binder while hidden so it cannot be hit again; rest() binds
           // it back.
           this.fc._wpBinder.unbindObj((WPBinderObj) this);
@@ -129,19 +129,19 @@ namespace Race
 
         public override bool canBePicked()
         {
-          return this._state == 1;
+          return this._state == STATE_IDLE;
         }
 
         public override void alive()
         {
-          this._state = 1;
+          this._state = STATE_IDLE;
           this._target.gameObject.SetActive(true);
           this._boxGameObj.SetActive(true);
         }
 
         protected void rest()
         {
-          this._state = 1;
+          this._state = STATE_IDLE;
           this._boxGameObj.SetActive(true);
           this._target_follow = (Transform) null;
           this._collectEffectGameObj.SetActive(false);

@@ -31,12 +31,12 @@ namespace Race
         public override void fixedUpdate(float dt)
         {
           base.fixedUpdate(dt);
-          if (this._state != 4)
+          if (this._state != STATE_ACTIVE)
               return;
           this._duration_time -= dt;
           if ((double) this._duration_time > 0.0)
             return;
-          this._state = 5;
+          this._state = STATE_DEATH;
         }
 
         public override ItemBase pick(CarBase c, RaceControllerBase ctrl)
@@ -61,7 +61,7 @@ namespace Race
         public override bool use()
         {
           bool flag = false;
-          if (this._state == 3)
+          if (this._state == STATE_PREPARED)
           {
             this._target.gameObject.SetActive(true);
             this.playEffect();
@@ -110,7 +110,7 @@ namespace Race
             this._duration_time = 10f * Singleton<BusinessManager>.Instance._roleBiz.getItemDebuffSubRatio();
             // Bound to the waypoint binder so cars passing it get onHit.
             this.fc._wpBinder.bindObj((WPBinderObj) this);
-            this._state = 4;
+            this._state = STATE_ACTIVE;
             flag = true;
             this._target.gameObject.SetActive(true);
           }

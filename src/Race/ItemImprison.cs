@@ -49,12 +49,12 @@ namespace Race
 		public override void fixedUpdate(float dt)
 		{
 			base.fixedUpdate(dt);
-			if (this._state == 4)
+			if (this._state == STATE_ACTIVE)
 			{
 				this._durationTimer -= dt;
 				if (this._durationTimer <= 0f)
 				{
-					this._state = 5;
+					this._state = STATE_DEATH;
 				}
 				// After the frame on which the delay goes negative this branch is skipped, so in
 				// the usual case the trap fires once.
@@ -115,7 +115,7 @@ namespace Race
 					// mask-17 buff, without waiting for the duration timer.
 					if (this._delayTimer <= 0f && !this._targetCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_IMPRISON)))
 					{
-						this._state = 5;
+						this._state = STATE_DEATH;
 					}
 				}
 			}
@@ -123,18 +123,18 @@ namespace Race
 
 		public override bool use()
 		{
-			if (this._state == 3)
+			if (this._state == STATE_PREPARED)
 			{
 				// getCars()[0] is taken as the leader; if the user already leads there is no one
 				// to trap, so the item ends, but use still reports success.
 				if (this.fc.getCars()[0] == this._userCar)
 				{
-					this._state = 5;
+					this._state = STATE_DEATH;
 					return true;
 				}
 				this._targetCar = this.fc.getCars()[0];
 				this._userCar.playSound(22);
-				this._state = 4;
+				this._state = STATE_ACTIVE;
 			}
 			return true;
 		}
@@ -159,17 +159,17 @@ namespace Race
 
 		public override void alive()
 		{
-			this._state = 1;
+			this._state = STATE_IDLE;
 		}
 
 		public override bool canBeUsed()
 		{
-			return this._state == 3;
+			return this._state == STATE_PREPARED;
 		}
 
 		public override bool canBePicked()
 		{
-			return this._state == 1;
+			return this._state == STATE_IDLE;
 		}
 	}
 }

@@ -74,7 +74,7 @@ namespace Race
 			}
 			if (this._explodeTimer <= 0f)
 			{
-				this._state = 5;
+				this._state = STATE_DEATH;
 			}
 		}
 
@@ -118,7 +118,7 @@ namespace Race
 			{
 				// These ids skip the usability wait and go straight to state 3.
 				this._unable_time = 0f;
-				this._state = 3;
+				this._state = STATE_PREPARED;
 				this._track.setWP(this._userCar._track.getCurWP(), this._target.position);
 				if (this._pos == 1)
 				{
@@ -151,7 +151,7 @@ namespace Race
 				this._target.position = hitInfo.point + hitInfo.normal.normalized * 0.1f;
 			}
 			this._explodeObj.transform.position = this._target.position;
-			this._state = 4;
+			this._state = STATE_ACTIVE;
 			// Per-placement reset of the protection window and hit list, followed by binding so
 			// cars can find the mine.
 			this._protectedTimer = 3f;
@@ -163,12 +163,12 @@ namespace Race
 
 		public override bool canBeUsed()
 		{
-			return this._state == 3;
+			return this._state == STATE_PREPARED;
 		}
 
 		public override bool canBePicked()
 		{
-			return this._state == 1;
+			return this._state == STATE_IDLE;
 		}
 
 		public override bool onHit(CarBase c)
@@ -278,7 +278,7 @@ namespace Race
 
 		public override void alive()
 		{
-			this._state = 1;
+			this._state = STATE_IDLE;
 		}
 	}
 }

@@ -15,7 +15,7 @@ namespace Race
 		{
 			ItemBase result = base.pick(c, ctrl);
 			this._unable_time = 0f;
-			this._state = 3;
+			this._state = STATE_PREPARED;
 			return result;
 		}
 

@@ -76,7 +76,7 @@ namespace Race
 			{
 				this.playAim(this._curAim, false);
 			}
-			else if (this._state == 3)
+			else if (this._state == STATE_PREPARED)
 			{
 				CarBase previousCar = this.getPreviousCar();
 				this.playAim(previousCar, true);
@@ -86,7 +86,7 @@ namespace Race
 				}
 				this._curAim = previousCar;
 			}
-			else if (this._state == 4)
+			else if (this._state == STATE_ACTIVE)
 			{
 				if (this._curAim != this._target_car)
 				{
@@ -111,24 +111,24 @@ namespace Race
 
 		public override bool canBeUsed()
 		{
-			return this._state == 3;
+			return this._state == STATE_PREPARED;
 		}
 
 		public override bool canBePicked()
 		{
-			return this._state == 1;
+			return this._state == STATE_IDLE;
 		}
 
 		public override bool use()
 		{
-			if (this._state == 3)
+			if (this._state == STATE_PREPARED)
 			{
 				this._target_car = this.getPreviousCar();
 				if (this._target_car == null)
 				{
 					// No car ahead, meaning the user leads: the missile ends without flying, yet
 					// use returns true.
-					this._state = 5;
+					this._state = STATE_DEATH;
 				}
 				else
 				{
@@ -136,7 +136,7 @@ namespace Race
 					// rises to a cap of 180 in fixedUpdate.
 					this._speed = 130f;
 					this.useItem();
-					this._state = 4;
+					this._state = STATE_ACTIVE;
 					this._userCar.playSound(4);
 					if (this._id == 3)
 					{
@@ -229,7 +229,7 @@ namespace Race
 			base.fixedUpdate(dt);
 			this._track.update(this._target.position, this._target.forward, dt);
 			this._lock_target = this.isLock(dt);
-			if (this._state != 4)
+			if (this._state != STATE_ACTIVE)
 			{
 				return;
 			}
@@ -244,7 +244,7 @@ namespace Race
 				this._timer -= dt;
 				if (this._timer <= 0f)
 				{
-					this._state = 5;
+					this._state = STATE_DEATH;
 				}
 				return;
 			}

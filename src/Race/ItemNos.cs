@@ -31,12 +31,12 @@ namespace Race
 			{
 				return;
 			}
-			if (this._state == 4)
+			if (this._state == STATE_ACTIVE)
 			{
 				this._duration -= dt;
 				if (this._duration <= 0f)
 				{
-					this._state = 5;
+					this._state = STATE_DEATH;
 				}
 			}
 		}
@@ -52,19 +52,19 @@ namespace Race
 
 		public override bool canBeUsed()
 		{
-			return this._state == 3;
+			return this._state == STATE_PREPARED;
 		}
 
 		public override bool canBePicked()
 		{
-			return this._state == 1;
+			return this._state == STATE_IDLE;
 		}
 
 		public override bool use()
 		{
-			if (this._state == 3)
+			if (this._state == STATE_PREPARED)
 			{
-				this._state = 4;
+				this._state = STATE_ACTIVE;
 				// Boost statistics count only for the player, and only when no acceleration buff
 				// is active yet.
 				if (this._userCar.isPlayer() && !this._userCar.hasAccBuff())
@@ -74,7 +74,7 @@ namespace Race
 				}
 				if (this._userCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_ADDSPEED)))
 				{
-					this._state = 4;
+					this._state = STATE_ACTIVE;
 					// Extension scales with the car's ratio: a ratio of 1.5 gives 4.5 extra
 					// seconds.
 					this._duration = 3f * this._userCar.getCarInfo()._nosDuringRatio;
@@ -104,7 +104,7 @@ namespace Race
 
 		public override void alive()
 		{
-			this._state = 1;
+			this._state = STATE_IDLE;
 		}
 	}
 }

@@ -14,7 +14,7 @@ namespace Race
 		{
 			base.pick(c, ctrl);
 			this._unable_time = 0f;
-			this._state = 3;
+			this._state = STATE_PREPARED;
 			return this;
 		}
 	}

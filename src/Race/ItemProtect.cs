@@ -23,10 +23,10 @@ namespace Race {
             base.fixedUpdate(dt);
             // While active, the item ends either after CD seconds or as soon as the car no longer
             // holds buff 22, so an early-cleared buff ends it too.
-            if(_state == 4) {
+            if(_state == STATE_ACTIVE) {
                 _duration_time -= dt;
                 if(_duration_time <= 0f || !_userCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_PROTECT_2LVL))) {
-                    _state = 5;
+                    _state = STATE_DEATH;
                 }
             }
          }
@@ -41,11 +41,11 @@ namespace Race {
 
         public override void alive() {
             base.alive();
-            _state = 1;
+            _state = STATE_IDLE;
         }
 
         public override bool use() {
-            if(_state == 3) {
+            if(_state == STATE_PREPARED) {
                 // If the buff cannot be added and buff 22 is already there, that buff's duration
                 // is set to zero; the item still becomes active and plays its effect.
                 if(!_userCar.addBuff(new BuffProtect_2LVL())) {
@@ -56,7 +56,7 @@ namespace Race {
                 }
 
                 _userCar.playEffect(8388608, "Ani_Effect_dun_kaishi");
-                _state = 4;
+                _state = STATE_ACTIVE;
                 // The active window restarts at CD (4 seconds) on each use.
                 _duration_time = CD;
                 _userCar.playSound(5);
@@ -70,11 +70,11 @@ namespace Race {
         }
 
         public override bool canBePicked() {
-            return _state == 1;
+            return _state == STATE_IDLE;
         }
 
         public override bool canBeUsed() {
-            return _state == 3;
+            return _state == STATE_PREPARED;
         }
 
         public override bool onHit(CarBase c) {

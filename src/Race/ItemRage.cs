@@ -8,7 +8,7 @@ namespace Race {
         public CarBase    _userCar;
 
         public ItemRage(RaceControllerBase ctrl):base(ctrl) {
-            _state = 3;
+            _state = STATE_PREPARED;
             _id = 103;
             bindTarget(GameObject.CreatePrimitive(PrimitiveType.Cube).transform);
             _target.gameObject.SetActive(false);
@@ -22,10 +22,10 @@ namespace Race {
         public override bool use() {
             // The state is forced to 2 right before the check, so every call adds a BuffRage and
             // ends the item, whatever its state was.
-            _state = 2;
-            if(_state == 2) {
+            _state = STATE_PREPARE;
+            if(_state == STATE_PREPARE) {
                 _userCar.addBuff((BuffBase)new BuffRage());
-                _state = 5;
+                _state = STATE_DEATH;
             }
             return base.use();
         }

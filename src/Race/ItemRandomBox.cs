@@ -69,10 +69,10 @@ namespace Race
             // After a hit the box stays in state 4 for _duration seconds so the collect effect can
             // play, then goes to state 5 for removal.
             if(_isHit) {
-                if(_state == 4) {
+                if(_state == STATE_ACTIVE) {
                    _duration -= dt;
                     if(_duration <= 0) {
-                        _state = 5;
+                        _state = STATE_DEATH;
                         _isHit = false;
 
                     }
@@ -111,7 +111,7 @@ namespace Race
                 _target.position = ray.point + ray.normal.normalized * 0.1f;
             }
 
-            _state = 4;
+            _state = STATE_ACTIVE;
             // For 3 seconds after the drop the owner cannot trigger its own box; other cars can.
             _protectedTime = 3;
             // The granted item is fixed at drop time, not at hit time.
@@ -131,11 +131,11 @@ namespace Race
         }
 
         public override bool canBeUsed() {
-            return _state == 3;
+            return _state == STATE_PREPARED;
         }
 
         public override bool canBePicked() {
-            return _state == 1;
+            return _state == STATE_IDLE;
         }
 
         public override bool onHit(CarBase c) {
@@ -263,7 +263,7 @@ namespace Race
             // An existing buff 2 is extended by _duration (3 seconds) instead of being stacked.
             if(_targetCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_ADDSPEED))) {
 
-                _state = 4;
+                _state = STATE_ACTIVE;
 
                 BuffBase nos = _targetCar.findBuff(BuffBase.BUFF_ADDSPEED);
                 nos.addDuring(_duration);
@@ -283,7 +283,7 @@ namespace Race
 
                 _targetCar.addBuff(new BuffAddSpeed());
 
-                _state = 4;
+                _state = STATE_ACTIVE;
             }
             return true;
         }
@@ -331,7 +331,7 @@ namespace Race
         }
 
         public override void alive() {
-            _state = 1;
+            _state = STATE_IDLE;
         }
     }
 

@@ -20,11 +20,11 @@ namespace Race {
         }
 
         public override void fixedUpdate(float dt) {
-            base.fixedUpdate(dt); if(_state == 4) {
+            base.fixedUpdate(dt); if(_state == STATE_ACTIVE) {
                 _duration_time -= dt;
                 // The item ends after 4 seconds or as soon as buff 19 is gone from the car.
                 if(_duration_time <= 0f || !_userCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_SHELTER))) {
-                    _state = 5;
+                    _state = STATE_DEATH;
                 }
             }
 
@@ -40,11 +40,11 @@ namespace Race {
 
         public override void alive() {
             base.alive();
-            _state = 1;
+            _state = STATE_IDLE;
         }
 
         public override bool use() {
-            if(_state == 3) {
+            if(_state == STATE_PREPARED) {
                 // If the buff cannot be added and buff 19 exists, it is refreshed to 4 seconds; if
                 // no buff 19 exists, only the animation plays.
                 if(!_userCar.addBuff(new BuffShelter())) {
@@ -56,7 +56,7 @@ namespace Race {
                     }
                 }
 
-                _state = 4;
+                _state = STATE_ACTIVE;
                 _duration_time = 4f;
                 _userCar.playSound(21);
                 return true;
@@ -77,11 +77,11 @@ namespace Race {
         }
 
         public override bool canBePicked() {
-            return _state == 1;
+            return _state == STATE_IDLE;
         }
 
         public override bool canBeUsed() {
-            return _state == 3;
+            return _state == STATE_PREPARED;
         }
 
 

@@ -11,7 +11,7 @@ namespace Race {
         public ItemTopSpeed()   
         {
             // It is built in state 3, the state that use needs.
-            _state = 3;
+            _state = STATE_PREPARED;
             _id = 1001;
         }
 
@@ -21,9 +21,9 @@ namespace Race {
         }
 
         public override bool use() {        
-            if(_state == 3) {
+            if(_state == STATE_PREPARED) {
                 _userCar.addBuff((Race.BuffBase)new Race.BuffAccLv4());
-                _state = 5;
+                _state = STATE_DEATH;
             }
             return base.use();
         }
