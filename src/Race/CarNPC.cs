@@ -39,7 +39,7 @@ namespace Race
                 sum-=smallMapData._rage;
                 if(t > sum)
                 {
-                    _specialItem = ItemPool.Instance.pickEmptyItem(103);
+                    _specialItem = ItemPool.Instance.pickEmptyItem(ItemBase.ITEM_RAGE);
                     _specialItem.pick(this, _race);
                     _race.addItem(_specialItem);
                     return;
@@ -47,7 +47,7 @@ namespace Race
                 sum-=smallMapData._ghost;
                 if (t > sum)
                 {
-                    _specialItem = ItemPool.Instance.pickEmptyItem(101);
+                    _specialItem = ItemPool.Instance.pickEmptyItem(ItemBase.ITEM_GHOST);
                     _specialItem.pick(this, _race);
                     _race.addItem(_specialItem);
                     return;
@@ -55,7 +55,7 @@ namespace Race
                 sum-=smallMapData._bossy;
                 if (t > sum)
                 {
-                    _specialItem = ItemPool.Instance.pickEmptyItem(102);
+                    _specialItem = ItemPool.Instance.pickEmptyItem(ItemBase.ITEM_BOSSY);
                     _specialItem.pick(this, _race);
                     _race.addItem(_specialItem);
                     // The 102 item is fired as soon as it is picked up.

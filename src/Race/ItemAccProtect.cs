@@ -15,7 +15,7 @@ namespace Race
         public ItemAccProtect(RaceControllerBase ctrl)
             : base(ctrl)
         {
-          this._id = (short) 11;
+          this._id = ITEM_ACCPROTECT;
           this._clash_buff_mask = BuffBase.GetMask(4);
           this.bindTarget(new GameObject().transform);
           this._target.parent = ctrl._sceneLoader._itemRootObj.transform;

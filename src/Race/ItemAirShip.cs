@@ -19,7 +19,7 @@ namespace Race
           this._ship = new GameObject();
           this._ship.name = "Ship";
           this.bindTarget(this._ship.transform);
-          this._id = (short) 9;
+          this._id = ITEM_AIRSHIP;
           this._target.parent = ctrl._sceneLoader._itemRootObj.transform;
         }
 

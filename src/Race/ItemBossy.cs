@@ -21,7 +21,7 @@ namespace Race
             : base(ctrl)
         {
           this._state = STATE_PREPARED;
-          this._id = (short) 102;
+          this._id = ITEM_BOSSY;
           this.bindTarget(GameObject.CreatePrimitive(PrimitiveType.Sphere).transform);
           this._target.gameObject.SetActive(false);
           this._timer = this._cd;

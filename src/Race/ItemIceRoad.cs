@@ -65,7 +65,7 @@ namespace Race
           {
             this._target.gameObject.SetActive(true);
             this.playEffect();
-            if (this._id == (short) 8)
+            if (this._id == ITEM_ICE_ROAD)
             {
               this._userCar.playSound(19);
               WP wp = this._userCar.getCurrentWP();
@@ -91,7 +91,7 @@ namespace Race
                 this._target.position = hitInfo1.point + hitInfo1.normal.normalized * 0.1f;
               }
             }
-            else if (this._id == (short) 50)
+            else if (this._id == ITEM_ICE_ROAD_RIGHTNOW)
             {
               this._target.position = this._userCar.getTarget().position + this._userCar.getTarget().up;
               RaycastHit hitInfo1;

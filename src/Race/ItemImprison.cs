@@ -29,7 +29,7 @@ namespace Race
 			this._ship = new GameObject();
 			this._ship.name = "Ship";
 			base.bindTarget(this._ship.transform);
-			this._id = 5;
+			this._id = ITEM_IMPRISON;
 			this._target.parent = ctrl._sceneLoader._itemRootObj.transform;
 		}
 
@@ -105,7 +105,7 @@ namespace Race
 								attackInfo._laughName = this._userCar.getCarInfo()._nickName;
 								attackInfo._cry = this._targetCar.getCarInfo()._curRoleId;
 								attackInfo._cryName = this._targetCar.getCarInfo()._nickName;
-								attackInfo._itemId = 5;
+								attackInfo._itemId = ITEM_IMPRISON;
 								viewEvent2._bundleData.PutObject(attackInfo);
 								Singleton<EventCenter>.Instance.send(viewEvent2);
 							}

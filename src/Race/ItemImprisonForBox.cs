@@ -8,7 +8,7 @@ namespace Race
 	{
 		public ItemImprisonForBox(RaceControllerBase ctrl) : base(ctrl)
 		{
-			this._id = 53;
+			this._id = ITEM_IMPRISON_FOR_BOX;
 		}
 
 		public override ItemBase pick(CarBase c, RaceControllerBase ctrl)

@@ -52,7 +52,7 @@ namespace Race
 			base.bindTarget(MonoSingleton<PrefabPool>.Instance.getObject("Effect/Effect_Item_dileijishi").transform);
 			this._explodeObj = MonoSingleton<PrefabPool>.Instance.getObject("Effect/Effect_Item_dilaibaozha");
 			this._explodeObj.SetActive(false);
-			this._id = 7;
+			this._id = ITEM_LANDMINE;
 			this._target.gameObject.layer = LayerManager.LAYER_ITEM;
 			this._target.parent = ctrl._sceneLoader._itemRootObj.transform;
 			this._explodeObj.transform.parent = ctrl._sceneLoader._effectRootObj.transform;
@@ -98,17 +98,17 @@ namespace Race
 			this._userCar.playSound(14);
 			// Only the plain landmine drops at the car's own position; the box and rage ids take
 			// the branch below.
-			if (this._id == 7)
+			if (this._id == ITEM_LANDMINE)
 			{
 				this._target.position = this._userCar.getTarget().position + new Vector3(0f, 1f, 0f);
 				this._target.rotation = this._userCar.getTarget().rotation;
 				if (this._userCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_RAGE)))
 				{
-					ItemLandmineRage itemLandmineRage = (ItemLandmineRage)ItemPool.Instance.pickEmptyItem(55);
+					ItemLandmineRage itemLandmineRage = (ItemLandmineRage)ItemPool.Instance.pickEmptyItem(ITEM_LANDMINE_RAGE);
 					itemLandmineRage.pick(this._userCar, this._ctrl);
 					itemLandmineRage.setPosition(1);
 					itemLandmineRage.use();
-					itemLandmineRage = (ItemLandmineRage)ItemPool.Instance.pickEmptyItem(55);
+					itemLandmineRage = (ItemLandmineRage)ItemPool.Instance.pickEmptyItem(ITEM_LANDMINE_RAGE);
 					itemLandmineRage.pick(this._userCar, this._ctrl);
 					itemLandmineRage.setPosition(-1);
 					itemLandmineRage.use();
@@ -221,7 +221,7 @@ namespace Race
 				attackInfo._laughName = this._userCar.getCarInfo()._nickName;
 				attackInfo._cry = c.getCarInfo()._curRoleId;
 				attackInfo._cryName = c.getCarInfo()._nickName;
-				attackInfo._itemId = 7;
+				attackInfo._itemId = ITEM_LANDMINE;
 				viewEvent._bundleData.PutObject(attackInfo);
 				Singleton<EventCenter>.Instance.send(viewEvent);
 			}

@@ -8,7 +8,7 @@ namespace Race
 	{
 		public ItemLandmineForBox(RaceControllerBase ctrl) : base(ctrl)
 		{
-			this._id = 51;
+			this._id = ITEM_LANDMINE_FOR_BOX;
 		}
 
 		public override ItemBase pick(CarBase c, RaceControllerBase ctrl)

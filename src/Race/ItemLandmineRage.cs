@@ -7,7 +7,7 @@ namespace Race
 	{
 		public ItemLandmineRage(RaceControllerBase ctrl) : base(ctrl)
 		{
-			this._id = 55;
+			this._id = ITEM_LANDMINE_RAGE;
 		}
 
 		public override bool use()

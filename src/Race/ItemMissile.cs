@@ -49,7 +49,7 @@ namespace Race
 		{
 			base.bindTarget(MonoSingleton<PrefabPool>.Instance.getObject("Effect/Effect_Item_daodan").transform);
 			this._explode = MonoSingleton<PrefabPool>.Instance.getObject("Effect/Effect_Item_baozha");
-			this._id = 3;
+			this._id = ITEM_MISSILE;
 			this._target.gameObject.layer = LayerManager.LAYER_ITEM;
 			this._explode.SetActive(false);
 			this._target.parent = ctrl._sceneLoader._itemRootObj.transform;
@@ -138,7 +138,7 @@ namespace Race
 					this.useItem();
 					this._state = STATE_ACTIVE;
 					this._userCar.playSound(4);
-					if (this._id == 3)
+					if (this._id == ITEM_MISSILE)
 					{
 						// The plain missile starts one unit above the car; other ids start one
 						// further unit to the right.
@@ -153,9 +153,9 @@ namespace Race
 					this._track.setWP(this._userCar.getCurrentWP(), this._target.position);
 					// With a mask-28 buff the user fires an extra ItemMissileRage at once, and
 					// this missile launches slower, at 100.
-					if (this._userCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_RAGE)) && this._id == 3)
+					if (this._userCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_RAGE)) && this._id == ITEM_MISSILE)
 					{
-						ItemBase itemBase = ItemPool.Instance.pickEmptyItem(54);
+						ItemBase itemBase = ItemPool.Instance.pickEmptyItem(ITEM_MISSILE_RAGE);
 						this._speed = 100f;
 						itemBase.pick(this._userCar, this.fc);
 						itemBase.use();
@@ -359,7 +359,7 @@ namespace Race
 						attackInfo._laughName = this._userCar.getCarInfo()._nickName;
 						attackInfo._cry = carbase.getCarInfo()._curRoleId;
 						attackInfo._cryName = carbase.getCarInfo()._nickName;
-						attackInfo._itemId = 3;
+						attackInfo._itemId = ITEM_MISSILE;
 						viewEvent._bundleData.PutObject(attackInfo);
 						Singleton<EventCenter>.Instance.send(viewEvent);
 						if (carbase.isPlayer())

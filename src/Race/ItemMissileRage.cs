@@ -8,7 +8,7 @@ namespace Race
 	{
 		public ItemMissileRage(RaceControllerBase ctrl) : base(ctrl)
 		{
-			this._id = 54;
+			this._id = ITEM_MISSILE_RAGE;
 		}
 
 		public override bool use()

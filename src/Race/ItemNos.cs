@@ -18,7 +18,7 @@ namespace Race
 			this._nos2 = new GameObject();
 			this._nos2.name = "Nos";
 			base.bindTarget(this._nos2.transform);
-			this._id = 2;
+			this._id = ITEM_NOS;
 			this._clash_buff_mask = 0u;
 			this._target.parent = ctrl._sceneLoader._itemRootObj.transform;
 		}

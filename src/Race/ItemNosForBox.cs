@@ -7,7 +7,7 @@ namespace Race
 	{
 		public ItemNosForBox(RaceControllerBase ctrl) : base(ctrl)
 		{
-			this._id = 52;
+			this._id = ITEM_NOS_FOR_BOX;
 		}
 
 		public override ItemBase pick(CarBase c, RaceControllerBase ctrl)

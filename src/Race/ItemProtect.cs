@@ -9,7 +9,7 @@ namespace Race {
 
         public ItemProtect(RaceControllerBase ctrl):base(ctrl) {
 
-            _id = 4;
+            _id = ITEM_PROTECT;
             _clash_buff_mask =BuffBase.GetMask(4);
 
             AudioManager.Instance.play(5);

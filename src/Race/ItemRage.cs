@@ -9,7 +9,7 @@ namespace Race {
 
         public ItemRage(RaceControllerBase ctrl):base(ctrl) {
             _state = STATE_PREPARED;
-            _id = 103;
+            _id = ITEM_RAGE;
             bindTarget(GameObject.CreatePrimitive(PrimitiveType.Cube).transform);
             _target.gameObject.SetActive(false);
         }

@@ -14,7 +14,7 @@ namespace Race {
             _shelter.name = "Shelter";
             bindTarget(_shelter.transform);
 
-            _id = 6;
+            _id = ITEM_SHELTER;
             _clash_buff_mask = BuffBase.GetMask(4);
             _target.parent = ctrl._sceneLoader._itemRootObj.transform;
         }

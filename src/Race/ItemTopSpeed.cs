@@ -12,7 +12,7 @@ namespace Race {
         {
             // It is built in state 3, the state that use needs.
             _state = STATE_PREPARED;
-            _id = 1001;
+            _id = ITEM_TOPSPEED;
         }
 
         public override ItemBase pick(CarBase c,RaceControllerBase ctrl) {
