@@ -144,13 +144,13 @@ public static class CarHelper
         //-----------------------------------------------------------------------------------------------
         GameObject body = car.transform.GetChild(0).FindChild(NAME_BODY_BASE).gameObject;
 
-        GameObject mm = body.transform.FindChild("Body").gameObject;
-        Renderer rr = mm.GetComponent<Renderer>();
-        rr.material.shader = Shader.Find("RaceOL/Car/Car_Paint_Body_Simple");
+        GameObject bodyModel = body.transform.FindChild("Body").gameObject;
+        Renderer bodyRenderer = bodyModel.GetComponent<Renderer>();
+        bodyRenderer.material.shader = Shader.Find("RaceOL/Car/Car_Paint_Body_Simple");
 
         GameObject glass = body.transform.FindChild("Body/Glass").gameObject;
-        Renderer ll = glass.GetComponent<Renderer>();
-        ll.material.shader = Shader.Find("RaceOL/Car/Car_Paint_Glass_Sample");
+        Renderer glassRenderer = glass.GetComponent<Renderer>();
+        glassRenderer.material.shader = Shader.Find("RaceOL/Car/Car_Paint_Glass_Sample");
 
         GameObject inside = body.transform.FindChild("Body/Inside").gameObject;
         inside.SetActive(false);
@@ -170,8 +170,8 @@ public static class CarHelper
             for (var t = 0; t < 4; t++)
             {
                 GameObject wheel = PrefabPool.Instance.getObject("Car/" + _prefabPath + _wheel + info._carWheel) as GameObject;
-                Renderer rrr = wheel.GetComponent<Renderer>();
-                rrr.material.shader = Shader.Find("RaceOL/Car/Car_Paint_Body_Simple");
+                Renderer wheelRenderer = wheel.GetComponent<Renderer>();
+                wheelRenderer.material.shader = Shader.Find("RaceOL/Car/Car_Paint_Body_Simple");
                 wheel.name = "wheel";
                 wheel.transform.parent = part.transform.GetChild(t);
                 wheel.transform.localPosition = Vector3.zero;
@@ -375,8 +375,8 @@ public static class CarHelper
 	{
         GameObject part = car.transform.GetChild(0).FindChild(NAME_BODY_PART).gameObject;
         GameObject body = car.transform.GetChild(0).FindChild(NAME_BODY_BASE).gameObject;
-        ILODGroupRuntime gorp = part.transform.parent.gameObject.AddComponent<LODGroupRuntimeForCar>();
-        if(gorp == null)
+        ILODGroupRuntime lodGroup = part.transform.parent.gameObject.AddComponent<LODGroupRuntimeForCar>();
+        if(lodGroup == null)
         {
             D.e("LOD component lost");
         }
@@ -402,7 +402,7 @@ public static class CarHelper
         lodConfs[1]._renderers[0] = body.transform.FindChild("Body/m_l").GetComponent<Renderer>();
         lodConfs[1]._distance = 400;
 
-        gorp.setup(lodConfs);
+        lodGroup.setup(lodConfs);
 	}
 
     public static GameObject createCarForCarage(CarModInfo info, string prefab)

@@ -189,14 +189,14 @@ namespace Race
                 {
                     dir = 1;
                 }
-                bool fq = false;
+                bool onIceRoad = false;
                 // On an ice road the car drifts for as long as the buff lasts, and stops drifting
                 // once the buff ends.
                 if (hasBuff(BuffBase.GetMask(BuffBase.BUFF_ICE_ROAD)))
                 {
-                    fq = true;
+                    onIceRoad = true;
                 }
-                if (fq)
+                if (onIceRoad)
                 {
                     if (!_driftFlag)
                     {

@@ -28,7 +28,7 @@ namespace Race
         /// Width of one nos slider step in the slider's local units. Pointer x is divided by it to
         /// get a whole step index.
         /// </summary>
-        private float _con = 7.5f ;
+        private float _stepWidth = 7.5f ;
         public Button _debugBtn;
         public Button _nosBtn;
         public Button _speedBtn;
@@ -318,7 +318,7 @@ namespace Race
 
                 // Whole step index. The cast truncates toward zero, so a pointer less than one
                 // step to either side of centre gives 0.
-                int x = (int)(_screenLocalVec.x / _con);
+                int x = (int)(_screenLocalVec.x / _stepWidth);
 
                 // Only indices -68..68 are accepted. Outside that range the handle and values stay
                 // as they were.
@@ -333,14 +333,14 @@ namespace Race
 
                 // Half-step offset away from zero, so the handle sits in the middle of its step.
                 // Index 2 gives 2*7.5 + 3.75 = 18.75.
-                float _num = _con/2f;
+                float _num = _stepWidth/2f;
 
                 if (x < 0)
                 {
                     _num = -_num;
                 }
 
-                _indexObj.localPosition = new Vector3(0+x*_con+_num,0,0);
+                _indexObj.localPosition = new Vector3(0+x*_stepWidth+_num,0,0);
 
                 setNosValue();
             }
@@ -378,9 +378,9 @@ namespace Race
 
             // Inverse of the slider mapping without the half-step offset. A saved value of -0.05
             // places the handle at 69*7.5 = 517.5.
-            float _xx = (-_num/0.05f*69f)*_con;
+            float _handleX = (-_num/0.05f*69f)*_stepWidth;
 
-            _indexObj.anchoredPosition = new Vector3(0+_xx,0,0);
+            _indexObj.anchoredPosition = new Vector3(0+_handleX,0,0);
 
             setnosText(_mountData._nosPerformance * (1 + _num));
 
@@ -412,9 +412,9 @@ namespace Race
 
             // Rotation is 360 - 360*(fill - 0.15), which matches the angle formula in
             // updateMaxSpeed. A fill of 0.5 gives 234 degrees.
-            float _xx = 360*(_addV-0.15f);
+            float _fillAngle = 360*(_addV-0.15f);
 
-            _needleObj.gameObject.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 360-_xx));
+            _needleObj.gameObject.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 360-_fillAngle));
 
             _yellowImage.fillAmount = _addV;
 
