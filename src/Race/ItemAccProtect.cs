@@ -41,8 +41,8 @@ namespace Race
           // The picked item stays unusable for one second; ItemBase.fixedUpdate flips it to
           // STATE_PREPARED when that timer runs out.
           this.waitOneSecondCanBeUsed();
-          ctrl.addItem((ItemBase) this);
-          return (ItemBase) this;
+          ctrl.addItem(this);
+          return this;
         }
 
         public override void alive()
@@ -64,13 +64,13 @@ namespace Race
           }
           // addBuff returning false means the buff could not be added; an existing speed buff
           // (mask 2) gets 3 more seconds instead.
-          if (!this._userCar.addBuff((BuffBase) new BuffAddSpeed()))
+          if (!this._userCar.addBuff(new BuffAddSpeed()))
           {
             if (this._userCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_ADDSPEED)))
               this._userCar.findBuff(BuffBase.BUFF_ADDSPEED).addDuring(3f);
           }
           // Same rule for the shield buff (mask 20), which is extended by 4 seconds.
-          if (!this._userCar.addBuff((BuffBase) new BuffProtect()))
+          if (!this._userCar.addBuff(new BuffProtect()))
           {
             if (this._userCar.hasBuff(BuffBase.GetMask(BuffBase.BUFF_PROTECT)))
               this._userCar.findBuff(BuffBase.BUFF_PROTECT).addDuring(4f);

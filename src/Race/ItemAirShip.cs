@@ -29,8 +29,8 @@ namespace Race
           this._carbase = c;
           this.fc = ctrl;
           this.waitOneSecondCanBeUsed();
-          ctrl.addItem((ItemBase) this);
-          return (ItemBase) this;
+          ctrl.addItem(this);
+          return this;
         }
 
         public override bool use()
@@ -45,7 +45,7 @@ namespace Race
               list[index].playSound(29);
               // A false result means the slow buff was not added; an existing slow (mask 21) then
               // has its duration reset to 4 seconds, and the cut-in is still shown.
-              bool add = list[index].addBuff((BuffBase) new BuffSlow());
+              bool add = list[index].addBuff(new BuffSlow());
               if (add)
               {
                 this.tip(list[index]);

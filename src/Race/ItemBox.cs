@@ -95,7 +95,7 @@ namespace Race
           this._state = STATE_PREPARED;
           // Unbound from the waypoint binder while hidden so it cannot be hit again; rest() binds
           // it back.
-          this.fc._wpBinder.unbindObj((WPBinderObj) this);
+          this.fc._wpBinder.unbindObj(this);
           return itemBase;
         }
 
@@ -148,7 +148,7 @@ namespace Race
           // Re-parents the collect effect under the box so it respawns at the box position.
           this._collectEffectGameObj.transform.parent = this._target;
           this._collectEffectGameObj.transform.localPosition = Vector3.zero;
-          this.fc._wpBinder.bindObj((WPBinderObj) this);
+          this.fc._wpBinder.bindObj(this);
         }
     }
 }

@@ -109,7 +109,7 @@ namespace Race
             // Lasts 10 seconds scaled by the debuff ratio.
             this._duration_time = 10f * Singleton<BusinessManager>.Instance._roleBiz.getItemDebuffSubRatio();
             // Bound to the waypoint binder so cars passing it get onHit.
-            this.fc._wpBinder.bindObj((WPBinderObj) this);
+            this.fc._wpBinder.bindObj(this);
             this._state = STATE_ACTIVE;
             flag = true;
             this._target.gameObject.SetActive(true);
@@ -133,7 +133,7 @@ namespace Race
         /// </summary>
         public override bool onHit(CarBase c)
         {
-          if (c.addBuff((BuffBase) new BuffIceRoad()))
+          if (c.addBuff(new BuffIceRoad()))
           {
             c.playSound(20);
             if (this._userCar.isPlayer() || c.isPlayer())

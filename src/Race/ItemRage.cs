@@ -24,7 +24,7 @@ namespace Race {
             // ends the item, whatever its state was.
             _state = STATE_PREPARE;
             if(_state == STATE_PREPARE) {
-                _userCar.addBuff((BuffBase)new BuffRage());
+                _userCar.addBuff(new BuffRage());
                 _state = STATE_DEATH;
             }
             return base.use();
