@@ -29,7 +29,7 @@ namespace Race
           // Counts down the active window set in use(); reaching zero moves to STATE_DEATH so the
           // owner can retire it.
           this._duration_time -= dt;
-          if ((double) this._duration_time > 0.0)
+          if (this._duration_time > 0.0)
             return;
           this._state = STATE_DEATH;
         }

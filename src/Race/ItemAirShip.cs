@@ -108,7 +108,7 @@ namespace Race
           if (this._state != STATE_ACTIVE)
             return;
           this._duration_time -= dt;
-          if ((double) this._duration_time > 0.0)
+          if (this._duration_time > 0.0)
             return;
           this._state = STATE_DEATH;
         }

@@ -82,7 +82,7 @@ namespace Race
           {
               this._userCar._race.cutDownView( _timer );
           }
-          if ((double) this._timer >= 0.0)
+          if (this._timer >= 0.0)
             return;
           int idx = getRnadomItemID(this._userCar.getRank());
           ItemBase freeItem = (ItemBase) null;

@@ -60,10 +60,10 @@ namespace Race
         public override void fixedUpdate(float dt)
         {
           this.updateHideOutOf();
-          if ((double) this._restBoxTime > 0.0)
+          if (this._restBoxTime > 0.0)
           {
             this._restBoxTime -= dt;
-            if ((double) this._restBoxTime <= 0.0)
+            if (this._restBoxTime <= 0.0)
               this.rest();
           }
           // While the collect effect is playing, it follows the picking car's effect transform.
