@@ -15,7 +15,7 @@ namespace Race
 		public BuffReset()
 		{
 			_id = BUFF_RESET;
-			_during = (float)_CD;
+			_during = _CD;
 		}
 
 		/// <summary>

@@ -81,7 +81,7 @@ namespace Race
                 this._wpTrack.setWP(this._wpTrack.getWPList()[0][0], this._wpTrack.getWPList()[0][0]._position);
                 startWp = this._wpTrack.getWP(t, out t);
               }
-              Vector3 point1 = startWp._position + (float) t * startWp._forward;
+              Vector3 point1 = startWp._position + t * startWp._forward;
               this._target.position = point1 + new Vector3(0.0f, 0.1f, 0.0f);
               RaycastHit hitInfo1;
               if (CarHelper.rayCastRoad(this._target.position, out hitInfo1, startWp.getGravity(), false, false))

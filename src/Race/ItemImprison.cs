@@ -42,7 +42,7 @@ namespace Race
 			this._delayTimer = 2f;
 			// Duration scales with the role's debuff ratio; a ratio of 0.8 gives 4.5 × 0.8 = 3.6
 			// seconds.
-			this._durationTimer = 4.5f * (float)Singleton<BusinessManager>.Instance._roleBiz.getItemDebuffSubRatio();
+			this._durationTimer = 4.5f * Singleton<BusinessManager>.Instance._roleBiz.getItemDebuffSubRatio();
 			return this;
 		}
 
