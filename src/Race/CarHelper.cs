@@ -635,16 +635,14 @@ public static class CarHelper
 	{
 		// Casts straight down from 2 above pos for pos.y + 3, so it always reaches 1 below world y
 		// 0; with pos.y 5 it starts at 7 and stops at -1.
-		bool b = Physics.Raycast(pos + Vector3.up * 2f, Vector3.up * -1f, out hit, pos.y + 3, LayerManager.MASK_ALL_ROAD);
-		return b;
+		return Physics.Raycast(pos + Vector3.up * 2f, Vector3.up * -1f, out hit, pos.y + 3, LayerManager.MASK_ALL_ROAD);
 	}
 	
 	public static bool rayCastRoad(Transform tar, out RaycastHit hit)
 	{		
 		// Casts along the transform's own down axis from 2 above it, so it follows the car's tilt,
 		// up to 100.
-		bool b = Physics.Raycast(tar.position + tar.up * 2f, -tar.up, out hit, 100, LayerManager.MASK_ALL_ROAD);				
-		return b;
+		return Physics.Raycast(tar.position + tar.up * 2f, -tar.up, out hit, 100, LayerManager.MASK_ALL_ROAD);				
 	}
 	
 	public static bool rayCastRoad(Vector3 pos, out RaycastHit hit, Vector3 g, bool isFly, bool isReverse)
@@ -652,9 +650,8 @@ public static class CarHelper
 		int layer = 0;
 		layer = LayerManager.MASK_ALL_ROAD;
 		// g is the cast direction; the ray starts 2 units against g and runs 100 along it.
-		bool b = Physics.Raycast(pos + g*-2f, g, out hit, 100, layer);
+		return Physics.Raycast(pos + g*-2f, g, out hit, 100, layer);
 		
-		return b;
 	}
 	
 	/// <summary>
