@@ -45,7 +45,7 @@ namespace Race
                 _car._art.play(8388608, "Ani_Effect_dun_shouji");
                 if (_car.isPlayer())
                 {
-                    ViewEvent evt = new ViewEvent(ViewConstant.ViewId.RACE_CUT_IN, EventID.LVAQER_RACING_STATE);
+                    ViewEvent evt = new ViewEvent(ViewConstant.ViewId.RACE_CUT_IN, EventID.RACE_SHOW_CUT_IN);
                     evt._bundleData.PutObject((short)4);
                     EventCenter.Instance.send(evt);
                 }

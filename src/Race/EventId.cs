@@ -20,6 +20,6 @@ namespace Race
         /// <summary>To RACE: a special item buff on or off (unnamed SpecialBuffData).</summary>
         public const int RACE_NOT_ACTIVE_SKILL = 10409;
         /// <summary>To RACE_CUT_IN: the item close-up (unnamed short item id).</summary>
-        public const int LVAQER_RACING_STATE = 32902;
+        public const int RACE_SHOW_CUT_IN = 32902;
     }
 }
