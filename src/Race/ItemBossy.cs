@@ -55,7 +55,7 @@ namespace Race
           if (this._state == STATE_PREPARE)
           {
             this._state = STATE_ACTIVE;
-            ViewEvent viewEvent = new ViewEvent(ViewConstant.ViewId.RACE, 10409);
+            ViewEvent viewEvent = new ViewEvent(ViewConstant.ViewId.RACE, EventID.RACE_NOT_ACTIVE_SKILL);
             SpecialBuffData specialBuffData = new SpecialBuffData();
             specialBuffData.itemId = (short) 102;
             specialBuffData.isEnableBuff = true;

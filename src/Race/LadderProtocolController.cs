@@ -191,7 +191,7 @@ namespace Race
             else if (response._protocoId == ProtocolId.AWARD_SEASON)
             {
                 SeasonConfigRes resp = response.deserialize<SeasonConfigRes>();
-                ViewEvent viewEvent = new ViewEvent(ViewConstant.ViewId.MAIN, 10106);
+                ViewEvent viewEvent = new ViewEvent(ViewConstant.ViewId.MAIN, MainSceneConstant.EVT_SHOW_RANK_VIEW);
                 Singleton<EntityManager>.Instance._ladderEntity.setSeasonId(resp);
                 Singleton<EventCenter>.Instance.send(viewEvent);
                 D.c("赛季奖励下行");

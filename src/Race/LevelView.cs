@@ -144,7 +144,7 @@ namespace Race
             MainScene mainScene = Singleton<LogicSceneManager>.Instance._curScene as MainScene;
             mainScene._mainSceneManager.hideOrShowGarage(true);
 
-            ViewEvent eventReceive = new ViewEvent(ViewConstant.ViewId.MAIN, 10107);
+            ViewEvent eventReceive = new ViewEvent(ViewConstant.ViewId.MAIN, MainSceneConstant.EVT_REFRESH_UNLOCK_BTN_STATE);
             Singleton<EventCenter>.Instance.send(eventReceive);
         }
 

@@ -80,14 +80,14 @@ namespace Race
 		{
 			// Set first so checkGameEnd and the statistics stop treating the race as running.
 			_isGameEnd = 1;
-			ViewEvent settleUIEvent = new ViewEvent(ViewConstant.ViewId.RACE, 10407);
+			ViewEvent settleUIEvent = new ViewEvent(ViewConstant.ViewId.RACE, EventId.RACEVIEW_SHOW_RANKING);
 			settleUIEvent._bundleData.PutBoolean("isrunningover",true);
 			Singleton<EventCenter>.Instance.send(settleUIEvent);
 			
 			//通知比赛业务层，赢了比赛
 			Singleton<BusinessManager>.Instance._raceBiz._isWin = true;
 			
-			ViewEvent racePauseEvent = new ViewEvent(ViewConstant.ViewId.RACE, 10401);
+			ViewEvent racePauseEvent = new ViewEvent(ViewConstant.ViewId.RACE, EventId.RACEVIEW_POSTPROCESSING);
 			//1秒后暂停比赛
 			float delayTime = 1;
 			Singleton<EventCenter>.Instance.delaySend(racePauseEvent, delayTime);
