@@ -932,7 +932,7 @@ namespace Race {
                 _art.play(64);
             } else {
                 _art.stop(64);
-                playSound(17);
+                playSound(AudioManager.SOUND_TOGROUND);
             }
             onAttack(begin);
             return true;
@@ -944,7 +944,7 @@ namespace Race {
                 return isCollision;
             }
             if(isPlayer()) {
-                playSound(11);
+                playSound(AudioManager.SOUDN_CRUSH);
             }
             return isCollision;
         }

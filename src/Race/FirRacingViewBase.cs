@@ -1204,7 +1204,7 @@ namespace Race
 
 		void onClickSet()
 		{
-			AudioManager.Instance.play(9);
+			AudioManager.Instance.play(AudioManager.SOUND_BUTTON);
 			// Item races keep running behind the pause view; other modes pause before the pause
 			// view is opened.
 			if (Singleton<BusinessManager>.Instance._raceBiz._competitionType != StageConstant.CompetitionType.ITEM)
@@ -1218,7 +1218,7 @@ namespace Race
 		void onClickReset()
 		{
 			reset = true;
-			AudioManager.Instance.play(9);
+			AudioManager.Instance.play(AudioManager.SOUND_BUTTON);
 		}
 
 		void onClickCameView()

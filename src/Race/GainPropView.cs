@@ -39,7 +39,7 @@ namespace Race
             }
 
             // The sound plays on both paths, after the view is built.
-            AudioManager.Instance.play(23);
+            AudioManager.Instance.play(AudioManager.SOUND_PROSIT_GET);
         }
 
         void layout()

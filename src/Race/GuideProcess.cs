@@ -369,7 +369,7 @@ namespace Race
                 NotificationCenter.getInstance().postMessage(11, data);
                 SceneManager.GetInstance().LoadScene(SceneType.RACESCENE, false);
                 AudioManager.Instance.stop(2);
-                AudioManager.Instance.play(24);
+                AudioManager.Instance.play(AudioManager.SOUND_CAR_START);
             }
             else
             {

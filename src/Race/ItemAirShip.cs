@@ -39,10 +39,10 @@ namespace Race
           if (this._state == STATE_PREPARED)
           {
             List<CarBase> list = this.getList();
-            this._carbase.playSound(18);
+            this._carbase.playSound(AudioManager.SOUND_AIR_SHIP);
             for (int index = 0; index < list.Count; ++index)
             {
-              list[index].playSound(29);
+              list[index].playSound(AudioManager.SOUND_AIRSHIPR_HIT);
               // A false result means the slow buff was not added; an existing slow (mask 21) then
               // has its duration reset to 4 seconds, and the cut-in is still shown.
               bool add = list[index].addBuff(new BuffSlow());

@@ -77,7 +77,7 @@ namespace Race
         {
           base.pick(c, ctrl);
           this._car = c;
-          this._car.playSound(13);
+          this._car.playSound(AudioManager.SOUND_ITEM_PICK_UP);
           int rnadomItemId = this.getRnadomItemID(c.getRank());
           ItemBase itemBase = (ItemBase) null;
           // The car may be unable to hold an item; the box is still consumed.

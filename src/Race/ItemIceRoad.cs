@@ -67,7 +67,7 @@ namespace Race
             this.playEffect();
             if (this._id == ITEM_ICE_ROAD)
             {
-              this._userCar.playSound(19);
+              this._userCar.playSound(AudioManager.SOUND_FROZEN);
               WP wp = this._userCar.getCurrentWP();
               if (this._wpTrack == null)
                 this._wpTrack = this.fc.genWPTrack();
@@ -104,7 +104,7 @@ namespace Race
                 this._target.position = this._userCar.getTarget().position;
                 this._target.up = this._userCar.getTarget().up;
               }
-              this._userCar.playSound(19);
+              this._userCar.playSound(AudioManager.SOUND_FROZEN);
             }
             // Lasts 10 seconds scaled by the debuff ratio.
             this._duration_time = 10f * Singleton<BusinessManager>.Instance._roleBiz.getItemDebuffSubRatio();
@@ -135,7 +135,7 @@ namespace Race
         {
           if (c.addBuff(new BuffIceRoad()))
           {
-            c.playSound(20);
+            c.playSound(AudioManager.SOUND_ICE);
             if (this._userCar.isPlayer() || c.isPlayer())
             {
               ViewEvent viewEvent = new ViewEvent(ViewConstant.ViewId.RACE_CUT_IN, 32901);

@@ -68,7 +68,7 @@ namespace Race
 					{
 						this.trigger(this._targetCar);
 						BuffImprison buffImprison = new BuffImprison();
-						this._targetCar.playSound(30);
+						this._targetCar.playSound(AudioManager.SOUND_CONFINE_HIT);
 						bool flag = this._targetCar.addBuff(buffImprison);
 						// Counts as a hit if the new buff was accepted or the car already holds a
 						// mask-17 buff; in the second case the existing buff's duration is set to
@@ -133,7 +133,7 @@ namespace Race
 					return true;
 				}
 				this._targetCar = this.fc.getCars()[0];
-				this._userCar.playSound(22);
+				this._userCar.playSound(AudioManager.SOUND_CONFINE);
 				this._state = STATE_ACTIVE;
 			}
 			return true;

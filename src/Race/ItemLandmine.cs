@@ -95,7 +95,7 @@ namespace Race
 
 		public override bool use()
 		{
-			this._userCar.playSound(14);
+			this._userCar.playSound(AudioManager.SOUND_LANDMINDE_SET);
 			// Only the plain landmine drops at the car's own position; the box and rage ids take
 			// the branch below.
 			if (this._id == ITEM_LANDMINE)
@@ -202,7 +202,7 @@ namespace Race
 			// Any contact, even a repeat or one whose buff was refused, sets the mine off and
 			// shows the explosion.
 			this._carsHited.Add(c);
-			c.playSound(26);
+			c.playSound(AudioManager.SOUND_LANDMINDE_EXPLODE);
 			this._isExplode = true;
 			this._target.gameObject.SetActive(false);
 			this._explodeObj.SetActive(true);

@@ -137,7 +137,7 @@ namespace Race
 					this._speed = 130f;
 					this.useItem();
 					this._state = STATE_ACTIVE;
-					this._userCar.playSound(4);
+					this._userCar.playSound(AudioManager.SOUND_ROCKET_LAUNCH);
 					if (this._id == ITEM_MISSILE)
 					{
 						// The plain missile starts one unit above the car; other ids start one
@@ -204,7 +204,7 @@ namespace Race
 				{
 					Singleton<EntityManager>.Instance._statisticsEntity._itemAttackNum++;
 				}
-				c.playSound(3);
+				c.playSound(AudioManager.SOUND_ROCKET_EXPLODE);
 				this.explode(c);
 				return true;
 			}
@@ -384,7 +384,7 @@ namespace Race
 							carbase.getCarInfo()._nickName
 						});
 					}
-					carbase.playSound(3);
+					carbase.playSound(AudioManager.SOUND_ROCKET_EXPLODE);
 					if (this._userCar.isPlayer())
 					{
 						ViewEvent viewEvent2 = new ViewEvent(ViewConstant.ViewId.RACE_CUT_IN, 32902);

@@ -12,7 +12,7 @@ namespace Race {
             _id = ITEM_PROTECT;
             _clash_buff_mask =BuffBase.GetMask(4);
 
-            AudioManager.Instance.play(5);
+            AudioManager.Instance.play(AudioManager.SOUND_SHIELD);
 
 
             bindTarget(new UnityEngine.GameObject().transform);
@@ -59,7 +59,7 @@ namespace Race {
                 _state = STATE_ACTIVE;
                 // The active window restarts at CD (4 seconds) on each use.
                 _duration_time = CD;
-                _userCar.playSound(5);
+                _userCar.playSound(AudioManager.SOUND_SHIELD);
                 return true;
             }
             return false;

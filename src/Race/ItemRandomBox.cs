@@ -117,7 +117,7 @@ namespace Race
             // The granted item is fixed at drop time, not at hit time.
             _randomItemID = getRandomItemID();
             fc._wpBinder.bindObj(this);
-            _userCar.playSound(28);
+            _userCar.playSound(AudioManager.SOUND_PUTBOX);
             // This resets the one-hit latch so a reused box can trigger again.
             ishit = false;
             return true;

@@ -58,7 +58,7 @@ namespace Race {
 
                 _state = STATE_ACTIVE;
                 _duration_time = 4f;
-                _userCar.playSound(21);
+                _userCar.playSound(AudioManager.SOUND_ANGEL);
                 return true;
             }
             return false;

@@ -511,7 +511,7 @@ namespace Race
 				if (_audioTimer - _audioTempTimer >= 0.02 || _audioTimer == 0)
                 {
                    
-				    AudioManager.Instance.play(31);
+				    AudioManager.Instance.play(AudioManager.SOUND_LOTTERY);
                    
 				    _audioTempTimer = _audioTimer;
                 }
