@@ -55,7 +55,7 @@ namespace Race{
 			}
 			// SingleOrDefault throws if two buttons share the user's icon id, so ids must be
 			// unique.
-			_headBtnList.SingleOrDefault(x=>x.getHeadId()==Singleton<EntityManager>.Instance._userEntity._iconId).onClick();
+			_headBtnList.SingleOrDefault(x=>x.getHeadId()==Singleton<EntityManager>.Instance._userEntity._iconId)?.onClick();
 		}
 		private GameObject curObj;
 		public void isShow() {
@@ -74,12 +74,12 @@ namespace Race{
 					}else if(curObj.GetInstanceID()!=_choose.gameObject.GetInstanceID() || curObj.GetInstanceID()!=_choose1.gameObject.GetInstanceID()){
 						_isChooseShow = !_isChooseShow;
 						_choose.gameObject.SetActive(_isChooseShow);
-						_headBtnList.SingleOrDefault(x=>x.getHeadId()==Singleton<EntityManager>.Instance._userEntity._iconId).onClick();
+						_headBtnList.SingleOrDefault(x=>x.getHeadId()==Singleton<EntityManager>.Instance._userEntity._iconId)?.onClick();
 					}
 				}else{
 					_isChooseShow = !_isChooseShow;
 					_choose.gameObject.SetActive(_isChooseShow);
-					_headBtnList.SingleOrDefault(x=>x.getHeadId()==Singleton<EntityManager>.Instance._userEntity._iconId).onClick();
+					_headBtnList.SingleOrDefault(x=>x.getHeadId()==Singleton<EntityManager>.Instance._userEntity._iconId)?.onClick();
 				}
 			}
 		}

@@ -126,6 +126,14 @@ namespace Race.Tests
             Assert.DoesNotContain("Exception", output);
             Assert.DoesNotContain("InfoBG/ChooseBg/", output);
             Assert.Contains("\"HeadPoint\":1", game.Prefs);
+
+            // A save with no avatar yet (0) starts, and a tap outside the open chooser closes it.
+            EditPrefs(game, "\"HeadPoint\":1", "\"HeadPoint\":0");
+            output = game.Run(InCity("click SignInView/Bg/CloseBtn", "click " + info + "/PhotoBg/PhotoBtn", "frames 5",
+                "touch 10 10", "frames 2", "untouch", "frames 2", "show " + info));
+            Assert.DoesNotContain("Exception", output);
+            Assert.Contains(info + "/PlayerHead", output);
+            Assert.DoesNotContain("InfoBG/ChooseBg/", output);
         }
 
         [Fact]
