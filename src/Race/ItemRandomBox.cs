@@ -22,7 +22,7 @@ namespace Race
         protected float  _explodeTime = 0.5f;
 
         protected bool      _isExplodeD;
-        protected List<CarBase> _carsHited;
+        protected List<CarBase> _carsHited = new List<CarBase>();
         protected GameObject _boxGameObj;
         protected GameObject _collectEffectGameObj;
 
@@ -323,7 +323,6 @@ namespace Race
             }
             _randomItemID = 0;
 
-            // The base death runs only when _carsHited exists.
             if(_carsHited != null) {
                 _carsHited.Clear();
                 base.death();
