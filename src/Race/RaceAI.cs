@@ -64,13 +64,13 @@ namespace Race
 	                break;
                 //最后方玩家，NPC车的防御性AI.
 	            case AIConstant.AIType.HPR_BEHIND2END:
-	                _behPRMap.Add(new HPRBehindFarBehavior(this, data));
+	                _behPRMap.Add(new HPRBehind2EndBehavior(this, data));
 	                break;
 	            case AIConstant.AIType.HPR_BEHIND_FAR:
-	                _behPRMap.Add(new HPRBehindNearBehavior(this, data));
+	                _behPRMap.Add(new HPRBehindFarBehavior(this, data));
 	                break;
 	            case AIConstant.AIType.HPR_HEHIND_NEAR:
-	                _behPRMap.Add(new HPRBehind2EndBehavior(this, data));
+	                _behPRMap.Add(new HPRBehindNearBehavior(this, data));
 	                break;
                 //NPC车保持优势的AI.
 	            case AIConstant.AIType.HPR_LEAD2END:
