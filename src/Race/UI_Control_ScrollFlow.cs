@@ -132,7 +132,7 @@ namespace Race {
 
       this.PositionCurve = curve.returnPositionCurve();
       this.ScaleCurve = curve.returnScaleCurve();
-      this.ApaCurve = curve.returnScaleCurve();
+      this.ApaCurve = curve.returnApaCurve();
       init();
 
     }
