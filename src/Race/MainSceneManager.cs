@@ -214,14 +214,15 @@ namespace Race {
 
         public override void onUpdate() {
             base.onUpdate();
+            // Once a frame, because the camera drag reads the pointer's press and release.
+            if (null != this._cameraManager) {
+                this._cameraManager.fixedUpdate();
+            }
         }
         public override void onFixedUpdate() {
             base.onFixedUpdate();
             // _cameraManager is null until init runs, so the camera and light fades stay idle
             // until then.
-            if (null != this._cameraManager) {
-                this._cameraManager.fixedUpdate();
-            }
             if (null != this._cameraManager) {
                 this._cameraManager.update();
                 // Aim after the manager moves the camera, so the alpha fades below use this step's
