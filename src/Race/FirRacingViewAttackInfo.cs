@@ -51,11 +51,11 @@ namespace Race
                 _timer -= dt;
                 if (_timer <= 0)
                 {
-                    // Adding rather than setting keeps the 3 s spacing even when a frame
-                    // overshoots.
-                    _timer += _cd;
                     if (_nameList.Count > 0)
                     {
+                        // Adding rather than setting keeps the 3 s spacing even when a frame
+                        // overshoots.
+                        _timer += _cd;
                         playAnimation(_nameList[0]);
                         _nameList.RemoveAt(0);
 
