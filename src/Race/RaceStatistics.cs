@@ -368,7 +368,8 @@ namespace Race
 			else if (_eclipse_time - m_beyond_timestamp > 6f)
 			{
 				// 时间超出了限制
-				m_seq_beyond_count = 0;
+				m_seq_beyond_count = 1;
+				m_beyond_timestamp = _eclipse_time;
 			}
 			else
 			{
