@@ -62,8 +62,12 @@ namespace Race
 
         void OnRenderImage(RenderTexture source, RenderTexture destination)
         {
-            // When image effects are unsupported this returns without writing destination.
-            if (!isCanFliter())return;
+            // When image effects are unsupported the frame passes through unchanged.
+            if (!isCanFliter())
+            {
+                Graphics.Blit(source, destination);
+                return;
+            }
 
             if (enabled)
             {
