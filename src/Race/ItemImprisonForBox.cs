@@ -25,6 +25,8 @@ namespace Race
 			this._userCar.stopSound(22);
 			this._targetCar = this._userCar;
 			this._delayTimer = 0f;
+			// The base ends the item when its user leads, but the box traps its user anyway.
+			this._state = STATE_ACTIVE;
 			return result;
 		}
 	}
